@@ -1,0 +1,36 @@
+using UnityEngine;
+using System.Collections.Generic;
+public class GetCollision : MonoBehaviour
+{
+    /// <summary>
+    /// The map is keyed by name, so models with the same name share one entry.
+    /// </summary>
+    public Dictionary<string, GameObject> collisionMap;
+    void Start()
+    {
+        collisionMap = new Dictionary<string, GameObject>();
+    }
+    void OnTriggerEnter(Collider other)
+    {
+        // Only colliders whose names start with "Model" are tracked, and those names must be at
+        // least five characters long.
+        if (other.gameObject.name.Substring(0, 5) == "Model")
+        {
+            if (!collisionMap.ContainsKey(other.name))
+            {
+                collisionMap.Add(other.name, other.gameObject);
+            }
+        }
+    }
+
+    void OnTriggerExit(Collider other)
+    {
+        if (other.gameObject.name.Substring(0, 5) == "Model")
+        {
+            if (collisionMap.ContainsKey(other.name))
+            {
+                collisionMap.Remove(other.name);
+            }
+        }
+    }
+}

@@ -1,0 +1,116 @@
+using UnityEngine;
+using System.Collections;
+using System.IO;
+using System.Collections.Generic;
+using MiniJSON;
+
+public class SubmitLog : MonoBehaviour {
+    private long logSize;
+    public GameObject logSizeLabel;
+    private string path;
+	// Use this for initialization
+	void Awake () {
+        path = Application.persistentDataPath + "/ ErrorLog/ErrorLog.txt";
+        UIEventListener.Get(logSizeLabel.transform.parent.gameObject).onClick = submitLog;
+	}
+
+
+    void OnEnable()
+    {
+        if (File.Exists(path))
+        {
+            FileInfo fileInfo = new FileInfo(path);
+            logSize = fileInfo.Length;
+
+            // logSize / 1024 is integer division, so "f1" always ends in .0; 1536 bytes shows "1.0
+            // K".
+            logSizeLabel.GetComponent<UILabel>().text = (logSize / 1024).ToString("f1") + " K";
+            // Above 500 K, which means at least 501 * 1024 = 513024 bytes, the log is posted
+            // automatically every time the panel is enabled.
+            if ((logSize / 1024) > 500)
+            {
+                string log = LoadFile();
+                StartCoroutine(postData(log));
+            }
+        }  
+    }
+	
+    /**
+     * 提交日志
+     * */ 
+    private void submitLog(GameObject Btn)
+    {
+        // LoadFile returns null when the file can't be opened; the post only starts if the file
+        // exists.
+        string log = LoadFile();
+        if (File.Exists(path))
+        {
+            StartCoroutine(postData(log));     
+        }
+    }
+
+    private IEnumerator postData(string log)
+    {
+        WWWForm form = new WWWForm();
+        form.AddField("app_version", JefferyPublic.app_version);
+        form.AddField("country", JefferyPublic.country);
+        form.AddField("from_type", JefferyPublic.from_type);
+        form.AddField("uid", JefferyPublic.uid);
+        Debug.Log("======JefferyPublic.sn====="+JefferyPublic.sn);
+        form.AddField("sn", JefferyPublic.sn);
+        form.AddField("content", log);
+        form.AddField("type", 2);
+        var headers = form.headers;
+        byte[] rawData = form.data;
+        // The session cookie is added to the form's own headers so the server ties the log to the
+        // logged-in session.
+        headers["Cookie"] = "PHPSESSID=" + JefferyPublic.userSession + ";";
+        WWW www = new WWW(JefferyPublic.App_account + "/app/bug", rawData, headers);
+        yield return www;
+        Dictionary<string, object> data = Json.Deserialize(www.text) as Dictionary<string, object>;
+        // Only errorCode "0" counts as success; then the log file is deleted, so the next size
+        // check starts from nothing.
+        if (data["errorCode"].ToString() == "0")
+        {
+
+            Debug.Log("=======提交成功======");
+            //删除log;
+            File.Delete(path);
+
+            //当前提示语句为动态编译的
+            JefferyPublic.prompt_flag = false;
+            JefferyPublic.prompt_string = data["msg"].ToString();
+            NGUITools.SetActive(Jeffery.static_GO[0], true);
+        }
+        else
+        {
+            Debug.Log("=======提交失败======");
+            JefferyPublic.prompt_flag = false;
+            JefferyPublic.prompt_string = data["msg"].ToString();
+            NGUITools.SetActive(Jeffery.static_GO[0], true);
+        }
+    }
+
+
+    private string LoadFile()
+    {
+        StreamReader sr = null;
+        try
+        {
+            sr = File.OpenText(path);
+        }
+        catch (System.Exception e)
+        {
+            return null;
+        }
+        string line;
+        System.Collections.ArrayList arrlist = new System.Collections.ArrayList();
+        while ((line = sr.ReadLine()) != null)
+        {
+            arrlist.Add(line);
+        } 
+        sr.Close();
+        sr.Dispose();
+        return string.Join(",", (string[])arrlist.ToArray(typeof(string)));
+    }
+}

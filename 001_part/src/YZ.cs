@@ -1,0 +1,71 @@
+using UnityEngine;
+using System;
+using System.Collections;
+using System.Collections.Generic;
+
+using System.Net.Sockets;
+public class YZ : MonoBehaviour {
+	
+	// Use this for initialization
+	void Start () {
+		
+		
+	}
+	
+	// Update is called once per frame
+	void Update () {
+		
+	}
+
+    private static bool[,] Matrix;
+    public static List<object> RePath(Texture2D te2D, float gray_Value, int a, double b, double d)
+    {
+        Matrix = Te2DToBinary(te2D, gray_Value);
+
+        Potrace.turdsize = a;
+        Potrace.opttolerance = b;
+        Potrace.curveoptimizing = true;
+        Potrace.alphamax = d;
+
+        System.Collections.ArrayList CurveArray = new System.Collections.ArrayList();
+        Potrace.potrace_trace(Matrix, CurveArray);
+        List<object> CurveList = (List<object>)CurveArray[0];
+        return CurveList;
+
+    }
+    private static bool[,] Te2DToBinary(Texture2D b, float _treshold)
+    {
+        bool[,] Matrix = new bool[b.width + 2, b.height + 2];
+
+        int row = b.height; int column = b.width;
+        for (int i = 0; i < row; i++)
+        {
+            for (int j = 0; j < column; j++)
+            {
+                if (Math.Max(Math.Max(b.GetPixel(j, i).r, b.GetPixel(j, i).g), b.GetPixel(j, i).b) < _treshold)
+                {
+                    Matrix[j + 1, row - i] = false;
+                }
+                else
+                {
+                    Matrix[j + 1, row - i] = true;
+                }
+            }
+        }
+        //添加首尾两行
+        for (int i = 0; i < Matrix.GetLength(0); i++)
+        {
+            Matrix[i, 0] = true;
+            Matrix[i, Matrix.GetLength(1) - 1] = true;
+        }
+
+        //添加首尾两列
+        for (int i = 1; i < Matrix.GetLength(1) - 1; i++)
+        {
+            Matrix[0, i] = true;
+            Matrix[Matrix.GetLength(0) - 1, i] = true;
+        }
+
+        return Matrix;
+    }
+}

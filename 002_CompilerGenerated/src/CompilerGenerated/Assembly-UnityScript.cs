@@ -1,0 +1,85 @@
+using UnityEngine;
+using Boo.Lang.Runtime;
+
+namespace CompilerGenerated
+{
+	[System.Serializable]
+	internal sealed class ArrayMessageThreadAdapter : System.Object
+	{
+		
+		protected ho target;
+		
+		public
+		ArrayMessageThreadAdapter( ho from )
+		{
+			target = from;
+		}
+		
+		public void
+		Invoke( System.Object message )
+		{
+			ho callee = target;
+			System.Object argument = message;
+			// A non-Array message is coerced through the Boo runtime before the cast, so a
+			// coercion failure surfaces as an exception on the new thread.
+			if ( !( message is UnityScript.Lang.Array ) )
+				argument = RuntimeServices.Coerce( argument, typeof(UnityScript.Lang.Array) );
+			callee.Invoke( (UnityScript.Lang.Array)argument );
+		}
+		
+		public static System.Threading.ParameterizedThreadStart
+		Adapt( ho from ){ return ( new System.Threading.ParameterizedThreadStart( new ArrayMessageThreadAdapter( from ).Invoke ) ); }
+		
+	}
+	[System.Serializable]
+	internal sealed class VoidEventAdapter : System.Object
+	{
+		
+		protected hq target;
+		
+		public
+		VoidEventAdapter( hq from )
+		{
+			target = from;
+		}
+		
+		public void
+		Invoke( UnityEngine.GameObject go )
+		{
+			target.Invoke();
+		}
+		
+		public static UIEventListener.VoidDelegate
+		Adapt( hq from ){ return ( new UIEventListener.VoidDelegate( new VoidEventAdapter( from ).Invoke ) ); }
+		
+	}
+}
+[System.Serializable]
+public enum FallOff
+{
+	Gauss,
+	Linear,
+	Needle,
+	
+}
+[System.Serializable]
+public enum Stretch
+{
+	up,
+	down,
+	nodo,
+	
+}
+[System.Serializable]
+public enum ZOOM
+{
+	I,
+	O,
+	U,
+	/// <summary>
+	/// nodo likely means no change; the shown code does not use these values.
+	/// </summary>
+	D,
+	nodo,
+	
+}

@@ -1,0 +1,49 @@
+    using UnityEngine;
+    using UnityScript.Lang;
+    using Boo.Lang;
+    [System.Serializable]
+    public class TimerActivationButton : MonoBehaviour
+    {
+        public GameObject[] GO ;
+        public virtual  void Start (  ){}
+        
+        public virtual  void OnEnable (  )
+        {
+            System.String str = ((Object) this ).name;
+            if ((str == "sjs_Sure_Code_Panel"))
+            {
+                (((UIButton) GO[1].GetComponent(typeof(UIButton)) as UIButton)).isEnabled = false;
+                StartCoroutine( Countdown ( 120 ) );
+            }
+            else
+            {
+                if ((str == "sjs_Sure_Email_Code_Panel"))
+                {
+                    (((UIButton) GO[1].GetComponent(typeof(UIButton)) as UIButton)).isEnabled = false;
+                    StartCoroutine( Countdown ( 30 ) );
+                }
+                
+            }
+            
+        }
+        
+        public virtual  void Update (  ){}
+        
+        public virtual  System.Collections.IEnumerator Countdown ( int t )
+        {
+            int i = t;
+            while (((int) i >= 0))
+            {
+                (((UILabel) GO[0].GetComponent(typeof(UILabel)) as UILabel)).text = System.String.Concat((((System.Object) i )), ( ""));
+                yield return new WaitForSeconds(( 1f ));
+                i--;
+            }
+            (((UIButton) GO[1].GetComponent(typeof(UIButton)) as UIButton)).isEnabled = true;
+            NGUITools.SetActiveSelf(GO[0], false);
+            NGUITools.SetActiveSelf(GO[2], false);
+            NGUITools.SetActiveSelf(GO[3], false);
+            NGUITools.SetActiveSelf(GO[4], true);
+        }
+        
+        public virtual  void Main (  ){}
+    }

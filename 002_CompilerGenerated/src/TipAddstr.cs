@@ -1,0 +1,32 @@
+    using UnityEngine;
+    using UnityScript.Lang;
+    using Boo.Lang;
+    [System.Serializable]
+    public class TipAddstr : MonoBehaviour
+    {
+        public GameObject GO ;
+        public virtual  void Start (  ){}
+        
+        public virtual  void Update (  )
+        {
+            if (((((UIInput) ((Component) this.transform).GetComponent(typeof(UIInput)) as UIInput)).isSelected))
+            {
+                if (!this.GO.activeInHierarchy)
+                {
+                    NGUITools.SetActiveSelf(this.GO, true);
+                }
+                
+            }
+            else
+            {
+                if (this.GO.activeInHierarchy)
+                {
+                    NGUITools.SetActiveSelf(this.GO, false);
+                }
+                
+            }
+            
+        }
+        
+        public virtual  void Main (  ){}
+    }
