@@ -1,5 +1,5 @@
 using UnityEngine;
-using WelvaNor;
+using LanralorChan;
 
 /// <summary>
 /// 挂载模型编辑按钮

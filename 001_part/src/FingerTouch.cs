@@ -322,7 +322,7 @@ public class FingerTouch : MonoBehaviour
         // The caller's map is emptied and reused as the result. It collects contacts only up to
         // two steps from reduceObj.
         map.Clear();
-        WelvaNor.LanralorLog.Log("=======map.count======" + map.Count);
+        LanralorChan.LanralorLog.Log("=======map.count======" + map.Count);
         map.Add(reduceObj.name, reduceObj);
         foreach (GameObject obj in reduceObj.GetComponent<GetCollision>().collisionMap.Values)
         {

@@ -69,7 +69,7 @@ public class GetPersonInformation : MonoBehaviour {
 		
 		WWWForm form = new WWWForm();
 		form.AddField("uid", uid);
-		form.AddField("country", JefferyPublic.languageFlag);
+		form.AddField("country", LanralorPublic.languageFlag);
 		// No slash is inserted, so User_account must end with "/".
 		string url = InitApp.User_account + "app/userInfo";
 		WWW www = new WWW(url,form);
@@ -151,15 +151,15 @@ public class GetPersonInformation : MonoBehaviour {
 		
 		WWWForm form = new WWWForm();
 		form.AddField("uid", uid);
-		form.AddField("country", JefferyPublic.languageFlag);
+		form.AddField("country", LanralorPublic.languageFlag);
 		string url = InitApp.User_account + "app/userInfo";
 		WWW www = new WWW(url,form);
 		yield return www;
 		if(www.error != null){
 			Debug.Log(www.error);
 			// The detailed view reports errors through Common, while the summary uses InitApp.
-			Common.Errorbool = true;
-			Common.TipLabel = Localization.Get("Request_an_error_return");
+			InitApp.Errorbool = true;
+			InitApp.TipLabel = Localization.Get("Request_an_error_return");
 		}else{
 			print("www===="+www.text);
 			Dictionary<string,object> List = new Dictionary<string, object>();

@@ -33,8 +33,8 @@ public class LoadData : MonoBehaviour {
 			itemData.Add("IsDownLoad","0");
 		}
 		//去加载对应的字体图片
-		JefferyImageCache.perfectFlag = true;
-		JefferyImageCache.Instance.SetAsyncImage(Dic["image"].ToString(),gameObject.GetComponentInChildren<UITexture>());
+		LanralorImageCache.perfectFlag = true;
+		LanralorImageCache.Instance.SetAsyncImage(Dic["image"].ToString(),gameObject.GetComponentInChildren<UITexture>());
 		
 	}
 	/**
@@ -47,7 +47,7 @@ public class LoadData : MonoBehaviour {
 		gameObject.transform.GetChild(3).GetComponent<UILabel>().text = Dic["height"].ToString();
 		// perfectFlag is static and shared, so it must be set right before each SetAsyncImage
 		// call.
-		JefferyImageCache.perfectFlag = false;
-		JefferyImageCache.Instance.SetAsyncImage(Dic["image"].ToString(),gameObject.GetComponentInChildren<UITexture>());
+		LanralorImageCache.perfectFlag = false;
+		LanralorImageCache.Instance.SetAsyncImage(Dic["image"].ToString(),gameObject.GetComponentInChildren<UITexture>());
 	}
 }

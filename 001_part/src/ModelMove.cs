@@ -1,5 +1,5 @@
 using UnityEngine;
-using WelvaNor;
+using LanralorChan;
 
 /// <summary>
 /// Fine-position panel for the selected model. Slider values map to local position as X = -x /

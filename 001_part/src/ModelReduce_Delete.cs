@@ -1,5 +1,5 @@
 using UnityEngine;
-using WelvaNor;
+using LanralorChan;
 
 public class ModelReduce_Delete : MonoBehaviour {
 

@@ -22,11 +22,11 @@ public class PromptString : MonoBehaviour {
         switch (name)
         {
             case "garvevik_Tip_timer_Panel":
-                if (JefferyPublic.prompt_flag)
+                if (LanralorPublic.prompt_flag)
                 {
-                    GO[1].GetComponent<UILabel>().text = Localization.Get(JefferyPublic.prompt_string);
+                    GO[1].GetComponent<UILabel>().text = Localization.Get(LanralorPublic.prompt_string);
 				}else {
-                    GO[1].GetComponent<UILabel>().text = JefferyPublic.prompt_string;
+                    GO[1].GetComponent<UILabel>().text = LanralorPublic.prompt_string;
                 }
                 // Recomputed every frame so the backing sprite tracks text changes: three label
                 // heights tall and one label wide.
@@ -34,13 +34,13 @@ public class PromptString : MonoBehaviour {
                 GO[0].GetComponent<UISprite>().width = GO[1].GetComponent<UILabel>().width; 
                 break;
             case "garvevik_Tip_LoadData_Panel":
-                if(JefferyPublic.loadDataFlag){
+                if(LanralorPublic.loadDataFlag){
                     // While the flag is set the loading key overwrites loadData_String, so that
                     // key is still shown after the flag clears.
-                    JefferyPublic.loadData_String = "Model_data_is_loading";
-					GO[0].GetComponent<UILabel>().text = Localization.Get(JefferyPublic.loadData_String);
+                    LanralorPublic.loadData_String = "Model_data_is_loading";
+					GO[0].GetComponent<UILabel>().text = Localization.Get(LanralorPublic.loadData_String);
 				}else {
-					GO[0].GetComponent<UILabel>().text = Localization.Get(JefferyPublic.loadData_String);
+					GO[0].GetComponent<UILabel>().text = Localization.Get(LanralorPublic.loadData_String);
 				}
                 break;
         }
@@ -51,12 +51,12 @@ public class PromptString : MonoBehaviour {
     private void back(GameObject Btn) { 
         // A tap on the shadow closes the panel only while loadbackFlag is set; OnDisable clears
         // it, so each opening must set it again.
-        if (JefferyPublic.loadbackFlag)
+        if (LanralorPublic.loadbackFlag)
         {
-            NGUITools.SetActiveSelf(Jeffery.static_GO[1],false);
+            NGUITools.SetActiveSelf(Lanralor.static_GO[1],false);
         } 
     } 
     void OnDisable() { 
-        JefferyPublic.loadbackFlag = false;
+        LanralorPublic.loadbackFlag = false;
     }	
 }

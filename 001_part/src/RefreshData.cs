@@ -1,5 +1,5 @@
 using UnityEngine;
-using JefferyChan;
+using LanralorChan;
 
 /// <summary>
 /// Pull-to-refresh paging for one scroll view. All state is static, so only one list can be driven
@@ -114,7 +114,7 @@ public class RefreshData : MonoBehaviour {
 	 * */
     static void OnDragStarted()
     {
-        JefferyLog.Log("======onDragStarted=======");
+        LanralorLog.Log("======onDragStarted=======");
         pullFalg = true;
     }
     /**
@@ -122,7 +122,7 @@ public class RefreshData : MonoBehaviour {
      * */
     static void OnStoppedMoving()
     {
-        JefferyLog.Log("======onStoppedMoving=======");
+        LanralorLog.Log("======onStoppedMoving=======");
     }
     /**
      * 给UIScrollView添加拖动完成的时候所调用委托的函数方法
@@ -132,7 +132,7 @@ public class RefreshData : MonoBehaviour {
         isRefresh = true;
         if (clipOffset.y > refreshDownPar)
         {/////下拉刷新
-            JefferyLog.Log("=======下拉刷新方法======");
+            LanralorLog.Log("=======下拉刷新方法======");
             // Each pull-down past refreshDownPar adds another header child at y 540, resets to
             // page 1, and sets isRefresh false so Update animates it.
             RefreshDownItem = NGUITools.AddChild(UIScroll, static_GO[0]);
@@ -142,13 +142,13 @@ public class RefreshData : MonoBehaviour {
         }
         else if (clipOffset.y < refreshUpPar && pageNum < pageCount)
         {////////上拉刷新---不是最后一页数据
-            JefferyLog.Log("=======上拉刷新方法 不是最后一页数据======" + clipOffset.y);
+            LanralorLog.Log("=======上拉刷新方法 不是最后一页数据======" + clipOffset.y);
             ////////当前页数+1
             pageNum = pageNum + 1;
         }
         else if (clipOffset.y < refreshUpPar && pageNum == pageCount)
         {////////上拉刷新---是最后一页数据
-            JefferyLog.Log("=======上拉刷新方法  是最后一页数据======" + clipOffset.y);
+            LanralorLog.Log("=======上拉刷新方法  是最后一页数据======" + clipOffset.y);
         }
         // Cleared last so Update stops sampling once the drag has been handled.
         pullFalg = false;

@@ -52,20 +52,20 @@ public class SubmitLog : MonoBehaviour {
     private IEnumerator postData(string log)
     {
         WWWForm form = new WWWForm();
-        form.AddField("app_version", JefferyPublic.app_version);
-        form.AddField("country", JefferyPublic.country);
-        form.AddField("from_type", JefferyPublic.from_type);
-        form.AddField("uid", JefferyPublic.uid);
-        Debug.Log("======JefferyPublic.sn====="+JefferyPublic.sn);
-        form.AddField("sn", JefferyPublic.sn);
+        form.AddField("app_version", LanralorPublic.app_version);
+        form.AddField("country", LanralorPublic.country);
+        form.AddField("from_type", LanralorPublic.from_type);
+        form.AddField("uid", LanralorPublic.uid);
+        Debug.Log("======LanralorPublic.sn====="+LanralorPublic.sn);
+        form.AddField("sn", LanralorPublic.sn);
         form.AddField("content", log);
         form.AddField("type", 2);
         var headers = form.headers;
         byte[] rawData = form.data;
         // The session cookie is added to the form's own headers so the server ties the log to the
         // logged-in session.
-        headers["Cookie"] = "PHPSESSID=" + JefferyPublic.userSession + ";";
-        WWW www = new WWW(JefferyPublic.App_account + "/app/bug", rawData, headers);
+        headers["Cookie"] = "PHPSESSID=" + LanralorPublic.userSession + ";";
+        WWW www = new WWW(LanralorPublic.App_account + "/app/bug", rawData, headers);
         yield return www;
         Dictionary<string, object> data = Json.Deserialize(www.text) as Dictionary<string, object>;
         // Only errorCode "0" counts as success; then the log file is deleted, so the next size
@@ -78,16 +78,16 @@ public class SubmitLog : MonoBehaviour {
             File.Delete(path);
 
             //当前提示语句为动态编译的
-            JefferyPublic.prompt_flag = false;
-            JefferyPublic.prompt_string = data["msg"].ToString();
-            NGUITools.SetActive(Jeffery.static_GO[0], true);
+            LanralorPublic.prompt_flag = false;
+            LanralorPublic.prompt_string = data["msg"].ToString();
+            NGUITools.SetActive(Lanralor.static_GO[0], true);
         }
         else
         {
             Debug.Log("=======提交失败======");
-            JefferyPublic.prompt_flag = false;
-            JefferyPublic.prompt_string = data["msg"].ToString();
-            NGUITools.SetActive(Jeffery.static_GO[0], true);
+            LanralorPublic.prompt_flag = false;
+            LanralorPublic.prompt_string = data["msg"].ToString();
+            NGUITools.SetActive(Lanralor.static_GO[0], true);
         }
     }
 

@@ -18,7 +18,7 @@ public class YZ : MonoBehaviour {
 	}
 
     private static bool[,] Matrix;
-    public static List<object> RePath(Texture2D te2D, float gray_Value, int a, double b, double d)
+    public static List<object> RePath(Texture2D te2D, float gray_Value, int a, double b, double d = 1.0)
     {
         Matrix = Te2DToBinary(te2D, gray_Value);
 

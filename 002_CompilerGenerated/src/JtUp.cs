@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using Neonigma.Utilities;
 using UnityEngine;
 using ZXing;
 using ZXing.Common;

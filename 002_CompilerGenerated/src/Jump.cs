@@ -1,8 +1,6 @@
 using System;
 using Boo.Lang;
 using UnityEngine;
-using JsonFx;
-using WeedFS;
 using UnityScript.Lang;
 
 [Serializable]

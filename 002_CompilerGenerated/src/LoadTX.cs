@@ -12,7 +12,7 @@ public class LoadTX : MonoBehaviour
 			// The saved image URL is read from PlayerPrefs each time this object is enabled, so a
 			// newly saved head image is shown.
 			InitApp.useImageUrl = PlayerPrefs.GetString ("UserImageUrl");
-			AsyncImageDownload.Instance._SetAsyncImage (InitApp.useImageUrl, (UITexture)this.gameObject.GetComponent (typeof(UITexture)));
+			AsyncImageDownload.Instance.SetAsyncImage (InitApp.useImageUrl, (UITexture)this.gameObject.GetComponent (typeof(UITexture)));
 			break;
 		}
 	}

@@ -2,7 +2,6 @@ using System;
 using Boo.Lang;
 using System.Security.Cryptography;
 using UnityEngine;
-using JsonFx;
 using MiniJSON;
 using UnityScript.Lang;
 

@@ -4,7 +4,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Security.Cryptography;
 using UnityEngine;
-using JsonFx;
 using MiniJSON;
 using UnityScript.Lang;
 

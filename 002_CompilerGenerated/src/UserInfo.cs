@@ -3,7 +3,6 @@ using Boo.Lang;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using JsonFx;
 using MiniJSON;
 
 [Serializable]
