@@ -24,3 +24,25 @@ public abstract class AppTest : IDisposable
         try { Directory.Delete(DataPath, true); } catch (IOException) { }
     }
 }
+
+/// The stand-in servers, started once for the whole run on free ports; the app reaches the web
+/// stand-in through the standard proxy setting and the connection server through InitApp.host / port_old.
+public static class Servers
+{
+    static readonly object gate = new object();
+    static bool started;
+    public static int WebPort, ConnectPort;
+
+    public static void Start()
+    {
+        lock (gate)
+        {
+            if (started) return;
+            (WebPort, ConnectPort) = StubServer.StubHost.Start();
+            System.Net.Http.HttpClient.DefaultProxy = new System.Net.WebProxy("http://127.0.0.1:" + WebPort);
+            started = true;
+        }
+        InitApp.host = "127.0.0.1";
+        InitApp.port_old = ConnectPort;
+    }
+}

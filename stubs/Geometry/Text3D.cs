@@ -1,6 +1,6 @@
 // Stand-in for the 3D-text plug-in (Text3D / Outline / TTFTextOutline): plain .NET replacement of
-// the members T3D and AdjustPattern call. It builds an outline from traced polygons, simplifies it,
-// triangulates it (ear clipping, holes bridged in) and extrudes it into a closed mesh.
+// the members T3D, AdjustPattern and CreateText call. It builds an outline from traced polygons or from a
+// font's glyphs, simplifies it, triangulates it (ear clipping, holes bridged in) and extrudes it into a closed mesh.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -39,6 +39,70 @@ public class TTFTextOutline {
 			if (q.Count >= 3) r.paths.Add(q.ToArray());
 		}
 		return r;
+	}
+
+	/// <summary>Not in the plug-in: the outline of the text set in a font file (TrueType / OpenType bytes, read by the
+	/// served SixLabors.Fonts) at size units per em, centred on the origin, y up. Glyph curves are flattened to
+	/// polygons; outer/hole direction is set from how deep each contour is nested within its glyph. With whole set
+	/// it gives null when the font has no glyph for a character of the text (white space aside).</summary>
+	public static TTFTextOutline FromFont(byte[] fontData, string text, float size, bool whole) {
+		SixLabors.Fonts.Font font = new SixLabors.Fonts.FontCollection().Add(new System.IO.MemoryStream(fontData)).CreateFont(size);
+		if (whole)
+			foreach (System.Text.Rune c in text.EnumerateRunes())
+				if (!System.Text.Rune.IsWhiteSpace(c) && !(font.TryGetGlyphs(new SixLabors.Fonts.Unicode.CodePoint(c.Value), out IReadOnlyList<SixLabors.Fonts.Glyph> gs) && gs.Count > 0 && gs[0].GlyphMetrics.GlyphId != 0)) return null;
+		GlyphPolygons g = new GlyphPolygons();
+		SixLabors.Fonts.TextRenderer.RenderTextTo(g, text, new SixLabors.Fonts.TextOptions(font));
+		float x0 = float.MaxValue, y0 = float.MaxValue, x1 = float.MinValue, y1 = float.MinValue;
+		foreach (Vector2[] p in g.polys) foreach (Vector2 v in p) { x0 = System.Math.Min(x0, v.x); y0 = System.Math.Min(y0, v.y); x1 = System.Math.Max(x1, v.x); y1 = System.Math.Max(y1, v.y); }
+		TTFTextOutline r = new TTFTextOutline();
+		foreach (Vector2[] p in g.polys) {
+			Vector3[] p3 = new Vector3[p.Length];
+			for (int i = 0; i < p.Length; i++) p3[i] = new Vector3(p[i].x - (x0 + x1) / 2, p[i].y - (y0 + y1) / 2, 0);
+			r.paths.Add(p3);
+		}
+		return r;
+	}
+
+	// Collects each glyph's figures as polygons (y flipped to point up) and orients them when the glyph ends.
+	class GlyphPolygons : SixLabors.Fonts.IGlyphRenderer {
+		internal List<Vector2[]> polys = new List<Vector2[]>();
+		List<Vector2[]> glyph = new List<Vector2[]>();
+		List<Vector2> fig = new List<Vector2>();
+		Vector2 last;
+		void Add(System.Numerics.Vector2 p) { last = new Vector2(p.X, -p.Y); if (fig.Count == 0 || fig[fig.Count - 1] != last) fig.Add(last); }
+		void Curve(int n, System.Func<float, System.Numerics.Vector2> at) { for (int i = 1; i <= n; i++) Add(at(i / (float)n)); }
+		public void BeginFigure() { EndFigure(); }
+		public void MoveTo(System.Numerics.Vector2 p) { EndFigure(); Add(p); }
+		public void LineTo(System.Numerics.Vector2 p) { Add(p); }
+		public void QuadraticBezierTo(System.Numerics.Vector2 c, System.Numerics.Vector2 e) {
+			System.Numerics.Vector2 s = new System.Numerics.Vector2(last.x, -last.y);
+			Curve(8, t => (1 - t) * (1 - t) * s + 2 * t * (1 - t) * c + t * t * e);
+		}
+		public void CubicBezierTo(System.Numerics.Vector2 c1, System.Numerics.Vector2 c2, System.Numerics.Vector2 e) {
+			System.Numerics.Vector2 s = new System.Numerics.Vector2(last.x, -last.y);
+			Curve(10, t => (1 - t) * (1 - t) * (1 - t) * s + 3 * t * (1 - t) * (1 - t) * c1 + 3 * t * t * (1 - t) * c2 + t * t * t * e);
+		}
+		public void EndFigure() {
+			while (fig.Count > 1 && fig[0] == fig[fig.Count - 1]) fig.RemoveAt(fig.Count - 1);
+			if (fig.Count >= 3) glyph.Add(fig.ToArray());
+			fig.Clear();
+		}
+		public bool BeginGlyph(in SixLabors.Fonts.FontRectangle bounds, in SixLabors.Fonts.GlyphRendererParameters parameters) { return true; }
+		public void EndGlyph() {
+			EndFigure();
+			foreach (Vector2[] p in glyph) {
+				Vector2 probe = (p[0] + p[1]) * 0.5f;
+				int depth = 0;
+				foreach (Vector2[] o in glyph) if (o != p && Text3D.Inside(o, probe)) depth++;
+				if ((Text3D.Area(p) > 0) != (depth % 2 == 0)) System.Array.Reverse(p);
+				polys.Add(p);
+			}
+			glyph.Clear();
+		}
+		public void BeginText(in SixLabors.Fonts.FontRectangle bounds) { }
+		public void EndText() { }
+		public SixLabors.Fonts.TextDecorations EnabledDecorations() { return SixLabors.Fonts.TextDecorations.None; }
+		public void SetDecoration(SixLabors.Fonts.TextDecorations d, System.Numerics.Vector2 start, System.Numerics.Vector2 end, float thickness) { }
 	}
 }
 
