@@ -35,6 +35,11 @@ public static class Scene
         GameObject holder = Make("InitApp", Root, false);
         GameObject[] gameOb = new GameObject[40];
         for (int i = 0; i < gameOb.Length; i++) gameOb[i] = Make("GameOb_" + i, Root, false);
+        gameOb[0].name = "sjs_Tip_Wait_Panel";
+        gameOb[1].name = "sjs_Tip_timer_Panel";
+        gameOb[15].name = "sjs_Tip_Apppop_Panel";
+        gameOb[31].name = "sjs_Sure_Code_Panel";
+        gameOb[32].name = "sjs_Tip_Esc_Code_Panel";
         Add<UILabel>(gameOb[14]).text = version;
         gameOb[14].SetActive(true);
         gameOb[18].name = "ButtonBack";
@@ -47,5 +52,53 @@ public static class Scene
         initApp.Font = new Font[] { LoadFont("DejaVuSans", fonts + "DejaVuSans.ttf"), LoadFont("DejaVuSansCondensed", fonts + "DejaVuSansCondensed.ttf") };
         holder.SetActive(true);
         return initApp;
+    }
+
+    /// <summary>Adds the class of this name from the part that holds T (002 and 001 each have a RefreshData,
+    /// a TipLabelChange) and sets its GO array.</summary>
+    public static Component AddOf<T>(GameObject go, string name, GameObject[] gos)
+    {
+        Component c = go.AddComponent(typeof(T).Assembly.GetType(name));
+        c.GetType().GetField("GO").SetValue(c, gos);
+        return c;
+    }
+
+    /// <summary>A child GameObject holding component T (a button, label or input of a panel).</summary>
+    public static T Part<T>(GameObject panel, string name) where T : Component => Add<T>(Make(name, panel));
+
+    /// <summary>The whole start: Build, the tip panels' components, and the start classes on their objects
+    /// (FirstStart's screens: first run, log in again, main, auto-login wait, socket, printer list).</summary>
+    public static FirstStart Start(string version)
+    {
+        InitApp initApp = Build(version);
+        GameObject[] gameOb = initApp.GameOb;
+        AddOf<FirstStart>(gameOb[0], "TipLabelChange", new[] { Part<UIButton>(gameOb[0], "Tip_Wait_Button").gameObject, Make("Tip_Wait_Sprite", gameOb[0]), Part<UILabel>(gameOb[0], "Tip_Wait_Label").gameObject });
+        Add<TipTimer>(gameOb[1]).GO = new[] { Part<UISprite>(gameOb[1], "Tip_timer_Sprite").gameObject, Part<UILabel>(gameOb[1], "Tip_timer_Label").gameObject };
+        Part<VerUp>(gameOb[15], "Tip_Apppop_Ok_Button");
+        GameObject outLog = Make("sjs_Out_Log_Panel", Root, false), main = Make("cjh_Main_Panel", Root, false);
+        Add<CleanArray>(outLog);
+        Add<TheInitialLoad>(outLog).GO = new[] { Part<UILabel>(outLog, "Out_Log_User_Label").gameObject };
+        Add<CleanArray>(main);
+        gameOb[17] = outLog;
+        GameObject socket = Make("ServerConnection", Root);
+        Add<ServerConnection>(socket);
+        Add<OverallError>(socket).GO = new[] { socket };
+        Add<PublicMethods>(Make("PublicMethods", Root));
+        GameObject lanralor = Make("Lanralor", Root, false);
+        Add<Lanralor>(lanralor).GO = new[] { Make("Lanralor_GO_0", Root, false), Make("Lanralor_GO_1", Root, false), Make("Lanralor_Init_Panel", Root, false) };
+        lanralor.SetActive(true);
+        GameObject simple = Make("SimplePublic", Root, false);
+        Add<SimplePublic>(simple).GO = new[] { Make("Simple_Edit_Panel", Root), Make("Simple_Tool_Panel", Root), Make("Simple_Scale_Panel", Root, false), Make("Simple_Touch", Root, false) };
+        simple.SetActive(true);
+        GameObject list2 = Make("RefreshData", Root, false), list1 = Make("RefreshData", Root, false); // 002's and 001's pull-to-refresh lists
+        AddOf<FirstStart>(list2, "RefreshData", new[] { Make("Objects", list2, false), Make("RefreshDown", list2, false), Make("RefreshUp", list2, false) });
+        AddOf<Lanralor>(list1, "RefreshData", new[] { Make("Objects", list1, false), Make("RefreshDown", list1, false), Make("RefreshUp", list1, false) });
+        list2.SetActive(true);
+        list1.SetActive(true);
+        GameObject holder = Make("FirstStart", Root, false);
+        FirstStart first = holder.AddComponent<FirstStart>();
+        first.GO = new[] { Make("sjs_Welcome_Panel", Root, false), outLog, main, Make("sjs_AutoLog_Panel", Root, false), socket, Make("sjs_PrintChoose_Panel", Root, false) };
+        holder.SetActive(true);
+        return first;
     }
 }

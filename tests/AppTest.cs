@@ -29,19 +29,13 @@ public abstract class AppTest : IDisposable
 /// stand-in through the standard proxy setting and the connection server through InitApp.host / port_old.
 public static class Servers
 {
-    static readonly object gate = new object();
-    static bool started;
     public static int WebPort, ConnectPort;
 
+    /// Starts them afresh (seed data, printer table) on free ports for the calling test.
     public static void Start()
     {
-        lock (gate)
-        {
-            if (started) return;
-            (WebPort, ConnectPort) = StubServer.StubHost.Start();
-            System.Net.Http.HttpClient.DefaultProxy = new System.Net.WebProxy("http://127.0.0.1:" + WebPort);
-            started = true;
-        }
+        (WebPort, ConnectPort) = StubServer.StubHost.Start();
+        System.Net.Http.HttpClient.DefaultProxy = new System.Net.WebProxy("http://127.0.0.1:" + WebPort);
         InitApp.host = "127.0.0.1";
         InitApp.port_old = ConnectPort;
     }

@@ -26,7 +26,9 @@ public class GetPersonInformation : MonoBehaviour {
 				}else if(InitApp.User_sex.Equals("1")){
 					GO[3].GetComponent<UILocalize>().key = "Female";
 				}
-				// Enabling UILocalize applies the new key; OnDisable turns it off again.
+				// Enabling UILocalize applies the new key (turned off first, as it is already on while
+				// the panel stays open); OnDisable turns it off again.
+				GO[3].GetComponent<UILocalize>().enabled = false;
 				GO[3].GetComponent<UILocalize>().enabled = true;
 				InitApp.changeSex = false;
 			}
@@ -157,7 +159,6 @@ public class GetPersonInformation : MonoBehaviour {
 		yield return www;
 		if(www.error != null){
 			Debug.Log(www.error);
-			// The detailed view reports errors through Common, while the summary uses InitApp.
 			InitApp.Errorbool = true;
 			InitApp.TipLabel = Localization.Get("Request_an_error_return");
 		}else{

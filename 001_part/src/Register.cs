@@ -137,7 +137,7 @@ public class Register : MonoBehaviour {
 
     public string GetTime()
     {
-        long SunTime = DateTime.Now.Ticks - DateTime.Parse("1970-01-01 00:00:00").Ticks / 10000000;
+        long SunTime = (DateTime.Now.Ticks - DateTime.Parse("1970-01-01 00:00:00").Ticks) / 10000000;
         return SunTime + string.Empty;
     }
     public string Md5Sum(string input)

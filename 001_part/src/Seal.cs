@@ -45,7 +45,7 @@ public class Seal : MonoBehaviour {
 		//删除所有的条目 重新加载
 		if(PlayerPrefs.GetString("SealRefreshTime") !=  lastTime){
 			Debug.Log ("========加载数据======");
-			PlayerPrefs.SetString ("FontRefreshTime", lastTime);
+			PlayerPrefs.SetString ("SealRefreshTime", lastTime);
 			// Destroy is deferred, so indexing up to childCount still reaches every old item.
 			for (int i = 0; i < grid.transform.childCount; i++) {
 				Destroy (grid.transform.GetChild (i).gameObject);

@@ -59,9 +59,9 @@ public class SelectFont : MonoBehaviour {
         string lastTime = getJson.FontItemData["last_time"].ToString();
         // The list is rebuilt only when the server's last_time differs from the stored one. The
         // new time is saved before the rebuild starts.
-        if (PlayerPrefs.GetString("SealRefreshTime") != lastTime)
+        if (PlayerPrefs.GetString("FontRefreshTime") != lastTime)
         {
-            PlayerPrefs.SetString("SealRefreshTime", lastTime);
+            PlayerPrefs.SetString("FontRefreshTime", lastTime);
             for (int i = 0; i < Grid.transform.childCount; i++)
             {
                 // Destroy is deferred to the end of the frame, so the children stay in place and

@@ -50,6 +50,7 @@ public class T3D : MonoBehaviour {
         if (te2D != null)
         {
             SetDeful_Value(2, 0.2, true, 1);
+            ListOfCurveArray = new System.Collections.ArrayList();
             Potrace.potrace_trace2(Matrix, ListOfCurveArray);
             string str = Potrace.Export2SVG(ListOfCurveArray, te2D.width, te2D.height);
             byte[] bytes = Encoding.ASCII.GetBytes(str);
@@ -72,9 +73,9 @@ public class T3D : MonoBehaviour {
 		
 		string ImgPath="file://"+ imgName;
 		WWW www=new WWW(ImgPath);
-		while(www.isDone)
+		while(!www.isDone)
 		{
-			print("Error");
+			yield return null;
 		}
 		yield return www;
 		te2D=www.texture;

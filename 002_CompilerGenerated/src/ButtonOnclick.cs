@@ -1106,7 +1106,8 @@ public virtual void  OnClick (){
 		// MeshToSTL receives one object, so the vertices and triangles travel together as a
 		// two-element array, vertices first.
 		upLoad.Start(new UnityScript.Lang.Array(new object[]{InitApp.modelMesh.vertices,InitApp.modelMesh.triangles}));
-		
+		while(upLoad.IsAlive) yield return null;
+		AndroidBack.nextScene(InitApp.static_GameOb[9]);//转到打印界面
 	}
 	#endregion
 #region 合并支撑

@@ -11,7 +11,7 @@ public class GPS : MonoBehaviour
 	public virtual void Start()
 	{
 	}
-	public virtual void OnEnabel()
+	public virtual void OnEnable()
 	{
 		string switch_389 = this.name;
 		if (switch_389 == "Foreground")

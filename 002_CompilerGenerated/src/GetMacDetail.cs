@@ -69,8 +69,8 @@ public class GetMacDetail : MonoBehaviour
                 // labels GO[1] to GO[4].
                 Goods_ver = Convert.ToString(Backlogs["goods_version"]);
                 StartCoroutine(setImg(Convert.ToString(Backlogs["pic"])));
-                // has_Camera is true only when color_name is exactly the string "1".
-                if (Backlogs["color_name"].Equals("1"))
+                // has_Camera is true only when has_camera is exactly the string "1".
+                if (Backlogs["has_camera"].Equals("1"))
                     has_Camera = true;
                 else
                     has_Camera = false;

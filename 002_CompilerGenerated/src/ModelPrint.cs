@@ -39,12 +39,13 @@ public class ModelPrint : MonoBehaviour {
 	public virtual void Update (){
 		size = Model.GetComponent<MeshFilter>().mesh.bounds.size;
 		modelScale = Model.transform.localScale;
-		// Each axis is the mesh bounds times local scale, rescaled by the machine's actual size
-		// over 200. With bounds 1.0, scale 50 and an actual length of "300", X reads 1.0 * 50 *
-		// 1.5 = 75.0. It recomputes every frame, so a changed scale or machine size shows at once.
-		x = size.x * modelScale.x * (float.Parse(InitApp.Machines_Actual_L) / 200f);
-		y = size.y * modelScale.y * (float.Parse(InitApp.Machines_Actual_W) / 200f);
-		z = size.z * modelScale.z * (float.Parse(InitApp.Machines_Actual_H) / 200f);
+		// Each axis is the mesh bounds times local scale in millimetres: LoadSTL fits the largest
+		// build dimension to 200 units on every axis. It recomputes every frame, so a changed
+		// scale or machine size shows at once.
+		float mm = Mathf.Max(float.Parse(InitApp.Machines_Actual_L), Mathf.Max(float.Parse(InitApp.Machines_Actual_W), float.Parse(InitApp.Machines_Actual_H))) / 200f;
+		x = size.x * modelScale.x * mm;
+		y = size.y * modelScale.y * mm;
+		z = size.z * modelScale.z * mm;
 		LanralorPublic.modeSizeNow = new Vector3(x,y,z);
 		modelSizeLabel.GetComponent<UILabel>().text = "X: " + x.ToString("f1") + "  Y: " + y.ToString("f1") + "  " + "Z: " + z.ToString("f1");
 	}

@@ -82,15 +82,16 @@ public class PublicMethods : MonoBehaviour
 		// An empty stored "Default_Basi" means no saved defaults, so the factory set is used.
 		if (PlayerPrefs.GetString("Default_Basi").Equals(string.Empty))
 		{
-			// This shares the same dictionary object, so editing Default_Basi_Dic also changes
-			// Reduction_Basi_Dic.
-			PublicMethods.Default_Basi_Dic = PublicMethods.Reduction_Basi_Dic;
+			// A copy, so that editing Default_Basi_Dic leaves the factory set to restore from.
+			PublicMethods.Default_Basi_Dic = new Dictionary<string, object>(PublicMethods.Reduction_Basi_Dic);
 		}
 		else
 		{
 			// A malformed stored string leaves Default_Basi_Dic null, since the cast gives null.
 			PublicMethods.Default_Basi_Dic = (Json.Deserialize(PlayerPrefs.GetString("Default_Basi")) as Dictionary<string, object>);
 		}
+		// The print settings of a model that no web parameters merge into (my models, generated ones).
+		PublicMethods.WebPrintDataAndBasi = PublicMethods.Default_Basi_Dic;
 	}
 
 	public void Start()

@@ -101,9 +101,6 @@ public class QRCam : MonoBehaviour
 
     void LateUpdate()
     {
-        // Runs after Update, so a result that arrives between Update and LateUpdate of the same
-        // frame is dropped.
-        output = null;
     }
 
     void OnDisable()
@@ -111,7 +108,7 @@ public class QRCam : MonoBehaviour
         if (camTexture != null)
         {
             if (qrThread != null)
-                qrThread.Abort();
+                qrThread = null; // DecodeQR ends once it is no longer the scan thread (.NET has no Thread.Abort)
             camTexture.Stop();
 
             StopCoroutine(Launch());
@@ -121,7 +118,7 @@ public class QRCam : MonoBehaviour
     void OnDestroy()
     {
         if (qrThread != null)
-            qrThread.Abort();
+            qrThread = null;
         if (camTexture != null)
             camTexture.Stop();
         StopCoroutine(Launch());
@@ -150,7 +147,7 @@ public class QRCam : MonoBehaviour
 
                 camReady = true;
 
-                qrThread = new Thread(DecodeQR);
+                qrThread = new Thread(DecodeQR) { IsBackground = true };
                 qrThread.Start();
 
                 break;
@@ -184,12 +181,12 @@ public class QRCam : MonoBehaviour
     }
 
     /// <summary>
-    /// Loops until one decode succeeds, then returns; every failed attempt is swallowed and retried
-    /// on the next frame.
+    /// Loops until one decode succeeds or the scan is stopped; every failed attempt is swallowed and
+    /// retried on the next frame.
     /// </summary>
     public void DecodeQR()
     {
-        while (true)
+        while (qrThread == Thread.CurrentThread)
         {
             if (c == null)
                 continue;

@@ -350,7 +350,7 @@ public class RefreshData : MonoBehaviour
 		} else if (modelFlag == 5) {//推荐列表
 			mainPage.GetComponent<GoodRecom>().refresh(10, pageSize, 2);
 		} else if (modelFlag == 6) {//我的专辑列表
-			mainPage.GetComponent<ModelSearchPanel>().refresh(15, pageSize, 2);
+			mainPage.GetComponent<ModelSearchPanel>().refresh(10, pageSize, 2);
 		} else if (modelFlag == 7) {//模型列表
 			mainPage.GetComponent<ModeList>().refresh(15, pageSize, 2);
 		} else if (modelFlag == 8) {//我的浏览记录

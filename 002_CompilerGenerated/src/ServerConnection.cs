@@ -132,6 +132,9 @@ public class ServerConnection : MonoBehaviour
 
 				try {
 						int REnd = clientSocket.EndReceive (AR);       //接收数据
+						// 0 bytes: the server closed the link; re-arming would complete at once, over and over.
+						// The next failed heartbeat marks the socket not connected and CheckConnect reconnects.
+						if (REnd == 0) return;
 						if (REnd > 0) {
 
 								// Any received data counts as liveness for the 30-second check.

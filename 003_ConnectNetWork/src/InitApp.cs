@@ -134,7 +134,7 @@ public class InitApp : MonoBehaviour
     public static string Print_Msg = string.Empty; //判断模型打印是否成功
     public static string Reduc_str = string.Empty;
     public static string Reduc_switch = string.Empty;
-    public static string SetupMode;
+    public static string SetupMode = string.Empty;
     public static string NoprintOrPrint = "1";
     public static string fileSizesta = string.Empty; //文件大小
     public static string FileSize = string.Empty; //变成M的文件大小

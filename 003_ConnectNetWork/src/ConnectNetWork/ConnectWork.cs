@@ -39,7 +39,7 @@ namespace ConnectNetWork
             {
                 Hashtable headers = form.headers;
                 byte[] formData = form.data;
-                headers["Cookie"] = "PHPSESSID=" + SimplePublic.User_PHPSESSID + ";";
+                headers["Cookie"] = "PHPSESSID=" + LanralorPublic.userSession + ";";
                 www = new WWW(Url, formData, headers);
             }
             else

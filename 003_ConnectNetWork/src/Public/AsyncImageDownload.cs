@@ -42,7 +42,8 @@ public class AsyncImageDownload : MonoBehaviour
 
     public static string CacheFile(string url)
     {
-        return path + url.GetHashCode().ToString("x8");
+        // MD5 of the URL: string.GetHashCode differs from run to run on .NET, so the cache would never be found again.
+        return path + System.Convert.ToHexString(System.Security.Cryptography.MD5.HashData(System.Text.Encoding.UTF8.GetBytes(url)));
     }
 
     protected IEnumerator LoadImage(string url, UITexture texture, bool pixelPerfect)

@@ -40,7 +40,9 @@ namespace UnityEngine
         public float progress => done ? 1f : expected > 0 ? Math.Min(0.99f, (float)Interlocked.Read(ref received) / expected) : 0f;
         public float uploadProgress { get; private set; }
         public Dictionary<string, string> responseHeaders { get; private set; } = new Dictionary<string, string>();
-        public override bool keepWaiting => !done;
+        // As in Unity (downloads are polled once a frame), a yielded WWW resumes in a later frame than the one that made it.
+        readonly int madeInFrame = Time.frameCount;
+        public override bool keepWaiting => !done || Time.frameCount == madeInFrame;
 
         public WWW(string url) : this(url, null, (Hashtable)null) { }
         public WWW(string url, WWWForm form) : this(url, form.data, form.headers) { }

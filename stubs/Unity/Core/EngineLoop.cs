@@ -18,6 +18,7 @@ namespace UnityEngine
             {
                 Time.fixedNow += Time.fixedDeltaTime;
                 MonoBehaviour.CallAll("FixedUpdate");
+                Physics.Simulate(Time.fixedDeltaTime);
                 Coroutine.Resume(2);
             }
             MonoBehaviour.CallAll("Update");
