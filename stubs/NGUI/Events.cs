@@ -38,13 +38,12 @@ public class UIEventListener : MonoBehaviour
 	public delegate void BoolDelegate(GameObject go, bool state);
 	public delegate void VectorDelegate(GameObject go, Vector2 delta);
 	public VoidDelegate onClick, onSubmit;
-	public BoolDelegate onPress, onSelect;
+	public BoolDelegate onPress;
 	public VectorDelegate onDrag;
 
 	public void OnClick() { if (onClick != null) onClick(gameObject); }
 	public void OnSubmit() { if (onSubmit != null) onSubmit(gameObject); }
 	public void OnPress(bool isPressed) { if (onPress != null) onPress(gameObject, isPressed); }
-	public void OnSelect(bool selected) { if (onSelect != null) onSelect(gameObject, selected); }
 	public void OnDrag(Vector2 delta) { if (onDrag != null) onDrag(gameObject, delta); }
 
 	public static UIEventListener Get(GameObject go)

@@ -13,8 +13,6 @@ public abstract class UITweener : MonoBehaviour
 	int mDir = 1;
 
 	public void Play(bool forward) { mDir = forward ? 1 : -1; enabled = true; }
-	public void PlayForward() { Play(true); }
-	public void PlayReverse() { Play(false); }
 	public void ResetToBeginning() { mFactor = mDir > 0 ? 0f : 1f; OnUpdate(mFactor); }
 
 	public void Update()

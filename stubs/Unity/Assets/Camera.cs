@@ -6,12 +6,9 @@ using System.Linq;
 
 namespace UnityEngine
 {
-    public enum CameraClearFlags { Skybox = 1, SolidColor = 2, Color = 2, Depth = 3, Nothing = 4 }
-
     public class Camera : Behaviour
     {
         static List<Camera> Live() => Object.FindObjectsOfType<Camera>().Where(c => c.enabled).ToList();
-        public static Camera[] allCameras => Live().ToArray();
         // The first enabled camera tagged MainCamera, else the first enabled camera.
         public static Camera main { get { var l = Live(); return l.Find(c => c.gameObject.tag == "MainCamera") ?? (l.Count > 0 ? l[0] : null); } }
 
@@ -20,11 +17,7 @@ namespace UnityEngine
         public bool orthographic { get; set; }
         public float orthographicSize { get; set; } = 5f;
         public float nearClipPlane { get; set; } = 0.3f;
-        public float farClipPlane { get; set; } = 1000f;
         public float depth { get; set; }
-        public int cullingMask { get; set; } = -1;
-        public CameraClearFlags clearFlags { get; set; } = CameraClearFlags.Skybox;
-        public Color backgroundColor { get; set; } = new Color(0.19f, 0.3f, 0.47f, 0f);
         public RenderTexture targetTexture { get; set; }
         public Rect rect { get; set; } = new Rect(0, 0, 1, 1);
         public Rect pixelRect

@@ -12,7 +12,7 @@ namespace UnityEngine
     {
         Vector3[] verts = new Vector3[0], norms = new Vector3[0];
         Vector4[] tans = new Vector4[0];
-        Vector2[] uv0 = new Vector2[0], uv1 = new Vector2[0];
+        Vector2[] uv0 = new Vector2[0];
         Color[] cols = new Color[0];
         List<(int[] idx, MeshTopology topo)> subs = new List<(int[], MeshTopology)> { (new int[0], MeshTopology.Triangles) };
         public Mesh() { name = ""; }
@@ -22,7 +22,6 @@ namespace UnityEngine
         public Vector3[] normals { get => Copy(norms); set => norms = Copy(value); }
         public Vector4[] tangents { get => Copy(tans); set => tans = Copy(value); }
         public Vector2[] uv { get => Copy(uv0); set => uv0 = Copy(value); }
-        public Vector2[] uv2 { get => Copy(uv1); set => uv1 = Copy(value); }
         public Color[] colors { get => Copy(cols); set => cols = Copy(value); }
         public int vertexCount => verts.Length;
         public Bounds bounds { get; set; }
@@ -69,18 +68,17 @@ namespace UnityEngine
             norms = n;
         }
         public void Optimize() { }
-        public void MarkDynamic() { }
         public void Clear() => Clear(true);
         public void Clear(bool keepVertexLayout)
         {
-            verts = new Vector3[0]; norms = new Vector3[0]; tans = new Vector4[0]; uv0 = new Vector2[0]; uv1 = new Vector2[0]; cols = new Color[0];
+            verts = new Vector3[0]; norms = new Vector3[0]; tans = new Vector4[0]; uv0 = new Vector2[0]; cols = new Color[0];
             subs = new List<(int[], MeshTopology)> { (new int[0], MeshTopology.Triangles) }; bounds = new Bounds();
         }
         internal MeshFilter owner;   // the MeshFilter whose .mesh copy this is
         protected override Object InstantiateCopy() => Duplicate();
         internal Mesh Duplicate()
         {
-            return new Mesh { verts = verts, norms = norms, tans = tans, uv0 = uv0, uv1 = uv1, cols = cols, bounds = bounds,
+            return new Mesh { verts = verts, norms = norms, tans = tans, uv0 = uv0, cols = cols, bounds = bounds,
                 subs = new List<(int[], MeshTopology)>(subs), name = name + " Instance" };
         }
         public void CombineMeshes(CombineInstance[] combine) => CombineMeshes(combine, true, true);
@@ -89,8 +87,8 @@ namespace UnityEngine
         {
             var parts = combine.Where(c => c.mesh != null).ToArray();
             bool hasN = parts.Any(c => c.mesh.norms.Length > 0), hasT = parts.Any(c => c.mesh.tans.Length > 0), hasUV = parts.Any(c => c.mesh.uv0.Length > 0),
-                hasUV2 = parts.Any(c => c.mesh.uv1.Length > 0), hasC = parts.Any(c => c.mesh.cols.Length > 0);
-            var v = new List<Vector3>(); var n = new List<Vector3>(); var t = new List<Vector4>(); var u = new List<Vector2>(); var u2 = new List<Vector2>(); var col = new List<Color>();
+                hasC = parts.Any(c => c.mesh.cols.Length > 0);
+            var v = new List<Vector3>(); var n = new List<Vector3>(); var t = new List<Vector4>(); var u = new List<Vector2>(); var col = new List<Color>();
             var newSubs = new List<(int[], MeshTopology)>(); var merged = new List<int>();
             foreach (var c in parts)
             {
@@ -99,7 +97,6 @@ namespace UnityEngine
                 if (hasN) n.AddRange(m.norms.Length == cnt ? m.norms.Select(x => nm.MultiplyVector(x).normalized) : new Vector3[cnt]);
                 if (hasT) t.AddRange(m.tans.Length == cnt ? m.tans.Select(x => { Vector3 d = mat.MultiplyVector(x).normalized; return new Vector4(d.x, d.y, d.z, x.w); }) : new Vector4[cnt]);
                 if (hasUV) u.AddRange(m.uv0.Length == cnt ? m.uv0 : new Vector2[cnt]);
-                if (hasUV2) u2.AddRange(m.uv1.Length == cnt ? m.uv1 : new Vector2[cnt]);
                 if (hasC) col.AddRange(m.cols.Length == cnt ? m.cols : Enumerable.Repeat(Color.white, cnt));
                 var src = m.subs[Math.Min(Math.Max(c.subMeshIndex, 0), m.subs.Count - 1)];
                 int[] idx = src.idx.Select(i => i + b).ToArray();
@@ -107,7 +104,7 @@ namespace UnityEngine
                     for (int i = 0; i + 2 < idx.Length; i += 3) (idx[i + 1], idx[i + 2]) = (idx[i + 2], idx[i + 1]);
                 if (mergeSubMeshes) merged.AddRange(idx); else newSubs.Add((idx, src.topo));
             }
-            verts = v.ToArray(); norms = n.ToArray(); tans = t.ToArray(); uv0 = u.ToArray(); uv1 = u2.ToArray(); cols = col.ToArray();
+            verts = v.ToArray(); norms = n.ToArray(); tans = t.ToArray(); uv0 = u.ToArray(); cols = col.ToArray();
             subs = mergeSubMeshes || newSubs.Count == 0 ? new List<(int[], MeshTopology)> { (merged.ToArray(), MeshTopology.Triangles) } : newSubs;
             RecalculateBounds();
         }
@@ -185,8 +182,6 @@ namespace UnityEngine
         T Get<T>(string n, T d) => props.TryGetValue(n, out var v) && v is T t ? t : d;
         public Color color { get => GetColor("_Color"); set => SetColor("_Color", value); }
         public Texture mainTexture { get => GetTexture("_MainTex"); set => SetTexture("_MainTex", value); }
-        public Vector2 mainTextureScale { get => Get("_MainTex_ST_S", Vector2.one); set => props["_MainTex_ST_S"] = value; }
-        public Vector2 mainTextureOffset { get => Get("_MainTex_ST_O", Vector2.zero); set => props["_MainTex_ST_O"] = value; }
         public void SetColor(string n, Color c) => props[n] = c;
         public Color GetColor(string n) => Get(n, Color.black);
         public void SetTexture(string n, Texture t) => props[n] = t;

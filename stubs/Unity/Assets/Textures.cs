@@ -6,7 +6,6 @@ using System.IO;
 namespace UnityEngine
 {
     public enum TextureFormat { Alpha8 = 1, ARGB4444 = 2, RGB24 = 3, RGBA32 = 4, ARGB32 = 5, RGB565 = 7, BGRA32 = 14 }
-    public enum FilterMode { Point, Bilinear, Trilinear }
     public enum TextureWrapMode { Repeat, Clamp }
 
     public class Texture : Object
@@ -15,8 +14,6 @@ namespace UnityEngine
         public virtual int width { get => w; set => w = value; }
         public virtual int height { get => h; set => h = value; }
         public TextureWrapMode wrapMode { get; set; }
-        public FilterMode filterMode { get; set; } = FilterMode.Bilinear;
-        public int anisoLevel { get; set; } = 1;
     }
 
     // Pixels are stored bottom-up like Unity: row 0 is the bottom row of the image.
@@ -37,11 +34,6 @@ namespace UnityEngine
 
         public Color GetPixel(int x, int y) => w * h == 0 ? Color.clear : (Color)px[Wrap(y, h) * w + Wrap(x, w)];
         public void SetPixel(int x, int y, Color color) { if (x >= 0 && y >= 0 && x < w && y < h) px[y * w + x] = Store(color); }
-        public Color GetPixelBilinear(float u, float v)
-        {
-            float fx = u * w - 0.5f, fy = v * h - 0.5f; int x = Mathf.FloorToInt(fx), y = Mathf.FloorToInt(fy); float tx = fx - x, ty = fy - y;
-            return Color.Lerp(Color.Lerp(GetPixel(x, y), GetPixel(x + 1, y), tx), Color.Lerp(GetPixel(x, y + 1), GetPixel(x + 1, y + 1), tx), ty);
-        }
         public Color[] GetPixels() => GetPixels(0, 0, w, h);
         public Color[] GetPixels(int x, int y, int blockWidth, int blockHeight)
         {
@@ -122,7 +114,6 @@ namespace UnityEngine
         public int depth { get; set; }
         public RenderTexture(int width, int height, int depth) { w = width; h = height; this.depth = depth; }
         public bool Create() => true;
-        public void Release() { }
     }
 
     public struct WebCamDevice
@@ -147,8 +138,6 @@ namespace UnityEngine
         public int requestedWidth { get; set; }
         public int requestedHeight { get; set; }
         public bool isPlaying { get; private set; }
-        public int videoRotationAngle => 0;
-        public bool videoVerticallyMirrored => false;
         public WebCamTexture() : this("", 0, 0) { }
         public WebCamTexture(int requestedWidth, int requestedHeight) : this("", requestedWidth, requestedHeight) { }
         public WebCamTexture(string deviceName) : this(deviceName, 0, 0) { }

@@ -116,12 +116,10 @@ namespace UnityEngine
                 return t;
             }
         }
-        public void LoadImageIntoTexture(Texture2D tex) => tex.LoadImage(bytes);
         public AssetBundle assetBundle => done && error == null ? bundle ??= new AssetBundle(body) : null;
         public void Dispose() => cancel.Cancel();
 
         public static string EscapeURL(string s) => WebUtility.UrlEncode(s);
-        public static string UnEscapeURL(string s) => WebUtility.UrlDecode(s);
     }
 
     public class WWWForm

@@ -61,7 +61,6 @@ namespace UnityEngine
     {
         bool on = true;
         public bool enabled { get => on; set { if (on == value) return; on = value; (this as MonoBehaviour)?.EnabledChanged(); } }
-        public bool isActiveAndEnabled => on && go != null && go.activeInHierarchy;
     }
 
     public partial class MonoBehaviour : Behaviour

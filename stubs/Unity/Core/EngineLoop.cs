@@ -58,7 +58,6 @@ namespace UnityEngine
 
     public static class Time
     {
-        static readonly Stopwatch clock = Stopwatch.StartNew();
         internal static double now, fixedNow;
         public static float time => (float)now;
         public static float deltaTime { get; private set; } = 1f / 30;
@@ -68,7 +67,6 @@ namespace UnityEngine
         public static int frameCount { get; private set; }
         /// <summary>Frames per simulated second (each frame advances time by 1 / captureFramerate); 30 by default.</summary>
         public static int captureFramerate { get; set; } = 30;
-        public static float realtimeSinceStartup => (float)clock.Elapsed.TotalSeconds;
         internal static void Advance()
         {
             double dt = 1.0 / (captureFramerate > 0 ? captureFramerate : 30);

@@ -23,7 +23,6 @@ namespace UnityEngine
         public Object() { }
         public virtual string name { get => objName; set => objName = value; }
         public HideFlags hideFlags { get; set; }
-        public int GetInstanceID() => id;
         public override string ToString() => name + " (" + GetType().FullName + ")";
         public override bool Equals(object o) => o is Object u ? this == u : o == null && destroyed;
         public override int GetHashCode() => id;
@@ -43,7 +42,6 @@ namespace UnityEngine
             if (t > 0) timedDestroy.Add((obj, Time.now + t));
             else if (!pendingDestroy.Contains(obj)) pendingDestroy.Add(obj);
         }
-        public static void DestroyImmediate(Object obj) { if (obj) obj.DestroyNow(); }
         internal virtual void DestroyNow() => destroyed = true;
         internal static void ProcessDestroys()
         {

@@ -23,8 +23,6 @@ namespace UnityEngine
             return path;
         }
         public static RuntimePlatform platform { get; set; } = RuntimePlatform.Android;
-        public static bool isMobilePlatform => platform == RuntimePlatform.Android || platform == RuntimePlatform.IPhonePlayer;
-        public static NetworkReachability internetReachability { get; set; } = NetworkReachability.ReachableViaLocalAreaNetwork;
         /// <summary>Settable; defaults to the language of the current UI culture.</summary>
         public static SystemLanguage systemLanguage { get; set; } = LanguageOf(CultureInfo.CurrentUICulture);
         static SystemLanguage LanguageOf(CultureInfo c)
@@ -83,8 +81,6 @@ namespace UnityEngine
         public static void SetFloat(string key, float value) => Set(key, value);
         public static float GetFloat(string key, float defaultValue = 0f) => Get(key, defaultValue);
         public static bool HasKey(string key) { lock (gate) return Prefs.ContainsKey(key); }
-        public static void DeleteKey(string key) { lock (gate) { Prefs.Remove(key); Save(); } }
-        public static void DeleteAll() { lock (gate) { Prefs.Clear(); Save(); } }
     }
 
     public static class Debug
@@ -113,7 +109,7 @@ namespace UnityEngine
     {
         static Touch[] current = new Touch[0];
         static bool fresh;
-        static readonly HashSet<KeyCode> held = new(), down = new(), up = new(), pressed = new(), releasing = new();
+        static readonly HashSet<KeyCode> up = new(), pressed = new(), releasing = new();
 
         public static int touchCount => current.Length;
         public static Touch[] touches => (Touch[])current.Clone();
@@ -121,8 +117,6 @@ namespace UnityEngine
         public static Vector3 mousePosition { get; private set; }
         public static Vector3 acceleration { get; private set; }
         public static LocationService location { get; } = new LocationService();
-        public static bool GetKey(KeyCode key) => held.Contains(key);
-        public static bool GetKeyDown(KeyCode key) => down.Contains(key);
         public static bool GetKeyUp(KeyCode key) => up.Contains(key);
 
         /// <summary>Touches seen from the next frame; one frame later Began / Moved turn Stationary and Ended / Canceled
@@ -139,10 +133,9 @@ namespace UnityEngine
         internal static void BeginFrame()
         {
             up.Clear();
-            foreach (var k in releasing) { held.Remove(k); up.Add(k); }
+            foreach (var k in releasing) up.Add(k);
             releasing.Clear();
-            down.Clear();
-            foreach (var k in pressed) { held.Add(k); down.Add(k); releasing.Add(k); }
+            foreach (var k in pressed) releasing.Add(k);
             pressed.Clear();
             if (!fresh)
                 current = current.Where(t => t.phase != TouchPhase.Ended && t.phase != TouchPhase.Canceled)
@@ -155,7 +148,7 @@ namespace UnityEngine
         {
             current = new Touch[0];
             fresh = false;
-            foreach (var s in new[] { held, down, up, pressed, releasing }) s.Clear();
+            foreach (var s in new[] { up, pressed, releasing }) s.Clear();
             mousePosition = acceleration = default;
             location.Set(null);
         }
@@ -163,10 +156,8 @@ namespace UnityEngine
 
     public struct Touch
     {
-        public int fingerId { get; set; }
         public Vector2 position { get; set; }
         public Vector2 deltaPosition { get; set; }
-        public int tapCount { get; set; }
         public TouchPhase phase { get; set; }
     }
     public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
@@ -197,9 +188,8 @@ namespace UnityEngine
 
     public static class Screen
     {
-        public static int width { get; private set; } = 720;
-        public static int height { get; private set; } = 1280;
-        public static void SetResolution(int width, int height, bool fullscreen) { Screen.width = width; Screen.height = height; }
+        public static int width { get; } = 720;
+        public static int height { get; } = 1280;
     }
 
     public static class SystemInfo
@@ -225,7 +215,6 @@ namespace UnityEngine
         UpArrow = 273, DownArrow, RightArrow, LeftArrow, Insert, Home, End, PageUp, PageDown, Menu = 319, Mouse0 = 323, Mouse1, Mouse2,
     }
     public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13 }
-    public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
     public enum SystemLanguage
     {
         Afrikaans, Arabic, Basque, Belarusian, Bulgarian, Catalan, Chinese, Czech, Danish, Dutch, English, Estonian, Faroese, Finnish,
