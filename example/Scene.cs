@@ -37,9 +37,12 @@ public static class Scene
         for (int i = 0; i < gameOb.Length; i++) gameOb[i] = Make("GameOb_" + i, Root, false);
         gameOb[0].name = "sjs_Tip_Wait_Panel";
         gameOb[1].name = "sjs_Tip_timer_Panel";
+        gameOb[12].name = "garvevik_Tip_LoadData_Panel";
+        gameOb[13].name = "garvevik_Tip_timer_Panel";
         gameOb[15].name = "sjs_Tip_Apppop_Panel";
         gameOb[31].name = "sjs_Sure_Code_Panel";
         gameOb[32].name = "sjs_Tip_Esc_Code_Panel";
+        gameOb[38].name = "sjs_Tip_PrintLoad_Panel";
         Add<UILabel>(gameOb[14]).text = version;
         gameOb[14].SetActive(true);
         gameOb[18].name = "ButtonBack";

@@ -409,21 +409,18 @@ public class AccountTests : AppTest
         list.GO = grid;
         list.Prefab = row;
         GameObject choose = Go(log, "Select_Country_Button", picker);
+        retrunData shown = Scene.Add<retrunData>(log);
+        shown.Country = Scene.Part<UILabel>(log, "Country_Label");
+        shown.Code = Scene.Part<UILabel>(log, "Code_Label");
         AndroidBack.nextScene(log);
         Click(choose);
         Assert.True(Until(() => grid.transform.childCount == 6));
         SetCountry hk = grid.transform.GetChild(1).GetComponent<SetCountry>();
         Assert.Equal(("Hong Kong", "+852"), (hk.Country.text, hk.Code.text));
         hk.SendMessage("OnClick");
-        Assert.Equal(("Hong Kong", "+852", "2", log.name), (InitApp.Country, InitApp.Code, InitApp.Country_Id, Top));
+        Assert.Equal(("Hong Kong", "+852", "2", log.name), (shown.Country.text, shown.Code.text, InitApp.Country_Id, Top)); // shown on going back
         EngineLoop.Frame();
         Assert.Equal(0, grid.transform.childCount); // closing the list drops its rows
-        GameObject re = Panel("sjs_Re_phone_one_Panel");
-        retrunData shown = Scene.Add<retrunData>(re);
-        shown.Country = Scene.Part<UILabel>(re, "Country_Label");
-        shown.Code = Scene.Part<UILabel>(re, "Code_Label");
-        AndroidBack.nextScene(re);
-        Assert.Equal(("Hong Kong", "+852"), (shown.Country.text, shown.Code.text));
         Assert.True(LogIn("91234567", "dave1234"));
     }
 

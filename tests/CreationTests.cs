@@ -127,7 +127,7 @@ public class CreationTests : AppTest
         W(mm); W(cr); W(cf); W(ca); Add<UILabel>(W(mr).label); Add<UILabel>(W(ms).ModelScaleLabel);
 
         var j = Add<Jump>("Jump", null, false);
-        j.editPanel = s.edit; j.printPanel = PrintScreen;
+        j.editPanel = s.edit; j.printPanel = PrintScreen; j.dateLoad = InitApp.static_GameOb[12];
         var sp = Add<SimplePublic>("SimplePublic", null, false);
         sp.GO = new[] { Go("Tip"), Go("Tip2"), W(j).gameObject, s.cam };
         sp.gameObject.SetActive(true);
@@ -188,6 +188,12 @@ public class CreationTests : AppTest
         Tap(s, b.transform.position, 20);
         Equal(x - 4.8f, b.transform.localPosition.x, 3);
         Click(s.move.accurateCompleteButton);
+        Click(s.mode[2]); // rotate 75° about X, then Z: its vertex 0 lowest, 8.65 below; cancelled
+        Frame();
+        for (int i = 0; i < 3; i++) Click(s.rotate.reduceArrow);
+        Click(s.rotate.shaft[0]); Click(s.rotate.shaft[2]);
+        Equal(8.651f, b.transform.localPosition.z, 3);
+        Click(s.rotate.cancelBtn);
         Click(s.mode[2]); // rotate 90° about X: put back on the bed
         Frame();
         Click(s.rotate.shaft[0]);
@@ -419,6 +425,11 @@ public class CreationTests : AppTest
         Equal(5, LanralorPublic.printFlag);
         False(s.ap.gameObject.activeSelf || s.sealPanel.activeSelf);
         Equal(12 + 12, Facets(LanralorPublic.stlData));
+        AndroidBack.BackScene(); AndroidBack.BackScene(); // back to the list: a second seal, not empty
+        Click(square40);
+        Click(s.ap.NextBtn);
+        Until(() => Top == PrintScreen);
+        Equal(12 + 12, Facets(LanralorPublic.stlData));
     }
 
     // ---------- F4 photo relief, F5 drawing ----------
@@ -480,11 +491,11 @@ public class CreationTests : AppTest
         bar.value = 0.1f; // below the ink's grey: nothing left
         Equal(Color.white, ink());
         bar.value = 0.5f;
+        t3d.SaveSvg(); // the outlines as SVG, one path per shape
+        Equal(2, File.ReadAllText(Application.dataPath + "/aaa.svg").Split("<path").Length - 1);
         Click(make.gameObject);
         Same(PrintScreen, Top);
         Equal(24, Facets(LanralorPublic.stlData)); // two boxes
-        t3d.SaveSvg(); // the outlines as SVG, one path per shape
-        Equal(2, File.ReadAllText(Application.dataPath + "/aaa.svg").Split("<path").Length - 1);
     }
 
     static string Login(string user, string password)
@@ -601,6 +612,14 @@ public class CreationTests : AppTest
         Until(() => stl.isDone);
         True(Facets(stl.bytes) > 12);
         Equal(84 + 50 * Facets(stl.bytes), stl.bytes.Length);
+        Equal(1f, BitConverter.ToSingle(stl.bytes, 84 + 20)); // raised: the blank capture at the base (sunk: 2.5)
+
+        Picture(Color.black, 300, 200); // from the start again, another photo: the decorate screen shows it
+        Pick<GoTO>("PrintPhoto_Button");
+        Until(() => photo.mainTexture.width == 300);
+        Click(Child(crop, 3));
+        Until(() => Top == dec && pp.ImageTexture.GetComponent<UITexture>().mainTexture.width == 300);
+        Equal("Frame", ((Transform)Single(pp.DecorationPanel.transform)).name); // the text is gone
     }
 
     // ---------- F6 pottery ----------
@@ -654,6 +673,7 @@ public class CreationTests : AppTest
         InitApp.Mac_Quan = "0";
         Click(adjustPrint);
         Same(InitApp.static_GameOb[19], Top);
+        AndroidBack.BackScene(); // back from the notice
         Click(print); // the ornament's mesh and the ring
         Until(() => Top == PrintScreen);
         int tris = pipe.GetComponent<MeshFilter>().mesh.triangles.Length / 3;
@@ -661,7 +681,8 @@ public class CreationTests : AppTest
         Equal(84 + 50 * (tris + 120), LanralorPublic.stlData.Length);
         Equal(1, LanralorPublic.printFlag);
 
-        Click(reset); // back to the bare pot
+        AndroidBack.BackScene(); // from the print screen: reset, back to the bare pot
+        Click(reset);
         Frame();
         False(pipe);
         True(pot.activeInHierarchy);

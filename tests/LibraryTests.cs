@@ -130,20 +130,18 @@ public class LibraryTests : AppTest
         GameObject first = At(rows, 0, 0);
         Assert.Equal("Gear ...", Text(first, 1));
         Wait(() => At(first, 0).GetComponent<UITexture>().mainTexture != null);
-        Click(first);
-        Assert.True(LanralorPublic.modelId == "124" && Open(5));
-        Click(At(ads, 1));
-        Assert.Equal("http://www.ads.example/page/2", PlayerPrefs.GetString("Jump_"));
-
         Drag(scroll, 80);
         Assert.Equal("Refreshing...", Text(pull, 2));
         Wait(() => first == null && N(rows) == 7 && N(tiles) == 4 && N(ads) == 3 && !lib.refreshFlag);
         Assert.Equal(5, scroll.transform.localPosition.y);
         first = At(rows, 0, 0);
-        panel.SetActive(false);
-        panel.SetActive(true); // within the hour: no reload
+        Click(first);
+        Assert.True(LanralorPublic.modelId == "124" && Open(5) && !panel.activeSelf);
+        AndroidBack.BackScene(); // within the hour: no reload
         EngineLoop.RunFrames(10);
         Assert.True(first != null && !Open(12));
+        Click(At(ads, 1));
+        Assert.Equal("http://www.ads.example/page/2", PlayerPrefs.GetString("Jump_"));
     }
 
     [Fact]
@@ -161,7 +159,7 @@ public class LibraryTests : AppTest
         InitApp.ModelClassifyAdUrl = "";
         Click(banner);
         Assert.False(Open(29));
-        (InitApp.ModelTypeName, InitApp.ModelTypeDesFlag) = ("Home", true);
+        InitApp.ModelTypeName = "Home";
         AndroidBack.nextScene(panel);
         Wait(() => N(sec) == 2 && banner.GetComponent<UITexture>().mainTexture != null);
         Assert.Equal(new[] { "Toys", "Home", "Art", "Tools", "Education" }, Names(left, 1));
@@ -173,6 +171,7 @@ public class LibraryTests : AppTest
         Assert.Equal(new[] { "Sculp...", "Jewel..." }, Names(At(sec, 0), 1));
         Click(At(sec, 0, 1));
         Assert.True(InitApp.ModelListId == "32" && Open(4));
+        AndroidBack.BackScene();
         Click(banner);
         Assert.True(PlayerPrefs.GetString("Jump_") == "http://www.ads.example/page/4" && Open(29));
     }
@@ -180,10 +179,11 @@ public class LibraryTests : AppTest
     [Fact]
     public void C3_CategoryModelsInGridAndListSortedAndPulled()
     {
-        GameObject panel = Go("garvevik_ModeList_Panel", null, false), s1 = Scroll(panel, -135), s2 = Scroll(panel, -135), g1 = Grid(s1), g2 = Grid(s2);
+        GameObject panel = Go("garvevik_ModeList_Panel", null, false), s1 = Scroll(panel, -135), s2 = Scroll(panel, -135), g1 = Grid(s1), g2 = Grid(s2), title = Label("title");
         s2.SetActive(false);
-        panel.AddComponent<ModeList>().GO = new[] { g1, Go("row"), Pre("T,L,L"), g2, Pre("T,L,(L),(L),(L),L"), Label("title"), null, s1, s2, Pull(), Pull() };
-        (InitApp.ModelListId, InitApp.ModelListDesFlag, InitApp.modelList_styleFlag) = ("10", true, false);
+        panel.AddComponent<ModeList>().GO = new[] { g1, Go("row"), Pre("T,L,L"), g2, Pre("T,L,(L),(L),(L),L"), title, null, s1, s2, Pull(), Pull() };
+        (InitApp.ModelListId, InitApp.ModelSecTypeName) = ("10", "Toys");
+        AndroidBack.nextScene(Go("classify"));
         AndroidBack.nextScene(panel);
         Wait(() => N(g1) == 2);
         Assert.Equal(new[] { "Drago...", "Robot...", "Rocke..." }, Names(At(g1, 0), 1));
@@ -196,6 +196,7 @@ public class LibraryTests : AppTest
         first = At(g1, 0, 0);
         Click(first);
         Assert.True(LanralorPublic.modelId == "103" && Open(5));
+        AndroidBack.BackScene();
         Click(Button("ModeList_New_Button", panel, panel, g1, g2, s1, s2));
         Wait(() => first == null && N(g1) == 2);
         Assert.Equal("108", At(g1, 0, 0).GetComponent<SetData>().ItemId);
@@ -205,6 +206,10 @@ public class LibraryTests : AppTest
         Wait(() => N(g2) == 8);
         Assert.True(!s1.activeSelf && style.GetComponent<UISprite>().spriteName == "list_view2");
         Assert.Equal(new[] { "Dragon", "1", "Carol" }, new[] { Text(g2, 0, 1), Text(g2, 0, 3, 0), Text(g2, 0, 4, 0) });
+        AndroidBack.BackScene(); // another category, still in list style
+        (InitApp.ModelListId, InitApp.ModelSecTypeName) = ("30", "Art");
+        AndroidBack.nextScene(panel);
+        Wait(() => N(g2) == 4 && Text(title) == "Art");
     }
 
     [Fact]
@@ -212,7 +217,6 @@ public class LibraryTests : AppTest
     {
         GameObject panel = Go("garvevik_GoodRecom_Panel", null, false), scroll = Scroll(panel), grid = Grid(scroll);
         panel.AddComponent<GoodRecom>().GO = new[] { grid, Card("L,T(_,L,L,L,_,_,_,L),(L)", "GoodRecom_ModelInfo_Button"), null, scroll, Pull() };
-        InitApp.GoodRecomFlag = true;
         AndroidBack.nextScene(panel);
         Wait(() => N(grid) == 10);
         foreach (int count in new[] { 20, 24 })
@@ -264,7 +268,7 @@ public class LibraryTests : AppTest
     [Fact]
     public void C6_ModelDetailShowsPartsCommentsLikersAndLikesAndCollects()
     {
-        GameObject panel = Go("garvevik_ModelInfo_STL_Panel", null, false), prompt = Prompt(), picker = Go("TypeSelection_Panel", null, false);
+        GameObject panel = InitApp.static_GameOb[5], prompt = Prompt(), picker = Go("TypeSelection_Panel", null, false), home = Go("home");
         GameObject[] go = Enumerable.Range(0, 13).Select(i => Go("GO" + i, panel)).ToArray();
         foreach (int i in new[] { 11, 12 }) { go[i].AddComponent<UIPanel>(); go[i].AddComponent<SpringPanel>().enabled = false; }
         GameObject parts = go[3] = Grid(panel), pics = go[4] = Grid(go[12]), comments = go[6] = Grid(panel), likers = go[9], liker = Pre(""), albums = Go("albums", picker);
@@ -285,8 +289,10 @@ public class LibraryTests : AppTest
         picker.AddComponent<AlbumInfo>().GO = new[] { albums, Pre("L") };
         GameObject sure = Button("ModelInfo_Sure_Button", picker, picker, user[5], user[6], prompt);
         InitApp.User_PHPSESSID = Login("alice@example.com", "alice123");
-        (LanralorPublic.modelId, InitApp.ModelInfoStlFlag) = ("103", true);
-        AndroidBack.nextScene(panel);
+        panel.name = "garvevik_ModelInfo_STL_Panel";
+        SetData[] cards = new[] { "103", "101" }.Select(id => { SetData c = With<SetData>("ModelLibrary_RecommendModel", home); c.ItemId = id; return c; }).ToArray();
+        AndroidBack.nextScene(home);
+        Click(cards[0].gameObject);
         Wait(() => N(likers) == 2 && N(parts) == 3);
         EngineLoop.Frame();
         Assert.Equal(new[] { "Dragon", "0.00", "2", "1", "153", "Carol" }, info.modeInfo.Take(5).Append(user[1]).Select(l => Text(l)));
@@ -313,6 +319,10 @@ public class LibraryTests : AppTest
         Assert.False(InitApp.modelInfoLike);
         Click(Button("ModelInfo_User_Sprite", panel, null, panel));
         Assert.True(InitApp.OtherUser_Id == "3" && Open(10));
+        AndroidBack.BackScene(); // the detail again, then the list: another card shows its model
+        AndroidBack.BackScene();
+        Click(cards[1].gameObject);
+        Wait(() => Text(info.modeInfo[0]) == "Owl");
     }
 
     [Fact]
@@ -331,7 +341,7 @@ public class LibraryTests : AppTest
         var replies = new List<string>();
         foreach (string a in new[] { "Robots", "Robots", "Cars" })
         {
-            AndroidBack.BackSceneTo("main");
+            AndroidBack.BackScene();
             name.value = a;
             replies.Add(Reply(add, prompt) + (mine.activeSelf ? "" : " (stays)"));
         }
@@ -339,7 +349,7 @@ public class LibraryTests : AppTest
         Wait(() => N(list) == 2);
         Assert.Equal(new[] { "Robots", "Cars" }, Names(list, 0));
         InitApp.AlbumSelectId = At(list, 0).GetComponent<SetData>().ItemId;
-        GameObject collect = Button("AlbumInfo_Sure_Button", main, Go("picker"), prompt);
+        GameObject collect = Button("AlbumInfo_Sure_Button", mine, Go("picker"), prompt);
         foreach (string model in new[] { "101", "103" })
         {
             InitApp.AlbumInfoModelId = model;
@@ -350,7 +360,6 @@ public class LibraryTests : AppTest
         album.name = "garvevik_AlbumInfo_Panel";
         At(series, 0).SetActive(false);
         album.AddComponent<AlbumInfo>().GO = new[] { items, Pre("L,T(_,L,_,L,L,_,L,_,L),(_,L)"), Pre("L,T(_,L,_,L,L,_,L,L)"), series, title, Go("none"), Go("bar", album), scroll, Pull() };
-        InitApp.AlbumInfoFlag = true;
         Click(At(list, 0));
         Wait(() => N(items) == 2);
         Assert.Equal(new[] { "albumItemOne", "albumItemTwo", "Robots" }, Kids(items).Select(i => i.name).Append(Text(title)));
@@ -367,12 +376,9 @@ public class LibraryTests : AppTest
         Assert.Equal("Invalid value", Reply(sure, prompt));
         newName.value = "Bots";
         Assert.Equal("Album renamed", Reply(sure, prompt));
-        Assert.True(InitApp.AlbumInfoName == "Bots" && !rename.activeSelf);
+        Wait(() => !rename.activeSelf && Text(title) == "Bots" && N(items) == 2); // back on the album, reloaded
         Assert.Equal("Album deleted", Reply(Button("AlbumInfo_DeleteAlbum_Button", album, Go("menu"), null, prompt), prompt));
-        Wait(() => !album.activeSelf);
-        AndroidBack.BackSceneTo("main");
-        AndroidBack.nextScene(mine);
-        Wait(() => N(list) == 1);
+        Wait(() => !album.activeSelf && N(list) == 1);
         Assert.Equal("Cars", Text(list, 0, 0));
     }
 
@@ -395,18 +401,16 @@ public class LibraryTests : AppTest
         AndroidBack.nextScene(Go("main"));
         var seen = new List<string>();
         foreach (string other in new[] { "", "1" })
-        {
-            InitApp.OtherUser_Id = other;
-            InitApp.IUpLoadFlag = InitApp.MyModelFlag = InitApp.IPrintedFlag = true;
-            foreach (GameObject panel in new[] { up, mm, pr }) AndroidBack.nextScene(panel);
-            Wait(() => new[] { u, m, p }.All(g => N(g[0]) > 0));
             foreach (GameObject[] g in new[] { u, m, p })
+            {
+                InitApp.OtherUser_Id = other;
+                AndroidBack.nextScene(g[5].transform.parent.gameObject);
+                Wait(() => N(g[0]) > 0);
                 seen.Add(Text(g[5]) + ": " + (g[3].activeSelf ? N(g[0]) + " " + Text(g[0], 0, g == p ? 2 : 0, g == u ? 1 : 2) : "none"));
-            if (other == "") Assert.Equal(new[] { "Everywhere", "3" }, new[] { Text(p[0], 0, 2, 8), Text(p[0], 0, 2, 10) });
-            else Assert.True(N(p[0]) >= 2); // Alice's seeded prints and any since
-            AndroidBack.BackSceneTo("main");
-            EngineLoop.Frame();
-        }
+                if (g == p && other == "") Assert.Equal(new[] { "Everywhere", "3" }, new[] { Text(p[0], 0, 2, 8), Text(p[0], 0, 2, 10) });
+                else if (g == p) Assert.True(N(p[0]) >= 2); // Alice's seeded prints and any since
+                AndroidBack.BackScene();
+            }
         Assert.Equal(new[] { "My uploads: 7 Abacus", "My models: 2 Cup", "My prints: 2 Phone ...", "His uploads: 7 DNA Model", "His models: none" }, seen.Take(5));
     }
 
@@ -417,7 +421,6 @@ public class LibraryTests : AppTest
         GameObject[] b = Enumerable.Range(0, 4).Select(i => Go("button" + i, panel)).ToArray();
         panel.AddComponent<ModelTestList>().GO = new[] { items, b[0], null, scroll, b[1], b[2], b[3], Go("menu", panel), Pull(), Go("none"), title,
             Card("L,T(_,L,_,L,L,_,L,_,L),(_,L)", "ModelTest_ModelInfo_Button"), Pre("L,T(_,L,_,L,L,_,L,L)"), series };
-        LanralorPublic.ModelTestDestroy = false;
         AndroidBack.nextScene(panel);
         Wait(() => Kids(items).Count >= 2);
         Assert.Contains("Globe", Names(items, 1, 1));
@@ -427,6 +430,9 @@ public class LibraryTests : AppTest
         Assert.Equal("2", Kids(items)[0].GetComponent<SetData>().modelTestFlag);
         Click(At(Kids(items)[0], 3));
         Assert.True(LanralorPublic.isModelTest && Open(5) && LanralorPublic.modelId == "130");
+        AndroidBack.BackScene();
+        EngineLoop.RunUntil(() => false, 0.5); // back on the list: the chosen filter's list stays
+        Assert.Equal(new[] { "Teapot", "Abacus" }, Names(items, 1, 1));
 
         GameObject holder = Go("print", null, false), states = Go("states", holder, false), model = Go("Model", holder);
         for (int i = 0; i < 3; i++) With<UIToggle>("state" + i, states);

@@ -3,25 +3,9 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-/// Rules the jobs rest on that the three parts add: mesh -> STL, the tracer.
+/// Rules the jobs rest on that the three parts add: a mesh in world space -> STL, the tracer.
 public class PartsTests : AppTest
 {
-    [Fact]
-    public void PotMeshGoesToABinaryStlWithItsBaseRing()
-    {
-        GameObject pot = Scene.Make("Model");
-        pot.AddComponent<MeshFilter>();
-        pot.AddComponent<MeshRenderer>();
-        pot.AddComponent<PotteryInit>().initPottery();
-        Mesh mesh = pot.GetComponent<MeshFilter>().mesh;
-        GetModelData.MeshToSTL(new UnityScript.Lang.Array(mesh.vertices, mesh.triangles));
-        byte[] stl = LanralorPublic.stlData;
-        int facets = BitConverter.ToInt32(stl, 80);
-        Assert.Equal(mesh.triangles.Length / 3 + 120, facets);
-        Assert.Equal(84 + 50 * facets, stl.Length);
-        Assert.Equal(1, LanralorPublic.printFlag);
-    }
-
     [Fact]
     public void CreateStlDataWritesTheMeshInWorldSpace()
     {

@@ -251,7 +251,7 @@ public class PrinterTests : AppTest
     {
         Printers("PH3D0001");
         LogIn();
-        InitApp.Printer_Number = -1; InitApp.ListChange = InitApp.languageboo = InitApp.Set_C = false;
+        InitApp.Printer_Number = 0; InitApp.ListChange = InitApp.languageboo = InitApp.Set_C = false;
         GameObject list = Panel("sjs_MyPrinter_Panel");
         GetPrintList gpl = list.AddComponent<GetPrintList>();
         GameObject grid = Scene.Make("Grid", list);
@@ -290,10 +290,13 @@ public class PrinterTests : AppTest
         Assert.Equal("PH3D0001", InitApp.Current_BindingPrinter_Id);
         Assert.True(InitApp.IsConnect && InitApp.Has_Camera && !detail.activeSelf);
 
-        AndroidBack.BackScene();
-        first.gameObject.SendMessage("OnClick");
+        AndroidBack.BackScene();                                                 // the list, reloaded, shows the row connected
+        Assert.True(EngineLoop.RunUntil(() => grid.transform.childCount == 2 && (shown = grid.transform.GetChild(0).GetComponent<SetprintInformation>()).Is_Connect, 10));
+        Assert.True(shown.GO[5].GetComponent<UISprite>().enabled && Top == list);
+        shown.gameObject.SendMessage("OnClick");
         Assert.True(EngineLoop.RunUntil(() => Top == detail, 10));
         AndroidBack.nextScene(menu);
+        Assert.True(InitApp.IsConnect && disconnect.activeSelf && !connect.activeSelf);
         unbind.SendMessage("OnClick");
         Assert.True(EngineLoop.RunUntil(() => Top == InitApp.static_GameOb[1], 10));
         Assert.Equal(Tip("The_printer_has_unbound"), InitApp.LogReTipLabel);

@@ -94,17 +94,21 @@ public class PrintingTests : AppTest
         }
     }
 
+    /// Prints a part from "my models" with the item's print button (its file by default).
+    static void Pick(string part, string file = null)
+    {
+        SetData data = Go("MyModel_Item", R).AddComponent<SetData>();
+        (data.ItemId, data.Stl_Id, data.modelStl) = (part.Substring(0, 3), part, Stl(file ?? part));
+        Click(Button<ButtonOnclick>("MyModel_Print_Button", data.gameObject));
+    }
+
     /// Connects, then prints part 01 of a model from "my models": the print panel opens and LoadSTL downloads
     /// the served STL. Alice's model 102 is 40 x 30 x 60 mm, Bob's 101 is 30 x 28 x 45 mm.
     static PrintPanel Loaded(bool bob = false)
     {
         Connect(bob);
         var panel = new PrintPanel();
-        SetData data = Go("MyModel_Item", R).AddComponent<SetData>();
-        string model = bob ? "101" : "102";
-        (data.ItemId, data.Stl_Id, data.modelStl) = (model, model + "01", Stl(model + "01"));
-        (LanralorPublic.printFlag, InitApp.StlDesFlag) = (0, true);
-        Click(Button<ButtonOnclick>("MyModel_Print_Button", data.gameObject));
+        Pick(bob ? "10101" : "10201");
         Assert.True(panel.Panel.activeSelf);
         Wait(() => panel.Model.GetComponent<MeshFilter>().mesh.vertexCount > 0);
         EngineLoop.RunUntil(() => panel.Test.activeSelf, 5);
@@ -130,16 +134,15 @@ public class PrintingTests : AppTest
     {
         Connect();
         var panel = new PrintPanel();
-        (LanralorPublic.stlData, LanralorPublic.printFlag, InitApp.StlDesFlag) = (Served(Stl("13001")), 2, true); // 150 x 110 x 130 mm
+        (LanralorPublic.stlData, LanralorPublic.printFlag) = (Served(Stl("13001")), 2); // 150 x 110 x 130 mm, as a creation tool hands it on
         Open(panel.Panel);
         F();
         Assert.Equal(new Vector3(110, 150, 130), InitApp.ModelSize);
         Assert.Equal("X: 77.0  Y: 105.0  Z: 91.0", panel.Size.text); // shrunk by 105 / 150
         Assert.Equal("", LanralorPublic.stlId);
         Back();
-        (LanralorPublic.printFlag, LanralorPublic.loadData_String) = (0, "");
-        (LanralorPublic.stlId, InitApp.modelStlUrl) = ("10201", Stl("99999")); // a part whose file is missing
-        Open(panel.Panel);
+        LanralorPublic.loadData_String = "";
+        Pick("10201", "99999"); // then from the list: a part whose file is missing
         Wait(() => LanralorPublic.loadData_String == "Request_an_error_return");
         Assert.Equal((0, false), (panel.Model.GetComponent<MeshFilter>().mesh.vertexCount, panel.Loading.activeSelf));
     }
@@ -175,10 +178,13 @@ public class PrintingTests : AppTest
         Assert.True(xyz.value > 0.3f && model.localScale.z > 1);
         Click(adjust.XYZBtn); // on to the Z-only slider
         Assert.True(adjust.ZPanel.activeSelf && !adjust.XYZPanel.activeSelf);
+        z.value = 0.4f;
+        Click(adjust.ZBtn); // on to the XY slider
+        xy.value = 0.8f;
         F();
         Click(Button<ButtonOnclick>("PrintScale_Reset_Button", bar, panel.Model, null, null, xyz.gameObject, z.gameObject, xy.gameObject));
         F();
-        Assert.Equal("X: 30.0  Y: 40.0  Z: 60.0", panel.Size.text);
+        Assert.Equal((fitted, "X: 30.0  Y: 40.0  Z: 60.0"), (model.localScale, panel.Size.text));
         Click(tools[1]);
         Assert.Equal(2, InitApp.modelAdjustFlag);
 
@@ -257,7 +263,7 @@ public class PrintingTests : AppTest
         s = new SettingsPages();
         Open(s.Page);
         Assert.Equal("0.2", Text(s.Labels[0]));
-        GameObject confirm = Go("sjs_Reduction_Panel", R, false); // restore the layer height
+        GameObject confirm = Go("sjs_Tip_Reduction_Panel", R, false); // restore the layer height
         Click(Button<ReductionGOTO>("Rection_EachThick_Button", s.Page, confirm));
         Assert.True(confirm.activeSelf);
         Click(Button<ReductionParameters>("Reduction_Sure_Button", confirm));
@@ -268,8 +274,7 @@ public class PrintingTests : AppTest
     public void D3_CustomValueOutOfRangeOrTwiceIsRefusedAndRestoreAllWorksOnAFreshInstall()
     {
         var s = new SettingsPages();
-        Open(s.Page);
-        InitApp.MainToParameterSettings = true;
+        Click(Button<GoTO>("Main_PrintParam_Button", s.Main, s.Page));
         Open(s.Add);
         s.Custom.value = "0.4"; // over 0.35: dropped, the page stays
         Click(s.AddButton);
@@ -277,10 +282,12 @@ public class PrintingTests : AppTest
         s.Custom.value = "0.15"; // listed already: the tip says so
         Click(s.AddButton);
         Assert.Equal((Loc("This_value_already"), true, ""), (InitApp.LogReTipLabel, InitApp.static_GameOb[1].activeSelf, PlayerPrefs.GetString("sjs_EachLayer_Item")));
+        Back(); // the tip, then the page adding a value
+        Back();
         Open(s.List);
         Click(s.Item("0.3")); // a fresh install keeps the factory set apart
         PublicMethods.Default_Basi_Dic["support"] = "Everywhere";
-        GameObject confirm = Go("sjs_Reduction_Panel", R, false);
+        GameObject confirm = Go("sjs_Tip_Reduction_Panel", R, false);
         Click(Button<ReductionGOTO>("Rection_AllParam_Button", s.Page, confirm));
         Click(Button<ReductionParameters>("Reduction_Sure_Button", confirm));
         Assert.Equal(("0.1", "Touching Buildplate", ""), (PublicMethods.Default_Basi_Dic["layer_height"], PublicMethods.Default_Basi_Dic["support"], PlayerPrefs.GetString("Default_Basi")));
@@ -385,6 +392,10 @@ public class PrintingTests : AppTest
         Wait(() => Post("app/printList", "user_id=2").Contains("\"attachment_id\":\"10101\""));
         Assert.Equal("10101.gcode", Text(flow.Photo.GetComponent<TXImg>().GO[0]));
         Wait(() => flow.Photo.GetComponent<UITexture>().mainTexture != null);
+        Click(Button<GoTO>("Printing_Back_Button", flow.Printing)); // back to the model, then the list: the next model shows
+        Back();
+        Pick("10201");
+        Wait(() => flow.Panel.Size.text == "X: 30.0  Y: 40.0  Z: 60.0");
     }
 
     [Fact]
@@ -418,6 +429,9 @@ public class PrintingTests : AppTest
         Assert.Equal((LanralorPublic.stlId, "2", "0", false), (print["id"], print["quality"], print["support"], print.ContainsKey("layer_height")));
         Wait(() => flow.Status[2].activeSelf); // sliced; an older printer reports no download
         Assert.False(flow.Status[6].activeSelf);
+        for (int i = 0; i < 3; i++) Back(); // the tip, the confirm and print panels: on the list, a library model shows its own file
+        Pick("11901"); // model 119, 40 x 40 x 100 mm
+        Wait(() => flow.Panel.Size.text == "X: 40.0  Y: 40.0  Z: 100.0");
     }
 
     /// Runs frames until done and the timed tip panel (static_GameOb[1]) is closed, noting each text it showed.
@@ -445,7 +459,7 @@ public class PrintingTests : AppTest
         Assert.Equal(done / 478.12f, V(flow.Live[9]), 3);
         Assert.Matches("^00:0[0-9]:[0-5][0-9]$", L(12));
 
-        GameObject menu = Go("OperationPrinting_Menu_Sprite", flow.Printing, false);
+        GameObject menu = Go("OperationPrinting_Menu_Sprite", R, false);
         menu.AddComponent<MenuMove>();
         GameObject open = Button<GoTO>("Printing_Operating_Button", flow.Printing, menu);
         void Operate(string button, Func<bool> done)
@@ -475,6 +489,7 @@ public class PrintingTests : AppTest
         Assert.Equal((0, Loc("Cancel_printing"), false, false), (printer.State, tips.Last(), flow.Printing.activeSelf, InitApp.DirectJoin));
         Assert.Same(flow.Confirm, AndroidBack.Stack.Last());
         Assert.Equal(new[] { "PausePrint:", "ResumePrint:", "StopPrint:" }, Sent().Where(l => l.EndsWith("Print:")));
+        Back(); // back to the model
     }
 
     /// Holds a button down (NGUI's OnPress true, then false) for the given simulated seconds.
@@ -529,8 +544,8 @@ public class PrintingTests : AppTest
         Hold(Button<DeBugBtn>("Floor_height_Up_Button", floor), 0.6f); // a step every 0.25 s
         Assert.Equal("0.3mm", Text(offset));
         Click(Button<DeBugBtn>("Floor_height_Re_Zero_Button", floor));
-        Wait(() => Text(status[3]) == "0.3");
         Back();
+        Wait(() => Text(status[3]) == "0.3");
 
         GameObject jog = Go("sjs_Mobile_debug_Panel", R, false); // jog: the XY buttons wait for XY homing
         GameObject[] moves = IconButtons(jog, "X+_Button", "X-_Button", "Y+_Button", "Y-_Button", "Z+_Button", "Z-_Button");

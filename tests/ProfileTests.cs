@@ -154,7 +154,7 @@ public class ProfileTests : AppTest
         si.GO = new[] { W<UIInput>(panel), W<UIToggle>(panel), W<UIToggle>(panel), W<UILabel>(panel), W<UITexture>(panel), saved };
         AndroidBack.nextScene(panel);
         In(si.GO[0]).value = "Hana Li";
-        si.GO[1].GetComponent<UIToggle>().value = true;
+        si.GO[2].GetComponent<UIToggle>().value = true;
         si.GO[3].GetComponent<UILabel>().text = "Hangzhou";
         si.GO[4].GetComponent<UITexture>().mainTexture = new Texture2D(6, 4);
         save.SendMessage("OnClick");
@@ -166,6 +166,7 @@ public class ProfileTests : AppTest
         // Avatar: pick a picture (the phone writes it and calls messgae), then the upload panel sends it.
         GameObject picker = Panel("sjs_Picker_Panel"), head = Scene.Make("Head_portrait_Button", panel);
         head.AddComponent<GoTO>().GO = new[] { picker };
+        AndroidBack.BackScene();
         head.SendMessage("OnClick");
         Directory.CreateDirectory(DataPath + "/ImagePrint");
         File.WriteAllBytes(DataPath + "/ImagePrint/imagePrint.png", new Texture2D(5, 3).EncodeToPNG());
@@ -386,7 +387,7 @@ public class ProfileTests : AppTest
         LanralorChan.LanralorLog.LogError("Socket closed", panel);
         panel.SetActive(false);
         panel.SetActive(true);
-        Assert.Equal("0.0 K", Text(size));
+        Assert.Equal("0.1 K", Text(size));
         EngineLoop.Frame();
         button.SendMessage("OnClick");
         Wait(() => prompt.activeSelf);
@@ -402,6 +403,10 @@ public class ProfileTests : AppTest
         panel.SetActive(true);
         Assert.Equal("520.0 K", Text(size));
         Wait(() => prompt.activeSelf && !File.Exists(log));
+        File.WriteAllBytes(log, new byte[1536]);
+        panel.SetActive(false);
+        panel.SetActive(true);
+        Assert.Equal("1.5 K", Text(size));
     }
 
     [Fact]
@@ -474,6 +479,7 @@ public class ProfileTests : AppTest
         InitApp.ModelClassifyAdTitle = "Featured categories";
         banner.SendMessage("OnClick");
         Assert.Equal(("http://www.ads.example/page/4", "Featured categories"), (UniWebDemo.currentUrl, Text(jump.Title)));
+        AndroidBack.BackScene();
 
         GameObject rate = Scene.Make("Evaluation_Button", main);
         rate.AddComponent<GoTO>();

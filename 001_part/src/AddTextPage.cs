@@ -1,7 +1,8 @@
-// The project's own class (missing from the first commit, written from its caller PhotoPrint): the page that
-// PhotoPrint's add button opens. Tapping template n (1..3) sends the typed texts back through inputDataBack.
 using UnityEngine;
 
+/// <summary>
+/// 照片打印的添加文字界面：点第 n 个模板(1..3)后关闭界面，把输入的文字交回 PhotoPrint.inputDataBack
+/// </summary>
 public class AddTextPage : MonoBehaviour {
 	public PhotoPrint photoPrint;
 	/// <summary>

@@ -113,6 +113,7 @@ public class AdjustPattern : MonoBehaviour {
 	/// </summary>
 	public void InitData(string imageFlag,string sealUrl,string id){
 		SealId = id;
+		NGUITools.SetActive (sealPanel, true);
 		for(int i=0;i<contentPanel.transform.childCount;i++){
 			GameObject.Destroy(contentPanel.transform.GetChild(i).gameObject);
 		}

@@ -1,8 +1,9 @@
-// The project's own class (missing from the first commit, written from its caller SelectFont.print):
-// builds the 3D text model of the entered text in the chosen font and hands it to print, like T3D does.
 using UnityEngine;
 using System.Collections;
 
+/// <summary>
+/// 文字打印：用选中的字体生成输入文字的立体模型，像 T3D 一样交给打印界面
+/// </summary>
 public class CreateText : MonoBehaviour {
 	/// <summary>
 	/// 文字模型 (MeshFilter)

@@ -118,11 +118,11 @@ public class ModelRotate : MonoBehaviour
 		Mesh m = model.GetComponent <MeshFilter> ().mesh;
 		// A mesh with no vertices throws at index 0.
 		Vector3[] Verticess = m.vertices;
-		small = Verticess [0];
-		max = Verticess [0];
 		// Translation is zero so that only rotation and scale shape the extent. The current
 		// position does not affect the result.
 		Matrix4x4 localToWorld = Matrix4x4.TRS (new Vector3 (0, 0, 0),model.transform.rotation,model.transform.localScale);
+		small = localToWorld.MultiplyPoint3x4 (Verticess [0]);
+		max = small;
 		for (int i = 1;i < Verticess.Length;i++)
 		{
 			Vector3 world = localToWorld.MultiplyPoint3x4 (Verticess [i]);

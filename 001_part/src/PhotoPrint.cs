@@ -64,13 +64,13 @@ public class PhotoPrint : MonoBehaviour {
 		// the photo.
 		if (GoNextFlag)
 		{
+			GoNextFlag = false;
 			if (addSpriteFlag)
 			{
 				GameObject  gb = NGUITools.AddChild (AddGrid, addSpriteItem);
 				gb.name = "Add_Sprite";
 				UIEventListener.Get (gb).onClick = SelectDec;
 				AddGrid.GetComponent<UIGrid> ().repositionNow = true;
-				GoNextFlag = false;
 
 				addSpriteFlag = false;
 			}
@@ -97,7 +97,7 @@ public class PhotoPrint : MonoBehaviour {
 		AddGrid.transform.parent.GetComponent<UIPanel>().clipOffset = new Vector2 (291, 0);
 		AddGrid.transform.parent.localPosition = new Vector3 (-290, -240, 0);
 
-		for(int i=0; i<DecorationPanel.transform.childCount-1; i++)
+		for(int i=1; i<DecorationPanel.transform.childCount; i++)
 		{
 			Destroy (DecorationPanel.transform.GetChild (i).gameObject);
 		}

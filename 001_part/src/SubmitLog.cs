@@ -22,9 +22,7 @@ public class SubmitLog : MonoBehaviour {
             FileInfo fileInfo = new FileInfo(path);
             logSize = fileInfo.Length;
 
-            // logSize / 1024 is integer division, so "f1" always ends in .0; 1536 bytes shows "1.0
-            // K".
-            logSizeLabel.GetComponent<UILabel>().text = (logSize / 1024).ToString("f1") + " K";
+            logSizeLabel.GetComponent<UILabel>().text = (logSize / 1024f).ToString("f1") + " K";
             // Above 500 K, which means at least 501 * 1024 = 513024 bytes, the log is posted
             // automatically every time the panel is enabled.
             if ((logSize / 1024) > 500)

@@ -20,8 +20,8 @@ public class AlbumInfo : MonoBehaviour
 	public virtual void OnEnable ()
 	{
 		string temp = name;
-		// The first enable of the album panel only sets AlbumInfoFlag; later enables reset the
-		// layout state and load page 1 with 10 items.
+		// With AlbumInfoFlag cleared (back from a screen opened over it) an enable of the album
+		// panel only sets it again; others reset the layout state and load page 1 with 10 items.
 		if (temp == "garvevik_AlbumInfo_Panel") {
 			if(InitApp.AlbumInfoFlag){
 				LanralorPublic.loadDataFlag = true;

@@ -196,6 +196,7 @@ public virtual void  OnClick (){
 				LanralorPublic.modelId=(transform.parent.parent.GetComponent(typeof(SetData)) as SetData).ItemId;//模型的id
 				LanralorPublic.stlId = (transform.parent.parent.GetComponent(typeof(SetData)) as SetData).Stl_Id;//模型的stlid
 				InitApp.modelStlUrl=(transform.parent.parent.GetComponent(typeof(SetData)) as SetData).modelStl;//模型的URL
+				LanralorPublic.printFlag = 0;//模型库的模型：打印界面下载modelStlUrl
 				InitApp.StlImageUrl=(transform.parent.parent.GetComponent(typeof(SetData)) as SetData).Stl_Image;//模型图片URL
 				InitApp.StlName=(transform.parent.parent.GetComponent(typeof(SetData)) as SetData).Stl_Name;//模型名称
 				InitApp.isImageFlag=(transform.parent.parent.GetComponent(typeof(SetData)) as SetData).isImageFlag;//是否是手绘打印
@@ -219,6 +220,7 @@ public virtual void  OnClick (){
 				LanralorPublic.modelId=(transform.parent.GetComponent(typeof(SetData)) as SetData).ItemId;//模型的id
 				LanralorPublic.stlId = (transform.parent.GetComponent(typeof(SetData)) as SetData).Stl_Id;//模型的stlid
 				InitApp.modelStlUrl=(transform.parent.GetComponent(typeof(SetData)) as SetData).modelStl;//模型的URL
+				LanralorPublic.printFlag = 0;
 				InitApp.StlImageUrl=(transform.parent.GetComponent(typeof(SetData)) as SetData).Stl_Image;//模型图片URL
 				InitApp.StlName=(transform.parent.GetComponent(typeof(SetData)) as SetData).Stl_Name;//模型名称
 				AndroidBack.nextScene(InitApp.static_GameOb[9]);//转到打印界面
@@ -234,6 +236,7 @@ public virtual void  OnClick (){
 				LanralorPublic.modelId=(transform.parent.parent.GetComponent(typeof(SetData)) as SetData).ItemId;//模型的id
 				LanralorPublic.stlId = (transform.parent.parent.GetComponent(typeof(SetData)) as SetData).Stl_Id;//模型的stlid
 				InitApp.modelStlUrl=(transform.parent.parent.GetComponent(typeof(SetData)) as SetData).modelStl;//模型的URL
+				LanralorPublic.printFlag = 0;
 				InitApp.StlImageUrl=(transform.parent.parent.GetComponent(typeof(SetData)) as SetData).Stl_Image;//模型图片URL
 				InitApp.StlName=(transform.parent.parent.GetComponent(typeof(SetData)) as SetData).Stl_Name;//模型名称
 				AndroidBack.nextScene(InitApp.static_GameOb[9]);//转到打印界面
@@ -249,6 +252,7 @@ public virtual void  OnClick (){
 				LanralorPublic.modelId=(transform.parent.parent.GetComponent(typeof(SetData)) as SetData).ItemId;//模型的id
 				LanralorPublic.stlId = (transform.parent.parent.GetComponent(typeof(SetData)) as SetData).Stl_Id;//模型的stlid
 				InitApp.modelStlUrl=(transform.parent.parent.GetComponent(typeof(SetData)) as SetData).modelStl;//模型的URL
+				LanralorPublic.printFlag = 0;
 				InitApp.StlImageUrl=(transform.parent.parent.GetComponent(typeof(SetData)) as SetData).Stl_Image;//模型图片URL
 				InitApp.StlName=(transform.parent.parent.GetComponent(typeof(SetData)) as SetData).Stl_Name;//模型名称
 				AndroidBack.nextScene(InitApp.static_GameOb[9]);//转到打印界面
@@ -264,6 +268,7 @@ public virtual void  OnClick (){
 					LanralorPublic.modelId=(transform.parent.parent.GetComponent(typeof(SetData)) as SetData).ItemId;//模型的id
 					LanralorPublic.stlId = (transform.parent.parent.GetComponent(typeof(SetData)) as SetData).Stl_Id;//模型的stlid
 					InitApp.modelStlUrl=(transform.parent.parent.GetComponent(typeof(SetData)) as SetData).modelStl;//模型的URL
+					LanralorPublic.printFlag = 0;
 					InitApp.StlImageUrl=(transform.parent.parent.GetComponent(typeof(SetData)) as SetData).Stl_Image;//模型图片URL
 					InitApp.StlName=(transform.parent.parent.GetComponent(typeof(SetData)) as SetData).Stl_Name;//模型名称
 					AndroidBack.nextScene(InitApp.static_GameOb[9]);//转到打印界面
@@ -282,6 +287,7 @@ public virtual void  OnClick (){
 					LanralorPublic.modelId=(transform.parent.GetComponent(typeof(SetData)) as SetData).ItemId;//模型的id
 					LanralorPublic.stlId = (transform.parent.GetComponent(typeof(SetData)) as SetData).Stl_Id;//模型的stlid
 					InitApp.modelStlUrl=(transform.parent.GetComponent(typeof(SetData)) as SetData).modelStl;//模型的URL
+					LanralorPublic.printFlag = 0;
 					InitApp.StlImageUrl=(transform.parent.parent.GetComponent(typeof(SetData)) as SetData).Stl_Image;//模型图片URL
 					InitApp.StlName=(transform.parent.parent.GetComponent(typeof(SetData)) as SetData).Stl_Name;//模型名称
 					AndroidBack.nextScene(InitApp.static_GameOb[9]);//转到打印界面
@@ -297,6 +303,7 @@ public virtual void  OnClick (){
 					LanralorPublic.modelId=(transform.parent.parent.GetComponent(typeof(SetData)) as SetData).ItemId;//模型的id
 					LanralorPublic.stlId = (transform.parent.parent.GetComponent(typeof(SetData)) as SetData).Stl_Id;		//模型的stlid	
 					InitApp.modelStlUrl=(transform.parent.parent.GetComponent(typeof(SetData)) as SetData).modelStl;//模型的URL
+					LanralorPublic.printFlag = 0;
 					InitApp.StlImageUrl=(transform.parent.parent.GetComponent(typeof(SetData)) as SetData).Stl_Image;//模型图片URL
 					InitApp.StlName=(transform.parent.parent.GetComponent(typeof(SetData)) as SetData).Stl_Name;//模型名称
 					AndroidBack.nextScene(InitApp.static_GameOb[9]);//转到打印界面
@@ -528,6 +535,7 @@ public virtual void  OnClick (){
 					}
 					break;
 				case "ModelTest_ModelInfo_Button":
+					LanralorPublic.ModelTestDestroy = true;
 					LanralorPublic.isModelTest = true;
 					LanralorPublic.modelId = (transform.parent.GetComponent(typeof(SetData)) as SetData).ItemId;
 					LanralorPublic.stlId = (transform.parent.GetComponent(typeof(SetData)) as SetData).Stl_Id;
@@ -543,6 +551,7 @@ public virtual void  OnClick (){
 						LanralorPublic.modelId=(transform.parent.parent.GetComponent(typeof(SetData)) as SetData).ItemId;//模型的id
 						LanralorPublic.stlId = (transform.parent.parent.GetComponent(typeof(SetData)) as SetData).Stl_Id;//模型的stlid
 						InitApp.modelStlUrl=(transform.parent.parent.GetComponent(typeof(SetData)) as SetData).modelStl;//模型的URL
+						LanralorPublic.printFlag = 0;
 						InitApp.StlImageUrl=(transform.parent.parent.GetComponent(typeof(SetData)) as SetData).Stl_Image;//模型图片URL
 						InitApp.StlName=(transform.parent.parent.GetComponent(typeof(SetData)) as SetData).Stl_Name;//模型名称
 						LanralorPublic.ModelTestState = (transform.parent.parent.GetComponent(typeof(SetData)) as SetData).modelTestFlag;
@@ -560,6 +569,7 @@ public virtual void  OnClick (){
 						LanralorPublic.modelId=(transform.parent.GetComponent(typeof(SetData)) as SetData).ItemId;//模型的id
 						LanralorPublic.stlId = (transform.parent.GetComponent(typeof(SetData)) as SetData).Stl_Id;//模型的stlid
 						InitApp.modelStlUrl=(transform.parent.GetComponent(typeof(SetData)) as SetData).modelStl;//模型的URL
+						LanralorPublic.printFlag = 0;
 						InitApp.StlImageUrl=(transform.parent.parent.GetComponent(typeof(SetData)) as SetData).Stl_Image;//模型图片URL
 						InitApp.StlName=(transform.parent.parent.GetComponent(typeof(SetData)) as SetData).Stl_Name;//模型名称
 						AndroidBack.nextScene(InitApp.static_GameOb[9]);//转到打印界面
@@ -1049,6 +1059,7 @@ public virtual void  OnClick (){
 		
 		InitApp.ModelInfoStlFlag = false;
 		InitApp.modelStlUrl = stlUrl;
+		LanralorPublic.printFlag = 0;
 		AndroidBack.nextScene(InitApp.static_GameOb[9]);//转到Print界面	
 	}
 	#endregion

@@ -11,7 +11,7 @@ public class GetAlbum : MonoBehaviour
 	public virtual void OnEnable ()
 	{
 		string temp = name;
-		// The first enable only sets MyAlbumFlag; later enables load the album list.
+		// An enable with MyAlbumFlag cleared only sets it again; other enables load the album list.
 		if (temp == "garvevik_MyCollect_Panel") {
 			if(InitApp.MyAlbumFlag)
 				StartCoroutine(getAlbumList(InitApp.Model_account + "app/albumList"));
@@ -64,8 +64,7 @@ public class GetAlbum : MonoBehaviour
 	{
 		string temp = name;
 		if (temp == "garvevik_MyCollect_Panel") {
-			// Items are cleared only once the flag is set, so the first disable keeps any
-			// children.
+			// Items are cleared only while the flag is set.
 			if(InitApp.MyAlbumFlag)
 				InitApp.destroyItem(GO[0]);
 		}

@@ -21,8 +21,8 @@ public class GoodRecom : MonoBehaviour {
 	{
 		if(name=="garvevik_GoodRecom_Panel")
 		{
-			// The first enable only sets the flag, so the list is fetched on the second and later
-			// enables.
+			// An enable with the flag cleared (back from a screen opened over the list) only sets
+			// it again and keeps the list; every other enable fetches it.
 			if(InitApp.GoodRecomFlag)
 			{
 				LanralorPublic.loadDataFlag=true;

@@ -16,8 +16,8 @@ public class IUpLoad : MonoBehaviour {
 	{
 		if(name=="garvevik_IUpload_Panel")
 		{
-			// As with the recommended list, the first enable only arms the flag and does not
-			// fetch.
+			// As with the recommended list, an enable with the flag cleared (back from a screen
+			// opened over the list) only arms the flag and does not fetch.
 			if(InitApp.IUpLoadFlag)
 			{
 				LanralorPublic.loadDataFlag=true;

@@ -21,8 +21,8 @@ public class IprintedModel : MonoBehaviour
         string nameStr = this.name;
         if (nameStr == "cjh_IPrinted_Model_Panel")
         {
-            // The first OnEnable only sets IPrintedFlag and loads nothing; every later enable
-            // fetches page 1 with 10 items.
+            // An OnEnable with IPrintedFlag cleared (back from a screen opened over the list) only
+            // sets it again and loads nothing; every other enable fetches page 1 with 10 items.
             if (InitApp.IPrintedFlag)
             {
                 LanralorPublic.loadDataFlag = true;

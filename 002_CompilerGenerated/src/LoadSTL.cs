@@ -46,7 +46,8 @@ public class LoadSTL : MonoBehaviour
     /// </summary>
     public void initData()
     {
-        // As in the print list, the first enable only sets StlDesFlag and loads nothing.
+        // As in the print list, a false StlDesFlag (cleared before a screen opens over this one)
+        // skips one load and turns the flag back on: coming back keeps the model.
         if (InitApp.StlDesFlag)
         {
             // The mesh and transform are reset first, because loadBinary scales the current

@@ -12,8 +12,8 @@ public class ModeList : MonoBehaviour
 	public int							refreshFlag = 0;											//1：上刷新，2：下刷新
 
 	/// <summary>
-	/// The first enable after ModelListDesFlag was false only arms the flag; loads happen from the
-	/// second enable on.
+	/// The enable after ModelListDesFlag was cleared (back from a screen opened over the list) only
+	/// arms the flag and keeps the list; any other enable loads.
 	/// </summary>
 	void OnEnable () {
 		    if (name == "garvevik_ModeList_Panel")
@@ -116,6 +116,7 @@ public class ModeList : MonoBehaviour
 				Destroy(GO[3].transform.GetChild(j).gameObject);
 			}
 		}	
+		(GO[5].GetComponent(typeof(UILabel)) as UILabel).text = InitApp.ModelSecTypeName;
 		for (int i = 0; i < modelList.Count; i++) {
 			Dictionary<string,object> reader = modelList[i] as Dictionary<string,object>;
 			GameObject	instekC_1	= NGUITools.AddChild(GO[3],GO[4]);

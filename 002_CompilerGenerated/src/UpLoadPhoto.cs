@@ -146,8 +146,8 @@ public class UpLoadPhoto : MonoBehaviour {
     }
 	
 	/// <summary>
-	/// Inverts the texture on GO[0] in place, so two calls restore the original; the upload sends
-	/// invert 0 regardless.
+	/// Inverts the texture on GO[0] in place, so two calls restore the original; the upload's invert
+	/// comes from PhotoPrint's raised / sunk toggles.
 	/// </summary>
 	public void InvertImage ()
 	{

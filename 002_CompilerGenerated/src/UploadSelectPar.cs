@@ -82,7 +82,7 @@ public class UploadSelectPar : MonoBehaviour {
 		form.AddField ("width", (int)width);
 		form.AddField ("text", "照片打印");
 		//add <int>invert 0 for noinvert 1 for invert
-		form.AddField ("invert", 0);
+		form.AddField ("invert", LanralorPublic.imageInvert);
 		//add filedata
 		form.AddBinaryData ("filedata", LanralorPublic.imagePrintData, "imagePrint.png", "image/png");
 		

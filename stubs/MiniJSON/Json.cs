@@ -1,11 +1,7 @@
-// Stand-in for the MiniJSON script (MiniJSON.Json): JSON text to and from plain objects, handing on
+// Stand-in for the MiniJSON script (MiniJSON.Json): JSON text to plain objects, handing on
 // to System.Text.Json (plain .NET replacement, members the project calls).
 using System;
-using System.Collections;
 using System.Collections.Generic;
-using System.Globalization;
-using System.IO;
-using System.Text;
 using System.Text.Json;
 
 namespace MiniJSON
@@ -48,50 +44,6 @@ namespace MiniJSON
                 case JsonValueKind.True: return true;
                 case JsonValueKind.False: return false;
                 default: return null;
-            }
-        }
-
-        /// <summary>Writes dictionaries, lists / enumerables, strings, numbers, bool, char, enums and null as JSON.</summary>
-        public static string Serialize(object obj)
-        {
-            using (var stream = new MemoryStream())
-            {
-                using (var writer = new Utf8JsonWriter(stream, new JsonWriterOptions { Encoder = System.Text.Encodings.Web.JavaScriptEncoder.UnsafeRelaxedJsonEscaping }))
-                    Write(writer, obj);
-                return Encoding.UTF8.GetString(stream.ToArray());
-            }
-        }
-
-        private static void Write(Utf8JsonWriter w, object value)
-        {
-            switch (value)
-            {
-                case null: w.WriteNullValue(); break;
-                case string s: w.WriteStringValue(s); break;
-                case char c: w.WriteStringValue(c.ToString()); break;
-                case bool b: w.WriteBooleanValue(b); break;
-                case Enum en: w.WriteNumberValue(Convert.ToInt64(en, CultureInfo.InvariantCulture)); break;
-                case float f: w.WriteRawValue(f.ToString("R", CultureInfo.InvariantCulture)); break;
-                case double d: w.WriteRawValue(d.ToString("R", CultureInfo.InvariantCulture)); break;
-                case decimal m: w.WriteNumberValue(m); break;
-                case ulong u: w.WriteNumberValue(u); break;
-                case sbyte or byte or short or ushort or int or uint or long:
-                    w.WriteNumberValue(Convert.ToInt64(value, CultureInfo.InvariantCulture)); break;
-                case IDictionary dict:
-                    w.WriteStartObject();
-                    foreach (DictionaryEntry entry in dict)
-                    {
-                        w.WritePropertyName(Convert.ToString(entry.Key, CultureInfo.InvariantCulture));
-                        Write(w, entry.Value);
-                    }
-                    w.WriteEndObject();
-                    break;
-                case IEnumerable list:
-                    w.WriteStartArray();
-                    foreach (object item in list) Write(w, item);
-                    w.WriteEndArray();
-                    break;
-                default: w.WriteStringValue(Convert.ToString(value, CultureInfo.InvariantCulture)); break;
             }
         }
     }

@@ -114,7 +114,7 @@ public class UIProgressBar : MonoBehaviour
 			if (numberOfSteps > 1) v = Mathf.Round(v * (numberOfSteps - 1)) / (numberOfSteps - 1);
 			if (v == mValue) return;
 			mValue = v;
-			Notify();
+			if (enabled && gameObject.activeInHierarchy) Notify(); // as NGUITools.GetActive: not while hidden
 		}
 	}
 

@@ -163,7 +163,7 @@ namespace StubServer
                 if (photo && !IsImage(img)) return Err(r, "bad_image");
                 if (photo) StoreHead(u, img);
                 if (r["realname"].Trim() != "") u.Realname = r["realname"].Trim();
-                if (r["sex"] == "0" || r["sex"] == "1") u.Sex = r["sex"];
+                if (r["sex"] == "1" || r["sex"] == "2") u.Sex = r["sex"] == "1" ? "0" : "1";
                 if (r.F.ContainsKey("province")) u.Province = r["province"].Trim();
                 if (r.F.ContainsKey("city")) u.City = r["city"].Trim();
                 return Ok(r, "PHPSESSID", r.C.Request.Cookies["PHPSESSID"], "uid", u.Uid, "realname", u.Realname, "image", S.HeadUrl(u));

@@ -6,12 +6,11 @@ using UnityEngine;
 /// </summary>
 public class AdjustModel : MonoBehaviour
 {
-    public Transform target;                //观察的模型（为空时绕启用时视线前方 distance 处的点）
     public float distance = 5;              //视距
     private const float minDistance = 1, maxDistance = 20;
     private const float rotateSpeed = 0.3f; //每像素转过的角度
     private float yaw, pitch, appliedDistance;
-    private Vector3 pivot;
+    private Vector3 pivot;                  //绕启用时视线前方 distance 处的点旋转
 
     void OnEnable()
     {
@@ -45,7 +44,6 @@ public class AdjustModel : MonoBehaviour
         //外部改了 distance（如整体复位设回 5）也要刷新视角
         if (moved || distance != appliedDistance)
         {
-            if (target) pivot = target.position;
             Quaternion rotation = Quaternion.Euler(pitch, yaw, 0);
             transform.rotation = rotation;
             transform.position = pivot - rotation * Vector3.forward * distance;

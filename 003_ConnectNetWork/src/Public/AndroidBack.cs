@@ -8,7 +8,7 @@ public class AndroidBack
 {
     public static List<GameObject> Stack = new List<GameObject>();
 
-    //打开界面并压栈
+    //打开界面并压栈；隐藏栈顶界面，提示框(_Tip_)除外：其下的界面继续显示
     public static void nextScene(GameObject go)
     {
         if (Stack.Count > 0 && Stack[Stack.Count - 1] == go)
@@ -16,11 +16,15 @@ public class AndroidBack
             NGUITools.SetActive(go, true);
             return;
         }
+        if (Stack.Count > 0 && !go.name.Contains("_Tip_"))
+        {
+            NGUITools.SetActive(Stack[Stack.Count - 1], false);
+        }
         Stack.Add(go);
         NGUITools.SetActive(go, true);
     }
 
-    //关闭栈顶界面，显示下面的界面
+    //关闭栈顶界面，重新显示下面的界面
     public static void BackScene()
     {
         if (Stack.Count <= 1)

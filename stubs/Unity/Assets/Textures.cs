@@ -144,7 +144,6 @@ namespace UnityEngine
         public WebCamTexture(string deviceName, int requestedWidth, int requestedHeight)
         { this.deviceName = deviceName; this.requestedWidth = requestedWidth; this.requestedHeight = requestedHeight; }
         public void Play() => isPlaying = true;
-        public void Pause() => isPlaying = false;
         public void Stop() => isPlaying = false;
         // Like Unity, the size is a small placeholder (16x16) until a frame has arrived.
         public override int width { get { lock (gate) return frameVersion == 0 ? 16 : frameW; } }

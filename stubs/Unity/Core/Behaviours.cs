@@ -234,6 +234,7 @@ namespace UnityEngine
                 if (y is IEnumerator nested) { stack.Push(nested); continue; }
                 if (y is Coroutine co && co.done) continue;
                 wait = y;
+                running.Remove(this); running.Add(this); // resumed in the order they yielded, as in Unity
                 frame = Time.frameCount;
                 if (y is WaitForSeconds w) until = Time.now + w.seconds;
                 return;
