@@ -1,19 +1,27 @@
 using System;
 using System.IO;
+using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-/// Each test starts from an empty engine, an empty screen stack and its own data folder.
+/// Each test starts from an empty engine, an empty screen stack, the app's start values and its own data folder.
 public abstract class AppTest : IDisposable
 {
     protected readonly string DataPath;
+
+    /// The app's static state as a fresh start has it (a test may leave a screen's flag cleared).
+    static readonly (FieldInfo, object)[] StartValues = new[] { typeof(InitApp), typeof(LanralorPublic) }
+        .SelectMany(t => t.GetFields(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Static))
+        .Where(f => !f.IsLiteral && !f.IsInitOnly).Select(f => (f, f.GetValue(null))).ToArray();
 
     protected AppTest()
     {
         EngineLoop.Reset();
         AndroidBack.clean();
+        foreach (var (field, value) in StartValues) field.SetValue(null, value);
         DataPath = Path.Combine(Path.GetTempPath(), "app-test-" + Guid.NewGuid().ToString("N"));
         Application.persistentDataPath = DataPath;
     }

@@ -11,6 +11,7 @@ public class AndroidBack
     //打开界面并压栈；隐藏栈顶界面，提示框(_Tip_)除外：其下的界面继续显示
     public static void nextScene(GameObject go)
     {
+        popClosed();
         if (Stack.Count > 0 && Stack[Stack.Count - 1] == go)
         {
             NGUITools.SetActive(go, true);
@@ -27,6 +28,7 @@ public class AndroidBack
     //关闭栈顶界面，重新显示下面的界面
     public static void BackScene()
     {
+        popClosed();
         if (Stack.Count <= 1)
         {
             return;
@@ -35,6 +37,15 @@ public class AndroidBack
         Stack.RemoveAt(Stack.Count - 1);
         NGUITools.SetActive(top, false);
         NGUITools.SetActive(Stack[Stack.Count - 1], true);
+    }
+
+    //去掉栈顶已被直接关闭(SetActiveSelf false)的界面，如加载提示框
+    static void popClosed()
+    {
+        while (Stack.Count > 1 && !Stack[Stack.Count - 1].activeSelf)
+        {
+            Stack.RemoveAt(Stack.Count - 1);
+        }
     }
 
     //一直返回到指定名称的界面
