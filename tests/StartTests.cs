@@ -15,13 +15,15 @@ public class StartTests : AppTest
         Assert.False(main.activeSelf);
         AndroidBack.nextScene(wait);
         Assert.True(list.activeSelf && wait.activeSelf);
-        AndroidBack.BackScene();
-        Assert.True(list.activeSelf && !wait.activeSelf);
+        NGUITools.SetActiveSelf(wait, false); // closed directly, as the code closes its loading dialog
         AndroidBack.nextScene(info);
         Assert.False(list.activeSelf);
         AndroidBack.BackScene();
         Assert.True(list.activeSelf && !info.activeSelf);
         AndroidBack.nextScene(info);
+        AndroidBack.nextScene(wait);
+        AndroidBack.BackScene();
+        Assert.True(info.activeSelf && !wait.activeSelf);
         AndroidBack.BackSceneTo("cjh_Main_Panel");
         Assert.False(list.activeSelf || info.activeSelf);
         Assert.True(main.activeSelf);

@@ -112,6 +112,7 @@ public class UploadSelectPar : MonoBehaviour {
 				LanralorPublic.modelId = data ["product_id"] as string;
 				LanralorPublic.stlId = data ["stlid"] as string;
 				InitApp.modelStlUrl = data ["stlurl"] as string;
+				LanralorPublic.printFlag = 0;
 				InitApp.StlImageUrl = data ["imageurl"] as string;
                 InitApp.StlName = data["text"] as string;
                 Vector3 pos = new Vector3(0, 0, 0);
