@@ -22,9 +22,6 @@ public class EventDelegate
 		return e;
 	}
 
-	public static void Set(List<EventDelegate> list, Callback callback) { if (list == null) return; list.Clear(); Add(list, callback); }
-	public static bool Remove(List<EventDelegate> list, Callback callback) { return list != null && list.RemoveAll(d => d.mCallback == callback) > 0; }
-
 	public static void Execute(List<EventDelegate> list)
 	{
 		if (list == null) return;
@@ -36,15 +33,11 @@ public class UIEventListener : MonoBehaviour
 {
 	public delegate void VoidDelegate(GameObject go);
 	public delegate void BoolDelegate(GameObject go, bool state);
-	public delegate void VectorDelegate(GameObject go, Vector2 delta);
-	public VoidDelegate onClick, onSubmit;
+	public VoidDelegate onClick;
 	public BoolDelegate onPress;
-	public VectorDelegate onDrag;
 
 	public void OnClick() { if (onClick != null) onClick(gameObject); }
-	public void OnSubmit() { if (onSubmit != null) onSubmit(gameObject); }
 	public void OnPress(bool isPressed) { if (onPress != null) onPress(gameObject, isPressed); }
-	public void OnDrag(Vector2 delta) { if (onDrag != null) onDrag(gameObject, delta); }
 
 	public static UIEventListener Get(GameObject go)
 	{

@@ -74,7 +74,7 @@ public class SpringPanel : MonoBehaviour
 
 public class UIScrollView : MonoBehaviour
 {
-	public enum Movement { Horizontal, Vertical, Unrestricted }
+	public enum Movement { Horizontal, Vertical }
 	public delegate void OnDragNotification();
 	public Movement movement = Movement.Vertical;
 	public OnDragNotification onDragStarted, onDragFinished, onStoppedMoving;

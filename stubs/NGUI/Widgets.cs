@@ -6,8 +6,7 @@ using UnityEngine;
 public class UIWidget : MonoBehaviour
 {
 	public Color color = Color.white;
-	public int width = 100, height = 100, depth;
-	public float alpha { get { return color.a; } set { Color c = color; c.a = Mathf.Clamp01(value); color = c; } }
+	public int width = 100, height = 100;
 	public void SetDimensions(int w, int h) { width = w; height = h; }
 	public virtual void MakePixelPerfect() { }
 }
@@ -55,7 +54,6 @@ public class UITexture : UIWidget
 
 public class UIPanel : MonoBehaviour
 {
-	public float alpha = 1f;
 	/// <summary>Clip rectangle in the panel's space: x, y = centre, z, w = width, height.</summary>
 	public Vector4 baseClipRegion;
 	public Vector2 clipOffset;

@@ -6,7 +6,7 @@ using System.Linq;
 
 namespace UnityEngine
 {
-    public enum MeshTopology { Triangles = 0, Quads = 2, Lines = 3, LineStrip = 4, Points = 5 }
+    public enum MeshTopology { Triangles = 0 }
 
     public class Mesh : Object
     {
@@ -22,7 +22,6 @@ namespace UnityEngine
         public Vector3[] normals { get => Copy(norms); set => norms = Copy(value); }
         public Vector4[] tangents { get => Copy(tans); set => tans = Copy(value); }
         public Vector2[] uv { get => Copy(uv0); set => uv0 = Copy(value); }
-        public Color[] colors { get => Copy(cols); set => cols = Copy(value); }
         public int vertexCount => verts.Length;
         public Bounds bounds { get; set; }
         public int subMeshCount
@@ -82,7 +81,6 @@ namespace UnityEngine
                 subs = new List<(int[], MeshTopology)>(subs), name = name + " Instance" };
         }
         public void CombineMeshes(CombineInstance[] combine) => CombineMeshes(combine, true, true);
-        public void CombineMeshes(CombineInstance[] combine, bool mergeSubMeshes) => CombineMeshes(combine, mergeSubMeshes, true);
         public void CombineMeshes(CombineInstance[] combine, bool mergeSubMeshes, bool useMatrices)
         {
             var parts = combine.Where(c => c.mesh != null).ToArray();
@@ -137,7 +135,6 @@ namespace UnityEngine
     public class Renderer : Component
     {
         Material[] mats = new Material[0];
-        public bool enabled { get; set; } = true;
         // Arrays are replaced, never changed in place, so copies of this component never share them.
         public Material[] sharedMaterials { get => (Material[])mats.Clone(); set => mats = value == null ? new Material[0] : (Material[])value.Clone(); }
         public Material sharedMaterial { get => mats.Length > 0 ? mats[0] : null; set { var a = mats.Length > 0 ? (Material[])mats.Clone() : new Material[1]; a[0] = value; mats = a; } }
@@ -181,13 +178,8 @@ namespace UnityEngine
         public Material(string contents) : this(Shader.Find(contents.Split('"').Length > 1 ? contents.Split('"')[1] : contents)) { }
         T Get<T>(string n, T d) => props.TryGetValue(n, out var v) && v is T t ? t : d;
         public Color color { get => GetColor("_Color"); set => SetColor("_Color", value); }
-        public Texture mainTexture { get => GetTexture("_MainTex"); set => SetTexture("_MainTex", value); }
         public void SetColor(string n, Color c) => props[n] = c;
         public Color GetColor(string n) => Get(n, Color.black);
-        public void SetTexture(string n, Texture t) => props[n] = t;
-        public Texture GetTexture(string n) => Get<Texture>(n, null);
-        public void SetFloat(string n, float f) => props[n] = f;
-        public float GetFloat(string n) => Get(n, 0f);
         public bool SetPass(int pass) => true;
     }
 

@@ -12,7 +12,6 @@ namespace UnityEngine
         public Vector3 normal { get; set; }
         public float distance { get; set; }
         public Collider collider { get; internal set; }
-        public Transform transform => collider == null ? null : collider.transform;
     }
 
     public abstract class Collider : Component
@@ -87,7 +86,6 @@ namespace UnityEngine
     {
         static List<Collider> Live() => Object.FindObjectsOfType<Collider>().Where(c => c.enabled).ToList();
         public static bool Raycast(Ray ray) => Raycast(ray, out _, float.PositiveInfinity);
-        public static bool Raycast(Ray ray, float maxDistance) => Raycast(ray, out _, maxDistance);
         public static bool Raycast(Ray ray, out RaycastHit hitInfo) => Raycast(ray, out hitInfo, float.PositiveInfinity);
         public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance)
         {

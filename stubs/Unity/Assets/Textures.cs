@@ -5,7 +5,7 @@ using System.IO;
 
 namespace UnityEngine
 {
-    public enum TextureFormat { Alpha8 = 1, ARGB4444 = 2, RGB24 = 3, RGBA32 = 4, ARGB32 = 5, RGB565 = 7, BGRA32 = 14 }
+    public enum TextureFormat { RGB24 = 3, RGBA32 = 4, RGB565 = 7 }
     public enum TextureWrapMode { Repeat, Clamp }
 
     public class Texture : Object
@@ -61,7 +61,6 @@ namespace UnityEngine
         { if (x < 0 || y < 0 || bw < 0 || bh < 0 || x + bw > w || y + bh > h) throw new ArgumentException($"Texture rectangle ({x},{y},{bw},{bh}) out of bounds ({w}x{h})"); }
         public void Apply(bool updateMipmaps = true, bool makeNoLongerReadable = false) { }
         public bool Resize(int width, int height) { w = width; h = height; px = new Color32[w * h]; if (!HasAlpha) Fill(255); return true; }
-        public bool Resize(int width, int height, TextureFormat fmt, bool mipmap) { format = fmt; return Resize(width, height); }
         // No renderer: the screen or render target has nothing to give, so the pixels are left as they are.
         public void ReadPixels(Rect source, int destX, int destY, bool recalculateMipMaps = true) { }
 
@@ -99,21 +98,11 @@ namespace UnityEngine
             new StbImageWriteSharp.ImageWriter().WritePng(TopDown(comp), w, h, HasAlpha ? StbImageWriteSharp.ColorComponents.RedGreenBlueAlpha : StbImageWriteSharp.ColorComponents.RedGreenBlue, ms);
             return ms.ToArray();
         }
-        public byte[] EncodeToJPG() => EncodeToJPG(75);
-        public byte[] EncodeToJPG(int quality)
-        {
-            var ms = new MemoryStream();
-            new StbImageWriteSharp.ImageWriter().WriteJpg(TopDown(3), w, h, StbImageWriteSharp.ColorComponents.RedGreenBlue, ms, Math.Clamp(quality, 1, 100));
-            return ms.ToArray();
-        }
     }
 
     public class RenderTexture : Texture
     {
         public static RenderTexture active { get; set; }
-        public int depth { get; set; }
-        public RenderTexture(int width, int height, int depth) { w = width; h = height; this.depth = depth; }
-        public bool Create() => true;
     }
 
     public struct WebCamDevice
@@ -140,7 +129,6 @@ namespace UnityEngine
         public bool isPlaying { get; private set; }
         public WebCamTexture() : this("", 0, 0) { }
         public WebCamTexture(int requestedWidth, int requestedHeight) : this("", requestedWidth, requestedHeight) { }
-        public WebCamTexture(string deviceName) : this(deviceName, 0, 0) { }
         public WebCamTexture(string deviceName, int requestedWidth, int requestedHeight)
         { this.deviceName = deviceName; this.requestedWidth = requestedWidth; this.requestedHeight = requestedHeight; }
         public void Play() => isPlaying = true;
@@ -158,7 +146,5 @@ namespace UnityEngine
             }
         }
         public Color32[] GetPixels32() { lock (gate) return frame == null ? new Color32[16 * 16] : (Color32[])frame.Clone(); }
-        public Color[] GetPixels() => Array.ConvertAll(GetPixels32(), c => (Color)c);
-        public Color GetPixel(int x, int y) { lock (gate) return frame == null || x < 0 || y < 0 || x >= frameW || y >= frameH ? Color.clear : (Color)frame[y * frameW + x]; }
     }
 }

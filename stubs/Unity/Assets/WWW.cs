@@ -46,7 +46,6 @@ namespace UnityEngine
 
         public WWW(string url) : this(url, null, (Hashtable)null) { }
         public WWW(string url, WWWForm form) : this(url, form.data, form.headers) { }
-        public WWW(string url, byte[] postData) : this(url, postData, (Hashtable)null) { }
         public WWW(string url, byte[] postData, Hashtable headers)
         {
             this.url = url;
@@ -129,7 +128,6 @@ namespace UnityEngine
         readonly List<(string name, byte[] data, string file, string mime)> files = new List<(string, byte[], string, string)>();
         public void AddField(string fieldName, string value) => fields.Add((fieldName, value ?? ""));
         public void AddField(string fieldName, int i) => AddField(fieldName, i.ToString());
-        public void AddBinaryData(string fieldName, byte[] contents) => AddBinaryData(fieldName, contents, null, null);
         public void AddBinaryData(string fieldName, byte[] contents, string fileName) => AddBinaryData(fieldName, contents, fileName, null);
         public void AddBinaryData(string fieldName, byte[] contents, string fileName, string mimeType)
             => files.Add((fieldName, contents ?? new byte[0], fileName ?? fieldName + ".dat", mimeType ?? "application/octet-stream"));

@@ -15,28 +15,14 @@ namespace UnityEngine
         public GameObject gameObject => go;
         public Transform transform => go?.transform;
         public override string name { get => go != null ? go.name : base.name; set { if (go != null) go.name = value; else base.name = value; } }
-        public string tag { get => go.tag; set => go.tag = value; }
-        public bool CompareTag(string tag) => go.CompareTag(tag);
         /// <summary>Unity's old property: the GameObject's active state.</summary>
         public bool active { get => go.active; set => go.active = value; }
 
         public Component GetComponent(Type type) => go.GetComponent(type);
         public T GetComponent<T>() => go.GetComponent<T>();
-        public Component GetComponent(string type) => go.GetComponent(type);
-        public Component[] GetComponents(Type type) => go.GetComponents(type);
-        public T[] GetComponents<T>() => go.GetComponents<T>();
-        public Component GetComponentInChildren(Type type, bool includeInactive = false) => go.GetComponentInChildren(type, includeInactive);
         public T GetComponentInChildren<T>(bool includeInactive = false) => go.GetComponentInChildren<T>(includeInactive);
-        public Component[] GetComponentsInChildren(Type type, bool includeInactive = false) => go.GetComponentsInChildren(type, includeInactive);
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) => go.GetComponentsInChildren<T>(includeInactive);
-        public Component GetComponentInParent(Type type) => go.GetComponentInParent(type);
-        public T GetComponentInParent<T>() => go.GetComponentInParent<T>();
         public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) => go.SendMessage(methodName, value, options);
-        public void SendMessage(string methodName, SendMessageOptions options) => go.SendMessage(methodName, options);
-        public void BroadcastMessage(string methodName, object parameter = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) => go.BroadcastMessage(methodName, parameter, options);
-        public void BroadcastMessage(string methodName, SendMessageOptions options) => go.BroadcastMessage(methodName, options);
-        public void SendMessageUpwards(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) => go.SendMessageUpwards(methodName, value, options);
-        public void SendMessageUpwards(string methodName, SendMessageOptions options) => go.SendMessageUpwards(methodName, options);
 
         internal override void DestroyNow()
         {
@@ -157,19 +143,14 @@ namespace UnityEngine
             return c;
         }
         public void StopCoroutine(IEnumerator routine) => Stop(c => c.root == routine);
-        public void StopCoroutine(Coroutine routine) => Stop(c => c == routine);
-        public void StopCoroutine(string methodName) => Stop(c => c.method == methodName);
         public void StopAllCoroutines() => Stop(c => true);
         void Stop(Func<Coroutine, bool> which) { foreach (var c in Coroutine.running) if (ReferenceEquals(c.owner, this) && which(c)) c.done = true; }
 
         // Invoke timers run on simulated time, also while the behaviour is disabled (like Unity).
         sealed class Invocation { public MonoBehaviour owner; public string method; public double due; public float rate; public bool over; }
-        public void Invoke(string methodName, float time) => invokes.Add(new Invocation { owner = this, method = methodName, due = Time.now + time, rate = -1 });
         public void InvokeRepeating(string methodName, float time, float repeatRate) => invokes.Add(new Invocation { owner = this, method = methodName, due = Time.now + time, rate = repeatRate });
         public void CancelInvoke() { foreach (var i in invokes) if (ReferenceEquals(i.owner, this)) i.over = true; }
         public void CancelInvoke(string methodName) { foreach (var i in invokes) if (ReferenceEquals(i.owner, this) && i.method == methodName) i.over = true; }
-        public bool IsInvoking() => invokes.Any(i => !i.over && ReferenceEquals(i.owner, this));
-        public bool IsInvoking(string methodName) => invokes.Any(i => !i.over && ReferenceEquals(i.owner, this) && i.method == methodName);
         internal static void RunInvokes()
         {
             foreach (var i in invokes.ToArray())

@@ -22,7 +22,6 @@ namespace UnityEngine
             Directory.CreateDirectory(path);
             return path;
         }
-        public static RuntimePlatform platform { get; set; } = RuntimePlatform.Android;
         /// <summary>Settable; defaults to the language of the current UI culture.</summary>
         public static SystemLanguage systemLanguage { get; set; } = LanguageOf(CultureInfo.CurrentUICulture);
         static SystemLanguage LanguageOf(CultureInfo c)
@@ -78,8 +77,6 @@ namespace UnityEngine
         public static string GetString(string key, string defaultValue) => Get(key, defaultValue);
         public static void SetInt(string key, int value) => Set(key, value);
         public static int GetInt(string key, int defaultValue = 0) => Get(key, defaultValue);
-        public static void SetFloat(string key, float value) => Set(key, value);
-        public static float GetFloat(string key, float defaultValue = 0f) => Get(key, defaultValue);
         public static bool HasKey(string key) { lock (gate) return Prefs.ContainsKey(key); }
     }
 
@@ -88,13 +85,8 @@ namespace UnityEngine
         /// <summary>Raised for every message: (type, message) with type "Log", "Warning", "Error" or "Exception".</summary>
         public static event Action<string, string> Logged;
         public static void Log(object message) => Write("Log", message);
-        public static void Log(object message, Object context) => Write("Log", message);
-        public static void LogWarning(object message) => Write("Warning", message);
-        public static void LogWarning(object message, Object context) => Write("Warning", message);
         public static void LogError(object message) => Write("Error", message);
-        public static void LogError(object message, Object context) => Write("Error", message);
         public static void LogException(Exception exception) => Write("Exception", exception);
-        public static void LogException(Exception exception, Object context) => Write("Exception", exception);
         static void Write(string type, object message)
         {
             var text = message?.ToString() ?? "Null";
@@ -124,8 +116,6 @@ namespace UnityEngine
         public static void SetTouches(params Touch[] touches) { current = (Touch[])touches.Clone(); fresh = true; }
         /// <summary>A tap: the key is down during the next frame and up during the one after.</summary>
         public static void PressKey(KeyCode key) => pressed.Add(key);
-        public static void SetMousePosition(Vector3 position) => mousePosition = position;
-        public static void SetAcceleration(Vector3 value) => acceleration = value;
         /// <summary>Turns the location service on (isEnabledByUser) with this position.</summary>
         public static void SetLocation(float latitude, float longitude, float altitude = 0f) =>
             location.Set(new LocationInfo(latitude, longitude, altitude, DateTimeOffset.UtcNow.ToUnixTimeMilliseconds() / 1000.0));
@@ -204,17 +194,12 @@ namespace UnityEngine
         static readonly System.Random rng = new();
         /// <summary>An int in [min, max) (min when the range is empty).</summary>
         public static int Range(int min, int max) { lock (rng) return max > min ? rng.Next(min, max) : min; }
-        public static float Range(float min, float max) { lock (rng) return min + (float)rng.NextDouble() * (max - min); }
     }
 
     public enum KeyCode
     {
-        None = 0, Backspace = 8, Tab = 9, Return = 13, Escape = 27, Space = 32,
-        Alpha0 = 48, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
-        A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z, Delete = 127,
-        UpArrow = 273, DownArrow, RightArrow, LeftArrow, Insert, Home, End, PageUp, PageDown, Menu = 319, Mouse0 = 323, Mouse1, Mouse2,
+        Escape = 27,
     }
-    public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13 }
     public enum SystemLanguage
     {
         Afrikaans, Arabic, Basque, Belarusian, Bulgarian, Catalan, Chinese, Czech, Danish, Dutch, English, Estonian, Faroese, Finnish,
