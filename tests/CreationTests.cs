@@ -218,11 +218,18 @@ public class CreationTests : AppTest
         Frame();
         Single(s.model.transform);
         Equal("Model00", b.name);
+        File.Delete(LanralorPublic.ScreenImagePath); // the print writes its own picture
         Click(s.edit.GetComponent<EditSimple>().printBtn); // one model of 12 + 12 triangles
         Same(PrintScreen, Top);
         Equal(24, Facets(LanralorPublic.stlData));
         Equal(84 + 24 * 50, LanralorPublic.stlData.Length);
         Equal(2, LanralorPublic.printFlag);
+        Frame();
+        True(File.Exists(LanralorPublic.ScreenImagePath));
+        AndroidBack.nextScene(s.add.gameObject); // the add screen's print hides it in the same frame
+        File.Delete(LanralorPublic.ScreenImagePath);
+        Click(s.add.GO[1]);
+        Same(PrintScreen, Top);
         Frame();
         True(File.Exists(LanralorPublic.ScreenImagePath));
     }

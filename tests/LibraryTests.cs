@@ -421,6 +421,7 @@ public class LibraryTests : AppTest
         GameObject[] b = Enumerable.Range(0, 4).Select(i => Go("button" + i, panel)).ToArray();
         panel.AddComponent<ModelTestList>().GO = new[] { items, b[0], null, scroll, b[1], b[2], b[3], Go("menu", panel), Pull(), Go("none"), title,
             Card("L,T(_,L,_,L,L,_,L,_,L),(_,L)", "ModelTest_ModelInfo_Button"), Pre("L,T(_,L,_,L,L,_,L,L)"), series };
+        AndroidBack.nextScene(Go("main"));
         AndroidBack.nextScene(panel);
         Wait(() => Kids(items).Count >= 2);
         Assert.Contains("Globe", Names(items, 1, 1));
@@ -433,6 +434,10 @@ public class LibraryTests : AppTest
         AndroidBack.BackScene();
         EngineLoop.RunUntil(() => false, 0.5); // back on the list: the chosen filter's list stays
         Assert.Equal(new[] { "Teapot", "Abacus" }, Names(items, 1, 1));
+        AndroidBack.BackScene();
+        AndroidBack.nextScene(panel); // reopened: the untested models under their own title
+        Wait(() => Names(items, 1, 1).Contains("Globe"));
+        Assert.Equal("待测试模型", Text(title));
 
         GameObject holder = Go("print", null, false), states = Go("states", holder, false), model = Go("Model", holder);
         for (int i = 0; i < 3; i++) With<UIToggle>("state" + i, states);

@@ -178,9 +178,13 @@ public class PrintingTests : AppTest
         Assert.True(xyz.value > 0.3f && model.localScale.z > 1);
         Click(adjust.XYZBtn); // on to the Z-only slider
         Assert.True(adjust.ZPanel.activeSelf && !adjust.XYZPanel.activeSelf);
+        z.value = 0.39f; // dragged: its first change only records where it started
         z.value = 0.4f;
         Click(adjust.ZBtn); // on to the XY slider
         xy.value = 0.8f;
+        F();
+        Click(adjust.XYBtn); // back to the XYZ slider, whose onChange must not keep the Z stretch
+        xyz.value = 1f;
         F();
         Click(Button<ButtonOnclick>("PrintScale_Reset_Button", bar, panel.Model, null, null, xyz.gameObject, z.gameObject, xy.gameObject));
         F();

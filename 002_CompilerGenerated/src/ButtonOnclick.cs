@@ -382,12 +382,12 @@ public virtual void  OnClick (){
 				break;
 				//打印缩放 重置
 			case "PrintScale_Reset_Button":
-				// The scale reset restores the stored model scale and puts the three sliders back
-				// to the original x, y and z values.
-				GO[0].transform.localScale = InitApp.ModelScale;
+				// The scale reset puts the three sliders back to the original x, y and z values and
+				// then restores the stored model scale (the shown slider's onChange moves the scale).
 				(GO[3].GetComponent<UISlider>()as UIProgressBar).value = LanralorPublic.originalSlider.x;
 				(GO[4].GetComponent<UISlider>()as UIProgressBar).value = LanralorPublic.originalSlider.y;
 				(GO[5].GetComponent<UISlider>()as UIProgressBar).value = LanralorPublic.originalSlider.z;
+				GO[0].transform.localScale = InitApp.ModelScale;
 				// Position is recomputed after the scale changes so the model rests correctly at
 				// its new size.
 				InitApp.resetPosition(GO[0]);

@@ -43,6 +43,7 @@ if (!LanralorPublic.ModelTestDestroy) {
 switchFlag = false;
 // Each fresh enable starts on filter 0 from page 1.
 testFlag = 0;
+GO[10].GetComponent<UILabel>().text = "待测试模型";
 this.resetPar();
 this.initData();
 }

@@ -73,11 +73,11 @@ public class LanralorPublic
         return getTimeStamp() - PlayerPrefs.GetInt(key, 0) > 3600;
     }
 
-    //截全屏，保存为 screenImage.png
+    //截全屏，保存为 screenImage.png（引擎在帧末写出，调用的界面随即隐藏也不影响）
     public static IEnumerator ScreenImage()
     {
-        yield return new WaitForEndOfFrame();
-        File.WriteAllBytes(ScreenImagePath, ScreenImageFree(new Rect(0, 0, Screen.width, Screen.height)));
+        Application.CaptureScreenshot(ScreenImagePath);
+        yield break;
     }
 
     //截取屏幕的一块区域，返回 PNG 数据

@@ -25,6 +25,7 @@ namespace UnityEngine
             Coroutine.Resume(0);
             MonoBehaviour.RunInvokes();
             MonoBehaviour.CallAll("LateUpdate");
+            Application.WriteCaptures();
             Coroutine.Resume(1);
             Object.ProcessDestroys();
             MonoBehaviour.Sweep();

@@ -36,6 +36,15 @@ namespace UnityEngine
         public static bool QuitRequested;
         public static void OpenURL(string url) { lock (OpenedUrls) OpenedUrls.Add(url); }
         public static void Quit() => QuitRequested = true;
+        static readonly List<string> captures = new();
+        /// <summary>Written at the end of the frame; with no renderer the capture is blank, as ReadPixels leaves a texture.</summary>
+        public static void CaptureScreenshot(string filename) { lock (captures) captures.Add(filename); }
+        internal static void WriteCaptures()
+        {
+            string[] files;
+            lock (captures) { files = captures.ToArray(); captures.Clear(); }
+            foreach (var f in files) File.WriteAllBytes(f, new Texture2D(Screen.width, Screen.height, TextureFormat.RGB24, false).EncodeToPNG());
+        }
     }
 
     /// <summary>Preferences in the file PlayerPrefs.txt of persistentDataPath (re-read when that path changes).</summary>
