@@ -28,7 +28,8 @@ public static class Scene
         return font;
     }
 
-    /// Builds the UI root with InitApp's GameOb array and adds InitApp (its Awake runs here).
+    /// Builds the UI root with InitApp's GameOb array, the prompt and loading panels' PromptString, Lanralor
+    /// (those two panels), and adds InitApp (its Awake runs here).
     public static InitApp Build(string version)
     {
         Root = Make("UI Root");
@@ -49,6 +50,13 @@ public static class Scene
         Add<UIFont>(gameOb[33]);
         Add<UITexture>(gameOb[35]);
         Add<UITexture>(gameOb[36]);
+        PromptString loading = Add<PromptString>(gameOb[12]);
+        loading.GO = new[] { Part<UILabel>(gameOb[12], "Tip_LoadData_Label").gameObject };
+        loading.backSprite = Make("Tip_LoadData_Back_Sprite", gameOb[12]);
+        Add<PromptString>(gameOb[13]).GO = new[] { Part<UISprite>(gameOb[13], "Tip_timer_Sprite").gameObject, Part<UILabel>(gameOb[13], "Tip_timer_Label").gameObject };
+        GameObject lanralor = Make("Lanralor", Root, false);
+        Add<Lanralor>(lanralor).GO = new[] { gameOb[13], gameOb[12], Make("Lanralor_Init_Panel", Root, false) };
+        lanralor.SetActive(true);
         InitApp initApp = holder.AddComponent<InitApp>();
         initApp.GameOb = gameOb;
         string fonts = "/usr/share/fonts/truetype/dejavu/";
@@ -87,20 +95,21 @@ public static class Scene
         Add<ServerConnection>(socket);
         Add<OverallError>(socket).GO = new[] { socket };
         Add<PublicMethods>(Make("PublicMethods", Root));
-        GameObject lanralor = Make("Lanralor", Root, false);
-        Add<Lanralor>(lanralor).GO = new[] { Make("Lanralor_GO_0", Root, false), Make("Lanralor_GO_1", Root, false), Make("Lanralor_Init_Panel", Root, false) };
-        lanralor.SetActive(true);
         GameObject simple = Make("SimplePublic", Root, false);
         Add<SimplePublic>(simple).GO = new[] { Make("Simple_Edit_Panel", Root), Make("Simple_Tool_Panel", Root), Make("Simple_Scale_Panel", Root, false), Make("Simple_Touch", Root, false) };
         simple.SetActive(true);
         GameObject list2 = Make("RefreshData", Root, false), list1 = Make("RefreshData", Root, false); // 002's and 001's pull-to-refresh lists
-        AddOf<FirstStart>(list2, "RefreshData", new[] { Make("Objects", list2, false), Make("RefreshDown", list2, false), Make("RefreshUp", list2, false) });
+        AddOf<FirstStart>(list2, "RefreshData", new[] { Make("RefreshUp", list2, false), gameOb[13] });
         AddOf<Lanralor>(list1, "RefreshData", new[] { Make("Objects", list1, false), Make("RefreshDown", list1, false), Make("RefreshUp", list1, false) });
         list2.SetActive(true);
         list1.SetActive(true);
+        GameObject welcome = Make("sjs_Welcome_Panel", Root, false), ad = Make("AD_Sprite", Make("Prefabs", Root, false));
+        Add<UITexture>(ad);
+        Add<LoadAdvertisement>(ad);
+        Add<LoadAdvertisement>(welcome).GO = new[] { Part<UIGrid>(welcome, "Welcome_Ad_Grid").gameObject, ad };
         GameObject holder = Make("FirstStart", Root, false);
         FirstStart first = holder.AddComponent<FirstStart>();
-        first.GO = new[] { Make("sjs_Welcome_Panel", Root, false), outLog, main, Make("sjs_AutoLog_Panel", Root, false), socket, Make("sjs_PrintChoose_Panel", Root, false) };
+        first.GO = new[] { welcome, outLog, main, Make("sjs_AutoLog_Panel", Root, false), socket, Make("sjs_PrintChoose_Panel", Root, false) };
         holder.SetActive(true);
         return first;
     }

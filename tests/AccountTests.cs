@@ -106,12 +106,19 @@ public class AccountTests : AppTest
     {
         PlayerPrefs.SetString("User_name", user);
         PlayerPrefs.SetString("User_password", password);
-        Scene.Start(V);
+        GameObject welcome = Scene.Start(V).GO[0];
         Reach(screen);
         if (user != "") Assert.Equal(user, InitApp.static_GameOb[17].GetComponentInChildren<UILabel>().text);
         Input.PressKey(KeyCode.Escape);
         EngineLoop.RunFrames(2);
         Assert.Equal(user == "" ? screen : "sjs_Out_Log_Panel", Top);
+        if (user != "") return; // first run: the two ads app/ad3 lists, each with its picture, added once
+        GameObject grid = welcome.GetComponent<LoadAdvertisement>().GO[0];
+        Assert.True(Until(() => grid.GetComponentsInChildren<UITexture>().Count(t => t.name == "AD_Sprite(Clone)" && t.mainTexture != null) == 2));
+        welcome.SetActive(false);
+        welcome.SetActive(true);
+        EngineLoop.RunFrames(5);
+        Assert.Equal(2, grid.transform.childCount);
     }
 
     [Fact]

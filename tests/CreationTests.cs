@@ -52,15 +52,12 @@ public class CreationTests : AppTest
         return g;
     }
 
-    /// InitApp's objects (print screen = GameOb 9), a 200 x 200 x 180 printer, Lanralor's prompt and loading panels.
+    /// InitApp's objects (print screen = GameOb 9, Lanralor's prompt and loading panels), a 200 x 200 x 180 printer.
     static void App()
     {
         Scene.Build("2.0.0");
         InitApp.Machines_Actual_L = InitApp.Machines_Actual_W = LanralorPublic.machineSizeL = LanralorPublic.machineSizeW = "200";
         InitApp.Machines_Actual_H = LanralorPublic.machineSizeH = "180";
-        var l = Add<Lanralor>("Lanralor", null, false);
-        l.GO = new[] { Go("Prompt", null, false), Go("Loading", null, false), Go("Init", null, false) };
-        l.gameObject.SetActive(true);
     }
 
     // ---------- F1 simple shapes ----------
@@ -187,6 +184,13 @@ public class CreationTests : AppTest
         Equal(x, b.transform.localPosition.x, 3);
         Tap(s, b.transform.position, 20);
         Equal(x - 4.8f, b.transform.localPosition.x, 3);
+        Click(s.move.XYZButton[0]); Click(s.move.XYZButton[1]); // Z: down to 1, then the prompt over the screen
+        for (int i = 0; i < 6; i++) Click(s.move.reduceAccurateButton);
+        Frame();
+        Equal("The model cannot go below the platform", Lanralor.static_GO[0].GetComponentInChildren<UILabel>().text);
+        AndroidBack.BackScene();
+        True(s.move.gameObject.activeSelf);
+        for (int i = 0; i < 5; i++) Click(s.move.addAccurateButton);
         Click(s.move.accurateCompleteButton);
         Click(s.mode[2]); // rotate 75° about X, then Z: its vertex 0 lowest, 8.65 below; cancelled
         Frame();

@@ -11,7 +11,7 @@ public class LibraryTests : AppTest
 {
     static readonly Type RD = typeof(ModelLibrary).Assembly.GetType("RefreshData");
     const string Hub = "http://www.printhub.example/app/";
-    readonly GameObject loadRow, lastPrompt;
+    readonly GameObject loadRow;
 
     public LibraryTests()
     {
@@ -20,7 +20,7 @@ public class LibraryTests : AppTest
         InitApp.User_PHPSESSID = InitApp.OtherUser_Id = "";
         LanralorPublic.languageFlag = "us";
         GameObject rd = Go("RefreshData", null, false);
-        Scene.AddOf<ModelLibrary>(rd, "RefreshData", new[] { loadRow = Go("loadRow", null, false), lastPrompt = Go("lastPrompt", null, false) });
+        Scene.AddOf<ModelLibrary>(rd, "RefreshData", new[] { loadRow = Go("loadRow", null, false), InitApp.static_GameOb[13] });
         rd.SetActive(true);
     }
 
@@ -189,7 +189,9 @@ public class LibraryTests : AppTest
         Assert.Equal(new[] { "Drago...", "Robot...", "Rocke..." }, Names(At(g1, 0), 1));
         LanralorPublic.prompt_string = "";
         Drag(s1, -20);
-        Assert.True(LanralorPublic.prompt_string == "Is_the_last_data" && lastPrompt.activeSelf);
+        Assert.True(LanralorPublic.prompt_string == "Is_the_last_data" && Open(13));
+        EngineLoop.Frame();
+        Assert.Equal("No more data", Text(InitApp.static_GameOb[13], 1));
         GameObject first = At(g1, 0, 0);
         Drag(s1, 80);
         Wait(() => first == null && N(g1) == 2 && s1.GetComponent<SpringPanel>().target.y == -135);
@@ -263,6 +265,13 @@ public class LibraryTests : AppTest
         Wait(() => search.NoDataItem != null);
         EngineLoop.Frame();
         Assert.True(N(grid) == 0 && search.NoDataItem.transform.parent == scroll.transform);
+        InitApp.Model_account = "http://www.printhub.example/gone/"; // a failed search: its loading dialog says so, a tap on its shadow closes it
+        Click(search.searchLabel);
+        Wait(() => LanralorPublic.loadbackFlag);
+        EngineLoop.Frame();
+        Assert.Equal("Request failed, please check the network", Text(InitApp.static_GameOb[12], 0));
+        Click(InitApp.static_GameOb[12].GetComponent<PromptString>().backSprite);
+        Assert.False(Open(12));
     }
 
     [Fact]

@@ -368,9 +368,7 @@ public class ProfileTests : AppTest
     public void B6_TheErrorLogIsUploadedAndThenDeleted()
     {
         Start("Milo");
-        GameObject lanralor = Panel("Lanralor"), prompt = Panel("sjs_Prompt_Panel");
-        lanralor.AddComponent<Lanralor>().GO = new[] { prompt, prompt, prompt };
-        lanralor.SetActive(true);
+        GameObject prompt = Lanralor.static_GO[0];
         GameObject panel = Panel("sjs_Set_Panel"), button = Scene.Make("Set_SubmitLog_Button", panel);
         GameObject size = W<UILabel>(button, "Size_Label");
         string log = LanralorChan.LanralorLog.LogPath;

@@ -10,9 +10,9 @@ using UnityScript.Lang;
 [Serializable]
 public class RefreshData : MonoBehaviour
 {
-	public GameObject[] GO;//数组：0-Objects 1-RefreshDown 2-RefreshUp；
+	public GameObject[] GO;//数组：0-上拉加载行 1-提示框；
 	[NonSerialized]
-	public static GameObject[] static_GO;//静态数组：0-Objects 1-RefreshDown 2-RefreshUp；
+	public static GameObject[] static_GO;//静态数组：0-上拉加载行 1-提示框；
 	[NonSerialized]
 	public static UIScrollView mDrag;//UIScroll脚本
 	[NonSerialized]
