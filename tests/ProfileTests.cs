@@ -332,8 +332,9 @@ public class ProfileTests : AppTest
             }
             EngineLoop.Reset();
             Localization.language = "English";
+            InitApp.platform = null; // a new process
             Scene.Build("2.0.0");
-            Assert.Equal(("简体中文", "cn", "简体中文"), (Localization.language, LanralorPublic.languageFlag, LanralorPublic.SysLanguage));
+            Assert.Equal(("简体中文", "cn", "简体中文", "android"), (Localization.language, LanralorPublic.languageFlag, LanralorPublic.SysLanguage, InitApp.platform));
         }
         finally { Localization.language = LanralorPublic.SysLanguage = "English"; LanralorPublic.languageFlag = "us"; }
     }

@@ -263,11 +263,11 @@ public class InitApp : MonoBehaviour
         AsyncImageDownload.CreateSingleton();
         LanralorImageCache.CreateSingleton();
         AndroidBack.Onst(static_GameOb[18]); //ButtonBack
+        platform = "android";
         if (!PlayerPrefs.HasKey("languageFlag"))
         {
             print("======文件不存在====");
             Debug.Log("这里是安卓设备^_^");
-            platform = "android";
             AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
             AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity");
             if (Application.systemLanguage.ToString() == "Chinese")
