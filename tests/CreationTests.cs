@@ -498,9 +498,12 @@ public class CreationTests : AppTest
         Pick<ButtonOnclick>("HandPainted_Button");
         Same(panel, Top);
         Until(() => t3d.Get_b_w.GetComponent<UITexture>().mainTexture != null);
+        Texture shown = t3d.Get_b_w.GetComponent<UITexture>().mainTexture;
         Equal(Color.black, ink());
         bar.value = 0.1f; // below the ink's grey: nothing left
         Equal(Color.white, ink());
+        Frame();
+        True(shown == null); // the replaced preview is released
         bar.value = 0.5f;
         t3d.SaveSvg(); // the outlines as SVG, one path per shape
         Equal(2, File.ReadAllText(Application.dataPath + "/aaa.svg").Split("<path").Length - 1);

@@ -65,6 +65,7 @@ public class T3D : MonoBehaviour {
     private void RefreshTe2D()
     {
 		Matrix=Te2DToBinary(te2D,gray_Value);
+        Destroy(Get_b_w.GetComponent<UITexture>().mainTexture);
         Get_b_w.GetComponent<UITexture>().mainTexture = BinaryToTe2D(Matrix, true);
     }
 
