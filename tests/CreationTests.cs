@@ -506,7 +506,7 @@ public class CreationTests : AppTest
         True(shown == null); // the replaced preview is released
         bar.value = 0.5f;
         t3d.SaveSvg(); // the outlines as SVG, one path per shape
-        Equal(2, File.ReadAllText(Application.dataPath + "/aaa.svg").Split("<path").Length - 1);
+        Equal(2, File.ReadAllText(Application.persistentDataPath + "/aaa.svg").Split("<path").Length - 1);
         Click(make.gameObject);
         Same(PrintScreen, Top);
         Equal(24, Facets(LanralorPublic.stlData)); // two boxes

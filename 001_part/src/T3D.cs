@@ -54,7 +54,7 @@ public class T3D : MonoBehaviour {
             Potrace.potrace_trace2(Matrix, ListOfCurveArray);
             string str = Potrace.Export2SVG(ListOfCurveArray, te2D.width, te2D.height);
             byte[] bytes = Encoding.ASCII.GetBytes(str);
-            System.IO.File.WriteAllBytes(Application.dataPath + "/aaa.svg", bytes);
+            System.IO.File.WriteAllBytes(Application.persistentDataPath + "/aaa.svg", bytes);
         }
 
     }

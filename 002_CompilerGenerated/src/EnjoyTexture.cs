@@ -39,7 +39,7 @@ public class EnjoyTexture : MonoBehaviour {
 		byte[] bytes = Ote.EncodeToPNG();
 		
 		// Each call writes over the same Screenshot.png.
-		string filePath = Application.dataPath + "/Screenshot.png";
+		string filePath = Application.persistentDataPath + "/Screenshot.png";
 		System.IO.File.WriteAllBytes(filePath,bytes);
 		Debug.Log(string.Format("截屏了一张照片: {0}", filePath));
 		
@@ -67,7 +67,7 @@ public class EnjoyTexture : MonoBehaviour {
 		
 		byte[] bytes = Ote.EncodeToPNG();
 		
-		string filePath = Application.dataPath + "/Screenshot.png";
+		string filePath = Application.persistentDataPath + "/Screenshot.png";
 		System.IO.File.WriteAllBytes(filePath,bytes);
 		Debug.Log(string.Format("截屏了一张照片: {0}", filePath));
 		
