@@ -693,6 +693,13 @@ public class CreationTests : AppTest
         int tris = pipe.GetComponent<MeshFilter>().mesh.triangles.Length / 3;
         Equal(tris + 120, Facets(LanralorPublic.stlData));
         Equal(84 + 50 * (tris + 120), LanralorPublic.stlData.Length);
+        Func<int, int, Vector3> at = (f, k) => { int o = 84 + 50 * f + 12 * k; byte[] d = LanralorPublic.stlData;
+            return new Vector3(BitConverter.ToSingle(d, o), BitConverter.ToSingle(d, o + 4), BitConverter.ToSingle(d, o + 8)); };
+        for (int f = tris; f < tris + 120; f++) // each ring facet's normal follows its corners
+        {
+            Vector3 n = at(f, 0), c = Vector3.Cross(at(f, 2) - at(f, 1), at(f, 3) - at(f, 1));
+            True(Vector3.Dot(n, c) > 0.99f * n.magnitude * c.magnitude, "ring facet " + (f - tris));
+        }
         Equal(1, LanralorPublic.printFlag);
 
         AndroidBack.BackScene(); // from the print screen: reset, back to the bare pot

@@ -150,11 +150,11 @@ public class GetModelData: MonoBehaviour {
 		while (i < 360) {
 			//a = v1-v2, b = v2-v3.
 			Vector3 a = new Vector3 (vertices1 [trianglesIndex [i]].x - vertices1 [trianglesIndex [i + 1]].x,
-				vertices1 [trianglesIndex [i]].z + vertices [index].y - vertices1 [trianglesIndex [i + 1]].z - vertices [index].y,
-				vertices1 [trianglesIndex [i]].y - vertices1 [trianglesIndex [i + 1]].y);
+				vertices1 [trianglesIndex [i]].y - vertices1 [trianglesIndex [i + 1]].y,
+				vertices1 [trianglesIndex [i]].z + vertices [index].y - vertices1 [trianglesIndex [i + 1]].z - vertices [index].y);
 			Vector3 b = new Vector3 (vertices1 [trianglesIndex [i + 1]].x - vertices1 [trianglesIndex [i + 2]].x,
-				vertices1 [trianglesIndex [i + 1]].z + vertices [index].y - vertices1 [trianglesIndex [i + 2]].z - vertices [index].y,
-				vertices1 [trianglesIndex [i + 1]].y - vertices1 [trianglesIndex [i + 2]].y);
+				vertices1 [trianglesIndex [i + 1]].y - vertices1 [trianglesIndex [i + 2]].y,
+				vertices1 [trianglesIndex [i + 1]].z + vertices [index].y - vertices1 [trianglesIndex [i + 2]].z - vertices [index].y);
 			//AxB, as usual normal vector.
 			bw.Write (a.y * b.z - a.z * b.y);
 			bw.Write (-(a.x * b.z - a.z * b.x));
