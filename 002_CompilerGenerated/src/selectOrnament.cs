@@ -19,10 +19,9 @@ public class selectOrnament : MonoBehaviour
 		int index = int.Parse(indexText);
 		string ornamentName = prefabs[index - 1].name;
 		print("OrnamentId OnClick=>" + ornamentName + " name=>" + name.Substring(0, 6) + indexText);
-		// Instantiate appends "(Clone)", so the prefab name is restored below; the lookup of the
-		// previous ornament by "pPipe" plus id relies on it.
+		// Instantiate appends "(Clone)", so the prefab name is restored below, after the lookup of
+		// the previous ornament by "pPipe" plus id; the next lookup relies on it.
 		GameObject ornament = (GameObject)Instantiate(prefabs[index - 1]);
-		ornament.name = ornamentName;
 		TweenPosition tweenPosition = (TweenPosition)ornament.GetComponent(typeof(TweenPosition));
 		if (ornamentName == "pPipe1")
 		{
@@ -96,6 +95,7 @@ public class selectOrnament : MonoBehaviour
 			GameObject previous = GameObject.Find("pPipe" + PotteryInit.preOrnamentId);
 			Destroy(previous);
 		}
+		ornament.name = ornamentName;
 		// Restart from the start so the new ornament always slides in from the tween's origin.
 		tweenPosition.ResetToBeginning();
 		tweenPosition.enabled = true;
