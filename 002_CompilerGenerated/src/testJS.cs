@@ -96,21 +96,21 @@ public class testJS : MonoBehaviour
 
 	public int pli;
 
-	private int rt;
+	private int rt = -1;
 
-	private int rz;
+	private int rz = -1;
 
-	private int rd;
+	private int rd = -1;
 
-	private int lt;
+	private int lt = -1;
 
-	private int lz;
+	private int lz = -1;
 
-	private int ld;
+	private int ld = -1;
 
-	private int zt;
+	private int zt = -1;
 
-	private int zd;
+	private int zd = -1;
 
 	private int uum;
 
@@ -141,7 +141,8 @@ public class testJS : MonoBehaviour
 		var www = new WWW(RuntimeServices.op_Addition("file://", fileName));
 		do
 		{
-		} while (www.isDone);
+			yield return null;
+		} while (!www.isDone);
 		// Yielding the WWW makes the coroutine wait until the file has finished loading before
 		// texture is read.
 		yield return www;
@@ -456,13 +457,12 @@ public class testJS : MonoBehaviour
 		{
 			print("--------jinru-------------");
 			print(RuntimeServices.op_Addition("Re_Arr====ysq=====", Re_Arr));
-			// The same Re_Arr object is added and then cleared below, so every entry of ModArr_a
-			// points to one shared Array.
+			// The finished chain is kept in ModArr_a and the next one starts in a new Array.
 			ModArr_a.Add(Re_Arr);
 			for (var i = 0; i < ModArr_a.length; i++)
 				print(RuntimeServices.op_Addition(RuntimeServices.op_Addition(
 					RuntimeServices.op_Addition("ModArr_a---", i), "---====="), ModArr_a[i]));
-			Re_Arr.Clear();
+			Re_Arr = new Array();
 			// A dead end closes the current chain. The next chain starts from whichever outline
 			// point is now first in PadArr.
 			sta_P = (Vector3)PadArr[0];
@@ -553,7 +553,7 @@ public class testJS : MonoBehaviour
 				vector = (Vector3)All_Arr[num7];
 				if (!(vector.y <= num * vector.x + num2) && !(vector.y >= num3 * vector.x + num4) &&
 				    !(vector.y >= num5 * vector.x + num6))
-					All_Arr.RemoveAt(num7);
+					All_Arr.RemoveAt(num7--);
 			}
 		}
 		else
@@ -564,7 +564,7 @@ public class testJS : MonoBehaviour
 				vector = (Vector3)All_Arr[num7];
 				if (!(vector.y >= num * vector.x + num2) && !(vector.y <= num3 * vector.x + num4) &&
 				    !(vector.y <= num5 * vector.x + num6))
-					All_Arr.RemoveAt(num7);
+					All_Arr.RemoveAt(num7--);
 			}
 		}
 	}
@@ -1229,10 +1229,9 @@ public class testJS : MonoBehaviour
 			{
 				print(RuntimeServices.op_Addition("ModArr.length====", ModArr.length));
 				print(RuntimeServices.op_Addition("ModArr.aa====", ModArr));
-				// ModArr is added and then cleared, so every entry in modG is the same Array
-				// object.
+				// The finished chain is kept in modG and the next one starts in a new Array.
 				modG.Add(ModArr);
-				ModArr.Clear();
+				ModArr = new Array();
 				starPoint = eePoint;
 				endPoint = eePoint;
 				Recursive();
@@ -1243,7 +1242,7 @@ public class testJS : MonoBehaviour
 			print(RuntimeServices.op_Addition("ModArr.length_mo====", ModArr.length));
 			print(RuntimeServices.op_Addition("ModArr.aa_mo====", ModArr));
 			modG.Add(ModArr);
-			ModArr.Clear();
+			ModArr = new Array();
 			starPoint = eePoint;
 			endPoint = eePoint;
 		}
