@@ -498,12 +498,15 @@ public class CreationTests : AppTest
         Pick<ButtonOnclick>("HandPainted_Button");
         Same(panel, Top);
         Until(() => t3d.Get_b_w.GetComponent<UITexture>().mainTexture != null);
+        Texture shown = t3d.Get_b_w.GetComponent<UITexture>().mainTexture;
         Equal(Color.black, ink());
         bar.value = 0.1f; // below the ink's grey: nothing left
         Equal(Color.white, ink());
+        Frame();
+        True(shown == null); // the replaced preview is released
         bar.value = 0.5f;
         t3d.SaveSvg(); // the outlines as SVG, one path per shape
-        Equal(2, File.ReadAllText(Application.dataPath + "/aaa.svg").Split("<path").Length - 1);
+        Equal(2, File.ReadAllText(Application.persistentDataPath + "/aaa.svg").Split("<path").Length - 1);
         Click(make.gameObject);
         Same(PrintScreen, Top);
         Equal(24, Facets(LanralorPublic.stlData)); // two boxes
@@ -690,6 +693,13 @@ public class CreationTests : AppTest
         int tris = pipe.GetComponent<MeshFilter>().mesh.triangles.Length / 3;
         Equal(tris + 120, Facets(LanralorPublic.stlData));
         Equal(84 + 50 * (tris + 120), LanralorPublic.stlData.Length);
+        Func<int, int, Vector3> at = (f, k) => { int o = 84 + 50 * f + 12 * k; byte[] d = LanralorPublic.stlData;
+            return new Vector3(BitConverter.ToSingle(d, o), BitConverter.ToSingle(d, o + 4), BitConverter.ToSingle(d, o + 8)); };
+        for (int f = tris; f < tris + 120; f++) // each ring facet's normal follows its corners
+        {
+            Vector3 n = at(f, 0), c = Vector3.Cross(at(f, 2) - at(f, 1), at(f, 3) - at(f, 1));
+            True(Vector3.Dot(n, c) > 0.99f * n.magnitude * c.magnitude, "ring facet " + (f - tris));
+        }
         Equal(1, LanralorPublic.printFlag);
 
         AndroidBack.BackScene(); // from the print screen: reset, back to the bare pot

@@ -54,7 +54,7 @@ public class T3D : MonoBehaviour {
             Potrace.potrace_trace2(Matrix, ListOfCurveArray);
             string str = Potrace.Export2SVG(ListOfCurveArray, te2D.width, te2D.height);
             byte[] bytes = Encoding.ASCII.GetBytes(str);
-            System.IO.File.WriteAllBytes(Application.dataPath + "/aaa.svg", bytes);
+            System.IO.File.WriteAllBytes(Application.persistentDataPath + "/aaa.svg", bytes);
         }
 
     }
@@ -65,6 +65,7 @@ public class T3D : MonoBehaviour {
     private void RefreshTe2D()
     {
 		Matrix=Te2DToBinary(te2D,gray_Value);
+        Destroy(Get_b_w.GetComponent<UITexture>().mainTexture);
         Get_b_w.GetComponent<UITexture>().mainTexture = BinaryToTe2D(Matrix, true);
     }
 
