@@ -268,11 +268,18 @@ public class ProfileTests : AppTest
     public void B4_GpsFindsTheNearestCityAndAsksForLocationWhenItIsOff()
     {
         Start("Kai");
+        GameObject city = Panel("sjs_City_Panel");
+        var gg = city.AddComponent<GetGPS>();
+        gg.GO = new[] { W<UILabel>(city), W<UILabel>(city) };
+        AndroidBack.nextScene(city);
+        EngineLoop.RunFrames(30);
+        Assert.Same(city, Top); // location off: no address is looked up
         GameObject panel = Panel("sjs_Location_Panel"), manual = Panel("sjs_SelectCity_Panel");
         GameObject fg = Scene.Make("Foreground", panel);
         var gps = fg.AddComponent<GPS>();
         gps.GO = new[] { W<UILabel>(panel), manual, W<UIScrollBar>(panel), W<UILabel>(panel) };
         AndroidBack.nextScene(panel);
+        Assert.Same(Tip, Top); // opened with the bar on, it starts the lookup
         fg.SendMessage("OnDragEnd");
         Assert.Same(Tip, Top);
         Assert.Equal("Please turn on location services", InitApp.LogReTipLabel);
@@ -289,9 +296,6 @@ public class ProfileTests : AppTest
         Assert.Same(manual, Top);
 
         Input.SetLocation(22.3f, 114.2f);
-        GameObject city = Panel("sjs_City_Panel");
-        var gg = city.AddComponent<GetGPS>();
-        gg.GO = new[] { W<UILabel>(city), W<UILabel>(city) };
         AndroidBack.nextScene(city);
         EngineLoop.RunFrames(3 * 30);
         Assert.Equal("Status: N:22.3 E:114.2", Text(gg.GO[1]));

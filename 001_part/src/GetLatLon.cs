@@ -51,7 +51,7 @@ public class GetLatLon : MonoBehaviour {
 		{
 			gps_info="Init GPS service time out";
 			
-			yield return false;
+			yield break;
 		}
 		// Connection has failed
 		if (Input.location.status == LocationServiceStatus.Failed) 

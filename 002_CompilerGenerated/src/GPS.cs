@@ -62,6 +62,8 @@ public class GPS : MonoBehaviour
 		if (maxWait < 1)
 		{
 			gps_info = "Init GPS service time out";
+			AndroidBack.BackScene();
+			yield break;
 		}
 		if (Input.location.status == LocationServiceStatus.Failed)
 		{

@@ -56,11 +56,13 @@ public class GetGPS : MonoBehaviour
         {
             gps_info = "Init GPS service time out";
             GO[1].GetComponent<UILabel>().text = Localization.Get("State") + gps_info;
+            yield break;
         }
 
         if (Input.location.status == LocationServiceStatus.Failed)
         {
             gps_info = "Unable to determine device location";
+            yield break;
         }
         else
         {
