@@ -366,6 +366,13 @@ public class ProfileTests : AppTest
             Assert.Equal(content == "" ? contact : "", In(sb.GO[1]).value);
             if (content != "") Assert.Contains("content=" + content + "\ncontact=" + contact + "\nfrom_type=android\napp_version=2.0.0", StubHost.Bugs[before]);
         }
+        InitApp.User_account = "http://www.unknown.example/";
+        AndroidBack.nextScene(panel);
+        notice.SetActive(false);
+        In(sb.GO[0]).value = "Fan is loud";
+        submit.SendMessage("OnClick");
+        Wait(() => notice.activeSelf);
+        Assert.Equal(("Request_an_error_return", true, "Fan is loud"), (LanralorPublic.prompt_string, panel.activeSelf, In(sb.GO[0]).value));
     }
 
     [Fact]
@@ -391,6 +398,13 @@ public class ProfileTests : AppTest
         panel.SetActive(true);
         Assert.Equal("0.1 K", Text(size));
         EngineLoop.Frame();
+        string app = LanralorPublic.App_account;
+        LanralorPublic.App_account = "http://www.unknown.example";
+        button.SendMessage("OnClick");
+        Wait(() => prompt.activeSelf);
+        Assert.Equal(("Request_an_error_return", true), (LanralorPublic.prompt_string, File.Exists(log)));
+        LanralorPublic.App_account = app;
+        prompt.SetActive(false);
         button.SendMessage("OnClick");
         Wait(() => prompt.activeSelf);
         Assert.Equal("Thank you for your feedback", LanralorPublic.prompt_string);

@@ -65,6 +65,13 @@ public class SubmitLog : MonoBehaviour {
         headers["Cookie"] = "PHPSESSID=" + LanralorPublic.userSession + ";";
         WWW www = new WWW(LanralorPublic.App_account + "/app/bug", rawData, headers);
         yield return www;
+        if (www.error != null)
+        {
+            LanralorPublic.prompt_flag = true;
+            LanralorPublic.prompt_string = "Request_an_error_return";
+            NGUITools.SetActive(Lanralor.static_GO[0], true);
+            yield break;
+        }
         Dictionary<string, object> data = Json.Deserialize(www.text) as Dictionary<string, object>;
         // Only errorCode "0" counts as success; then the log file is deleted, so the next size
         // check starts from nothing.

@@ -50,6 +50,12 @@ public class SubmitBug : MonoBehaviour
 		
 		yield return www;
 		print("========"+www.text);
+		if (www.error != null) {
+			LanralorPublic.prompt_flag = true;
+			LanralorPublic.prompt_string = "Request_an_error_return";
+			NGUITools.SetActiveSelf(GO[3], true);
+			yield break;
+		}
 		
 		var ruturn = Json.Deserialize(www.text) as Dictionary<string, object>;
 		// The Boo equality operator compares the boxed JSON number with 0, whatever numeric type
