@@ -16,13 +16,6 @@ public class ProfileTests : AppTest
     static UIInput In(GameObject g) => g.GetComponent<UIInput>();
     static Texture Tex(GameObject g) => g.GetComponent<UITexture>().mainTexture;
     static void Wait(Func<bool> done) => Assert.True(EngineLoop.RunUntil(done, 20));
-    /// Frames at the device's pace: Imageupload gives a load it does not wait for a fixed time.
-    static void Paced(Func<bool> done)
-    {
-        var clock = System.Diagnostics.Stopwatch.StartNew();
-        while (!done() && clock.Elapsed.TotalSeconds < 20) { EngineLoop.Frame(); System.Threading.Thread.Sleep(33); }
-        Assert.True(done());
-    }
     static GameObject Top => AndroidBack.Stack.Last();
     static GameObject Tip => InitApp.static_GameOb[1];
 
@@ -178,9 +171,13 @@ public class ProfileTests : AppTest
         iu.Go = new[] { upload, W<UILabel>(upload), W<UITexture>(upload) };
         AndroidBack.nextScene(upload);
         Assert.Equal("Uploading...", Text(iu.Go[1]));
-        Paced(() => !upload.activeSelf);
+        Wait(() => !upload.activeSelf);
         string url = (string)Profile()["image"];
         Assert.Equal(("Upload successful", 5), (Text(iu.Go[1]), Image(url).width));
+        File.Delete(InitApp.printPicPath);
+        AndroidBack.nextScene(upload);
+        Wait(() => Text(iu.Go[1]) == "Upload failed");
+        Assert.Equal((upload, url), (Top, (string)Profile()["image"]));
 
         // The next log-in stores the new image URL, which the head picture then shows.
         PlayerPrefs.SetString("UserImageUrl", url);
@@ -225,7 +222,7 @@ public class ProfileTests : AppTest
             var iu = upload.AddComponent<Imageupload>();
             iu.Go = new[] { upload, W<UILabel>(upload), W<UITexture>(upload) };
             AndroidBack.nextScene(upload);
-            Paced(() => Text(iu.Go[1]) == "Upload failed");
+            Wait(() => Text(iu.Go[1]) == "Upload failed");
             Assert.Same(upload, Top);
         }
         finally { InitApp.User_account = account; }

@@ -73,6 +73,7 @@ public class Imageupload : MonoBehaviour
 			gg.GetComponent<UITexture>().mainTexture = www.texture;
 		}
 		else {
+			gg.GetComponent<UITexture>().mainTexture = null;
 		}
 		www.Dispose();
 	}
@@ -85,14 +86,18 @@ public class Imageupload : MonoBehaviour
 
 		Go [1].GetComponent<UILabel>().text = Localization.Get("Uploading");
 		var imagePath ="file://"+ InitApp.printPicPath;
-			StartCoroutine (wwwUITexture (imagePath,Go[2]));
+			yield return StartCoroutine (wwwUITexture (imagePath,Go[2]));
 
-		// The texture load runs as its own coroutine and is not awaited, so this fixed 1.3 second
-		// wait is all that gives it time to finish before the texture is read.
+		// The texture load runs as its own coroutine and is awaited; a fixed 1.3 second wait follows
+		// it before the texture is read.
 		yield return new WaitForSeconds (1.3f);
 
 		Byte[] aa = null;
 		Texture2D dd = (Texture2D)Go [2].GetComponent<UITexture> ().mainTexture;
+		if (dd == null) {
+			Go [1].GetComponent<UILabel>().text = Localization.Get("EorUpload");
+			yield break;
+		}
 		aa = dd.EncodeToPNG ();
 		StartCoroutine (upd (aa));
 	
