@@ -420,6 +420,14 @@ public class AccountTests : AppTest
         shown.Country = Scene.Part<UILabel>(log, "Country_Label");
         shown.Code = Scene.Part<UILabel>(log, "Code_Label");
         AndroidBack.nextScene(log);
+        string account = InitApp.User_account;
+        InitApp.User_account = "http://www.unknown.example/"; // the list fails to load: it stays empty
+        Click(choose);
+        EngineLoop.RunUntil(() => false, 1);
+        Assert.Equal((0, picker.name), (grid.transform.childCount, Top));
+        Assert.Empty(errors);
+        InitApp.User_account = account;
+        AndroidBack.BackScene();
         Click(choose);
         Assert.True(Until(() => grid.transform.childCount == 6));
         SetCountry hk = grid.transform.GetChild(1).GetComponent<SetCountry>();

@@ -31,7 +31,10 @@ public class GetCountryList : MonoBehaviour
         WWW www = new WWW(Url);
         yield return www;
         if (www.error != null)
+        {
             Debug.Log(www.error);
+            yield break;
+        }
         var ViewThumbList = MiniJSON.Json.Deserialize(www.text) as List<object>;
         // One prefab row is added under GO per country entry; each entry needs "country",
         // "mobile_prefix" and "id" keys.
