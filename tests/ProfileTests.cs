@@ -16,13 +16,6 @@ public class ProfileTests : AppTest
     static UIInput In(GameObject g) => g.GetComponent<UIInput>();
     static Texture Tex(GameObject g) => g.GetComponent<UITexture>().mainTexture;
     static void Wait(Func<bool> done) => Assert.True(EngineLoop.RunUntil(done, 20));
-    /// Frames at the device's pace: Imageupload gives a load it does not wait for a fixed time.
-    static void Paced(Func<bool> done)
-    {
-        var clock = System.Diagnostics.Stopwatch.StartNew();
-        while (!done() && clock.Elapsed.TotalSeconds < 20) { EngineLoop.Frame(); System.Threading.Thread.Sleep(33); }
-        Assert.True(done());
-    }
     static GameObject Top => AndroidBack.Stack.Last();
     static GameObject Tip => InitApp.static_GameOb[1];
 
@@ -178,9 +171,13 @@ public class ProfileTests : AppTest
         iu.Go = new[] { upload, W<UILabel>(upload), W<UITexture>(upload) };
         AndroidBack.nextScene(upload);
         Assert.Equal("Uploading...", Text(iu.Go[1]));
-        Paced(() => !upload.activeSelf);
+        Wait(() => !upload.activeSelf);
         string url = (string)Profile()["image"];
         Assert.Equal(("Upload successful", 5), (Text(iu.Go[1]), Image(url).width));
+        File.Delete(InitApp.printPicPath);
+        AndroidBack.nextScene(upload);
+        Wait(() => Text(iu.Go[1]) == "Upload failed");
+        Assert.Equal((upload, url), (Top, (string)Profile()["image"]));
 
         // The next log-in stores the new image URL, which the head picture then shows.
         PlayerPrefs.SetString("UserImageUrl", url);
@@ -225,7 +222,7 @@ public class ProfileTests : AppTest
             var iu = upload.AddComponent<Imageupload>();
             iu.Go = new[] { upload, W<UILabel>(upload), W<UITexture>(upload) };
             AndroidBack.nextScene(upload);
-            Paced(() => Text(iu.Go[1]) == "Upload failed");
+            Wait(() => Text(iu.Go[1]) == "Upload failed");
             Assert.Same(upload, Top);
         }
         finally { InitApp.User_account = account; }
@@ -268,11 +265,18 @@ public class ProfileTests : AppTest
     public void B4_GpsFindsTheNearestCityAndAsksForLocationWhenItIsOff()
     {
         Start("Kai");
+        GameObject city = Panel("sjs_City_Panel");
+        var gg = city.AddComponent<GetGPS>();
+        gg.GO = new[] { W<UILabel>(city), W<UILabel>(city) };
+        AndroidBack.nextScene(city);
+        EngineLoop.RunFrames(30);
+        Assert.Same(city, Top); // location off: no address is looked up
         GameObject panel = Panel("sjs_Location_Panel"), manual = Panel("sjs_SelectCity_Panel");
         GameObject fg = Scene.Make("Foreground", panel);
         var gps = fg.AddComponent<GPS>();
         gps.GO = new[] { W<UILabel>(panel), manual, W<UIScrollBar>(panel), W<UILabel>(panel) };
         AndroidBack.nextScene(panel);
+        Assert.Same(Tip, Top); // opened with the bar on, it starts the lookup
         fg.SendMessage("OnDragEnd");
         Assert.Same(Tip, Top);
         Assert.Equal("Please turn on location services", InitApp.LogReTipLabel);
@@ -289,9 +293,6 @@ public class ProfileTests : AppTest
         Assert.Same(manual, Top);
 
         Input.SetLocation(22.3f, 114.2f);
-        GameObject city = Panel("sjs_City_Panel");
-        var gg = city.AddComponent<GetGPS>();
-        gg.GO = new[] { W<UILabel>(city), W<UILabel>(city) };
         AndroidBack.nextScene(city);
         EngineLoop.RunFrames(3 * 30);
         Assert.Equal("Status: N:22.3 E:114.2", Text(gg.GO[1]));
@@ -363,6 +364,13 @@ public class ProfileTests : AppTest
             Assert.Equal(content == "" ? contact : "", In(sb.GO[1]).value);
             if (content != "") Assert.Contains("content=" + content + "\ncontact=" + contact + "\nfrom_type=android\napp_version=2.0.0", StubHost.Bugs[before]);
         }
+        InitApp.User_account = "http://www.unknown.example/";
+        AndroidBack.nextScene(panel);
+        notice.SetActive(false);
+        In(sb.GO[0]).value = "Fan is loud";
+        submit.SendMessage("OnClick");
+        Wait(() => notice.activeSelf);
+        Assert.Equal(("Request_an_error_return", true, "Fan is loud"), (LanralorPublic.prompt_string, panel.activeSelf, In(sb.GO[0]).value));
     }
 
     [Fact]
@@ -388,6 +396,13 @@ public class ProfileTests : AppTest
         panel.SetActive(true);
         Assert.Equal("0.1 K", Text(size));
         EngineLoop.Frame();
+        string app = LanralorPublic.App_account;
+        LanralorPublic.App_account = "http://www.unknown.example";
+        button.SendMessage("OnClick");
+        Wait(() => prompt.activeSelf);
+        Assert.Equal(("Request_an_error_return", true), (LanralorPublic.prompt_string, File.Exists(log)));
+        LanralorPublic.App_account = app;
+        prompt.SetActive(false);
         button.SendMessage("OnClick");
         Wait(() => prompt.activeSelf);
         Assert.Equal("Thank you for your feedback", LanralorPublic.prompt_string);
