@@ -338,6 +338,9 @@ public class CreationTests : AppTest
         Mesh mesh = f.font.TextPanel.GetComponent<CreateText>().Model.GetComponent<MeshFilter>().mesh;
         Equal(mesh.triangles.Length / 3, Facets(LanralorPublic.stlData));
         True(Facets(LanralorPublic.stlData) > 50);
+        Fonts again = BuildFonts(null); // the next start: the stored time is the server's, the grid is new
+        AndroidBack.nextScene(again.panel);
+        Until(() => again.grid.transform.childCount == 4);
     }
 
     class Seals { public GameObject grid, sealPanel; public Seal seal; public AdjustPattern ap; public SelectSeal menu; public Fonts fonts; }
@@ -396,6 +399,14 @@ public class CreationTests : AppTest
         Same(first, s.grid.transform.GetChild(0));
         GameObject square40 = Child(s.grid, 3);
         Equal("40×40mm", Text(Child(square40, 2)));
+        var seal = square40.GetComponent<LoadData>().itemData;
+        object sealUrl = seal["android"];
+        seal["android"] = "http://www.printhub.example/files/missing.stl"; // a failed download keeps no file
+        Click(square40);
+        Wait();
+        False(File.Exists(DataPath + "/Seal/41.assetbundle"));
+        AndroidBack.BackScene();
+        seal["android"] = sealUrl;
         Click(square40); // seal 41: the square base, its file kept
         Same(s.ap.gameObject, Top);
         Equal("Seal_Square", s.ap.Image.GetComponent<UISprite>().spriteName);
@@ -414,7 +425,16 @@ public class CreationTests : AppTest
         Click(serif); // not on the phone: confirm, no; then yes: download
         Click(f.confirm.noButton);
         False(Directory.Exists(DataPath + "/Font"));
+        var font = serif.GetComponent<LoadData>().itemData;
+        object fontUrl = font["android"];
+        font["android"] = "http://www.printhub.example/files/missing.ttf"; // a failed download: no file, still to download
         Click(serif);
+        Click(f.confirm.yesButton);
+        Wait();
+        False(File.Exists(DataPath + "/Font/33.assetbundle"));
+        font["android"] = fontUrl;
+        Click(serif);
+        Same(f.confirm.gameObject, Top);
         Click(f.confirm.yesButton);
         Same(f.panel, Top);
         Until(() => f.font.FontPrefab.GetComponent<UIFont>().dynamicFont?.name == "DejaVu Serif");

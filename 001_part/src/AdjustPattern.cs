@@ -445,6 +445,7 @@ public class AdjustPattern : MonoBehaviour {
 			Debug.Log ("========下载印章数据======");
 			WWW w = new WWW (url);
 			yield return w;
+			if (w.error != null) yield break;
 			byte[] Seal = w.bytes;
 			int length = Seal.Length;
 			FileTool file = new FileTool();

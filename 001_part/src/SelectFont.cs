@@ -57,9 +57,9 @@ public class SelectFont : MonoBehaviour {
 
         yield return StartCoroutine(getJson.getFontData());
         string lastTime = getJson.FontItemData["last_time"].ToString();
-        // The list is rebuilt only when the server's last_time differs from the stored one. The
-        // new time is saved before the rebuild starts.
-        if (PlayerPrefs.GetString("FontRefreshTime") != lastTime)
+        // The list is rebuilt when the server's last_time differs from the stored one or the grid
+        // is still empty (a fresh start). The new time is saved before the rebuild starts.
+        if (PlayerPrefs.GetString("FontRefreshTime") != lastTime || Grid.transform.childCount == 0)
         {
             PlayerPrefs.SetString("FontRefreshTime", lastTime);
             for (int i = 0; i < Grid.transform.childCount; i++)
@@ -203,6 +203,13 @@ public class SelectFont : MonoBehaviour {
             yield return 0;
         }
         yield return www;
+        if (www.error != null)
+        {
+            NGUITools.SetActive(progressPar, false);
+            downLoadNum--;
+            downLoadList.Remove(id);
+            yield break;
+        }
         byte[] bytes = www.bytes;
         int size = bytes.Length;
 
