@@ -581,7 +581,7 @@ public class CreationTests : AppTest
         page.template = new[] { Go("Welcome", page.gameObject), Go("Album", page.gameObject), Go("Plain", page.gameObject) };
         pp.AddTextPage = page.gameObject;
         var par = Add<UploadSelectPar>("garvevik_UploadSelectPar_Panel", null, false); // the width screen and its buttons
-        GameObject sizes = par.gameObject, loading = Go("Loading", null, false);
+        GameObject sizes = par.gameObject, loading = InitApp.static_GameOb[12];
         par.GO = new[] { G<UILabel>("W", sizes), G<UILabel>("D", sizes), G<UILabel>("Max", sizes), G<UISlider>("S", sizes) };
         var sure = Add<UploadSelectPar>("UploadSelectPar_Sure_Button", sizes);
         sure.GO = new[] { sizes, loading, PrintScreen };
@@ -597,8 +597,9 @@ public class CreationTests : AppTest
         Texture2D tex = (Texture2D)photo.mainTexture;
         Equal(Color.red.grayscale, tex.GetPixel(10, 10).r, 2);
         Equal(new Vector4(0, 0, 512, 256), crop.GetComponent<UIPanel>().clipRange);
-        Click(Child(crop, 2)); // invert
+        Click(Child(crop, 2)); // invert, still at most 512 wide
         Equal(1 - Color.red.grayscale, tex.GetPixel(10, 10).r, 2);
+        Equal(512, photo.width);
         Click(Child(crop, 3)); // crop: the frame's area of the screen, scaled to at most 512
         Until(() => Top == dec);
         True(shot.LoadImage(LanralorPublic.imagePrintData));
@@ -607,6 +608,10 @@ public class CreationTests : AppTest
         Until(() => pp.ImageTexture.GetComponent<UITexture>().mainTexture != null);
         Click(pp.BumpToggle[1]);
         Equal(1, LanralorPublic.imageInvert);
+        Click(Child(pp.AddGrid, 0)); // the add page, back without text: the add button is back
+        AndroidBack.BackScene();
+        Frame();
+        Equal("Add_Sprite", ((Transform)Single(pp.AddGrid.transform)).name);
         Click(Child(pp.AddGrid, 0)); // add text: the page sends it back
         Same(page.gameObject, Top);
         page.input[0].value = "Happy birthday";
@@ -620,6 +625,11 @@ public class CreationTests : AppTest
         Click(added); // select it, colour it red
         Click(Child(pp.ColorGrid, 0));
         Equal(Color.red, text.GetComponent<UILabel>().color);
+        Click(Child(pp.AddGrid, 1)); // a second text: one add button, last
+        Click(page.template[0]);
+        Frame();
+        Equal(3, pp.AddGrid.transform.childCount);
+        Equal("Add_Sprite", Child(pp.AddGrid, 2).name);
 
         Click(pp.StartPrint); // the photo's area of the screen is captured
         Until(() => Top == sizes);
@@ -631,10 +641,18 @@ public class CreationTests : AppTest
         Click(Child(sizes, 5));
         Frame();
         Equal("161", label(0));
-        Click(sure.gameObject); // not logged in: an error reply, no model
-        Wait();
-        Same(sizes, Top);
-        True(loading.activeSelf);
+        // a failed request, then (not logged in) an error reply: no model; the loading panel says so, a tap on its shadow closes it
+        foreach (string account in new[] { "http://www.printhub.example/gone/", InitApp.Model_account })
+        {
+            InitApp.Model_account = account;
+            Click(sure.gameObject);
+            Until(() => LanralorPublic.loadbackFlag);
+            Frame();
+            Same(sizes, Top);
+            Equal(Localization.Get("Request_an_error_return"), Text(loading.GetComponent<PromptString>().GO[0]));
+            Click(loading.GetComponent<PromptString>().backSprite);
+            False(loading.activeSelf);
+        }
         InitApp.User_PHPSESSID = Login("alice@example.com", "alice123");
         Click(sure.gameObject);
         Until(() => Top == PrintScreen);

@@ -19,6 +19,7 @@ public class AddTextPage : MonoBehaviour {
 	}
 
 	void send(GameObject Btn){
+		photoPrint.addSpriteFlag = false;
 		AndroidBack.BackScene();
 		photoPrint.inputDataBack(input[0].value, input[1].value, System.Array.IndexOf(template, Btn) + 1);
 	}

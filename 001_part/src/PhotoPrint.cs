@@ -60,8 +60,9 @@ public class PhotoPrint : MonoBehaviour {
 	void OnEnable()
 	{
 		// GoNextFlag is set when the add button opens AddTextPage, and returning with it set keeps
-		// the current decorations. Any other enable runs initData, which clears them and reloads
-		// the photo.
+		// the current decorations and brings the add button back, unless AddTextPage cleared
+		// addSpriteFlag to send a text (inputDataBack adds a fresh one). Any other enable runs
+		// initData, which clears them and reloads the photo.
 		if (GoNextFlag)
 		{
 			GoNextFlag = false;
@@ -193,9 +194,9 @@ public class PhotoPrint : MonoBehaviour {
 
 			_sprite.GetComponent<UISprite> ().width = go.GetComponent<UILabel> ().width - 25;
 
-			if (text1.Length * 25 < (int)ImageWidth)
+			if (text2.Length * 25 < (int)ImageHeight)
 			{
-				_sprite.GetComponent<UISprite>().height = text1.Length * 25;
+				_sprite.GetComponent<UISprite>().height = text2.Length * 25;
 			}
 			else
 			{
@@ -302,6 +303,7 @@ public class PhotoPrint : MonoBehaviour {
 		else
 		{
 			GoNextFlag = true;
+			addSpriteFlag = true;
 			Destroy (Btn);
 			AndroidBack.nextScene (AddTextPage);
 		}

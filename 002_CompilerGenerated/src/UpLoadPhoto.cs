@@ -161,6 +161,6 @@ public class UpLoadPhoto : MonoBehaviour {
 		}
 		image.Apply ();
 		ut_bg.mainTexture = image;
-		ut_bg.MakePixelPerfect ();
+		if (image.width <= 512 && image.height <= 512) ut_bg.MakePixelPerfect ();
 	}
 }

@@ -99,15 +99,18 @@ public class UploadSelectPar : MonoBehaviour {
 		NGUITools.SetActiveSelf(GO[1], true);
 		
 		yield return www;
-		if (www.error != null)
+		if (www.error != null) {
 			print (www.error);
-		else {
+			LanralorPublic.loadbackFlag = true;
+			LanralorPublic.loadDataFlag = false;
+			LanralorPublic.loadData_String = "Request_an_error_return";
+		} else {
 			//请求结果
 			print (www.text);
 			var Result = Json.Deserialize (www.text) as Dictionary<string, object>;
 			var data = Result ["data"] as Dictionary<string, object>;
-			// A reply without a data object throws here; any non-zero errorCode leaves the
-			// progress panel GO[1] shown.
+			// A reply without a data object throws here; a non-zero errorCode leaves the progress
+			// panel GO[1] shown with the error, closed by a tap on its shadow.
 			if (data ["errorCode"] != null && System.Convert.ToInt64 (data ["errorCode"]) == 0) {
 				LanralorPublic.modelId = data ["product_id"] as string;
 				LanralorPublic.stlId = data ["stlid"] as string;
@@ -126,6 +129,10 @@ public class UploadSelectPar : MonoBehaviour {
                 InitApp.photoP = 1;
                 print("data['product_id']=" + data["product_id"] + "----data['stlid']=" + data["stlid"] + "----data['stlurl']=" + data["stlurl"] + "------data['imageurl']=" + data["imageurl"] + "------data['text']=" + data["text"]);
 				AndroidBack.nextScene(GO[2]);
+			} else {
+				LanralorPublic.loadbackFlag = true;
+				LanralorPublic.loadDataFlag = false;
+				LanralorPublic.loadData_String = "Request_an_error_return";
 			}
 		}
 	}
