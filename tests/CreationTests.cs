@@ -397,6 +397,10 @@ public class CreationTests : AppTest
         AndroidBack.nextScene(s.seal.gameObject); // same last_time: the list is kept
         Wait();
         Same(first, s.grid.transform.GetChild(0));
+        Seal next = Add<Seal>("Seal", null, false); // the next start: the stored time is the server's, the grid is new
+        (next.grid, next.sealItem, next.AdjustPattern) = (G<UIGrid>("Grid", next.gameObject), s.seal.sealItem, s.seal.AdjustPattern);
+        next.gameObject.SetActive(true);
+        Until(() => next.grid.transform.childCount == 4);
         GameObject square40 = Child(s.grid, 3);
         Equal("40×40mm", Text(Child(square40, 2)));
         var seal = square40.GetComponent<LoadData>().itemData;

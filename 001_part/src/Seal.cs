@@ -40,10 +40,10 @@ public class Seal : MonoBehaviour {
 	IEnumerator initData(){
 		//获取接口数据
 		yield return StartCoroutine (getJson.getSealData ());
-		//判断上次进来的时间和本次 是否相同,相同不加载,不同再加载
+		//判断上次进来的时间和本次 是否相同,相同不加载,不同再加载; an empty grid (a fresh start) loads too
 		string lastTime = ((Dictionary<string, object>)getJson.SealItemData)["last_time"].ToString();
 		//删除所有的条目 重新加载
-		if(PlayerPrefs.GetString("SealRefreshTime") !=  lastTime){
+		if(PlayerPrefs.GetString("SealRefreshTime") !=  lastTime || grid.transform.childCount == 0){
 			Debug.Log ("========加载数据======");
 			PlayerPrefs.SetString ("SealRefreshTime", lastTime);
 			// Destroy is deferred, so indexing up to childCount still reaches every old item.
