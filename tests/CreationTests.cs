@@ -192,6 +192,9 @@ public class CreationTests : AppTest
         True(s.move.gameObject.activeSelf);
         for (int i = 0; i < 5; i++) Click(s.move.addAccurateButton);
         Click(s.move.accurateCompleteButton);
+        Click(s.mode[1]); // closed on Z, reopened on X
+        True(s.move.Slider[0].activeSelf && s.move.XYZButton[0].activeSelf && !s.move.Slider[2].activeSelf && !s.move.XYZButton[2].activeSelf);
+        Click(s.move.accurateCompleteButton);
         Click(s.mode[2]); // rotate 75° about X, then Z: its vertex 0 lowest, 8.65 below; cancelled
         Frame();
         for (int i = 0; i < 3; i++) Click(s.rotate.reduceArrow);

@@ -48,6 +48,11 @@ public class ModelMove : MonoBehaviour {
 		Slider[2].GetComponent <UISlider> ().value = oldModelPos.z / SimplePublic.machineZ;
 		// X is shown first. moveFlag is 1 for X, 2 for Y and 3 for Z.
 		moveFlag = 1;
+		for (int i = 0; i < 3; i++)
+		{
+			NGUITools.SetActive (Slider[i], i == 0);
+			NGUITools.SetActive (XYZButton[i], i == 0);
+		}
 		NGUITools.SetActive (gameObject,true);
 	}
 
