@@ -242,6 +242,21 @@ public class CreationTests : AppTest
     }
 
     [Fact]
+    public void DeletingTheFirstShapeSelectsTheNextOne()
+    {
+        Simple s = BuildSimple();
+        Click(s.shape[0]);
+        Drop(s, 0, 460, 640);
+        GameObject a = Child(s.model, 0), b = Child(s.model, 1);
+        Click(s.add.modelEditBtn);
+        Tap(s, a.transform.position);
+        Click(s.edit.GetComponent<EditSimple>().deleteBtn);
+        Frame();
+        Same(b, SimplePublic.selectModelSin);
+        Same(s.edit.GetComponent<EditSimple>().material[1], b.GetComponent<Renderer>().sharedMaterial);
+    }
+
+    [Fact]
     public void SubtractingCutsTheSelectedShapeOutOfTheOneItTouches()
     {
         Simple s = BuildSimple();

@@ -219,9 +219,9 @@ public class EditSimple : MonoBehaviour
         Destroy(SimplePublic.selectModelSin);
 
         // Destroy is deferred, so childCount here still includes the model just destroyed.
-        if (Model.transform.childCount > 0)
+        if (Model.transform.childCount > 1)
         {
-            SimplePublic.selectModelSin = Model.transform.GetChild(0).gameObject;
+            SimplePublic.selectModelSin = Model.transform.GetChild(Model.transform.GetChild(0).gameObject == SimplePublic.selectModelSin ? 1 : 0).gameObject;
             SimplePublic.selectModelSin.GetComponent<Renderer>().material = material[1];
         }
     }
