@@ -170,6 +170,8 @@ public class PrintingTests : AppTest
         F();
         Assert.True(InitApp.modelAdjustFlag == 1 && bar.activeSelf && !panel.Bottom.activeSelf && adjust.XYZPanel.activeSelf && !adjust.ZPanel.activeSelf);
         Assert.Equal(60 * fitted.z / 200, xyz.value, 4); // the largest side over the 200-unit bed
+        xyz.value = 0.15f; // half size: 30 units high, still seated on the bed
+        Assert.Equal(15f, model.localPosition.z, 3);
         xyz.value = 0.3f; // 0.3 of the bed: 60 units high, scale 1
         F();
         Assert.Equal((1f, 30f), ((float)Math.Round(model.localScale.x, 3), (float)Math.Round(model.localPosition.z, 3))); // seated on the bed

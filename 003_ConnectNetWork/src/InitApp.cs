@@ -495,9 +495,9 @@ public class InitApp : MonoBehaviour
         Vector3 maxVertice = new Vector3(0, 0, 0);
         Mesh mesh = model.GetComponent<MeshFilter>().mesh;
         Vector3[] points = mesh.vertices;
-        minVertice = points[0];
-        maxVertice = points[0];
         Matrix4x4 modelParam = Matrix4x4.TRS(model.transform.position, model.transform.rotation, model.transform.localScale);
+        minVertice = modelParam.MultiplyPoint3x4(points[0]);
+        maxVertice = minVertice;
         for (var i = 1; i < points.Length; i++)
         {
             Vector3 vector = modelParam.MultiplyPoint3x4(points[i]);
