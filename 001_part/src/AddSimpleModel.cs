@@ -122,7 +122,7 @@ public class AddSimpleModel :MonoBehaviour {
             GameObject collisionObj = ToolMethod.getCollisionObc(cameraMain.GetComponent<Camera>(), Input.GetTouch(0).position);
             // The shape is only placed when the ray hits an object whose name starts with "Rotat".
             // Otherwise nothing is added.
-            if (collisionObj != null && collisionObj.name.Substring(0, 5) == "Rotat") {
+            if (collisionObj != null && collisionObj.name.StartsWith("Rotat")) {
                 collisionPos = ToolMethod.getCollisionObcPos(cameraMain.GetComponent<Camera>(), Input.GetTouch(0).position);
                 int modelCount = Model.transform.childCount;
                 Vector3 tempPos = SimpleModel[modelId-1].transform.localPosition;

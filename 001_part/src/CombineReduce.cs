@@ -56,7 +56,7 @@ public class CombineReduce : MonoBehaviour {
             modelID = go.name.ToString().Substring(5, 1);
             confirmObj = NGUITools.AddChild(reduceGrid, reduceItem);
             confirmObj.name = "reduceItem" + go.name.ToString().Substring(5);
-            if (modelID != "C" || modelID != "R") {
+            if (modelID != "C" && modelID != "R") {
                 confirmObj.transform.GetChild(0).GetComponent<UISprite>().spriteName = "SimpleReduce_" + modelID;
             } else {
                 confirmObj.transform.GetChild(0).GetComponent<UISprite>().spriteName = "SimpleReduce_Combine";

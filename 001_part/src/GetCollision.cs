@@ -12,9 +12,8 @@ public class GetCollision : MonoBehaviour
     }
     void OnTriggerEnter(Collider other)
     {
-        // Only colliders whose names start with "Model" are tracked, and those names must be at
-        // least five characters long.
-        if (other.gameObject.name.Substring(0, 5) == "Model")
+        // Only colliders whose names start with "Model" are tracked.
+        if (other.gameObject.name.StartsWith("Model"))
         {
             if (!collisionMap.ContainsKey(other.name))
             {
@@ -25,7 +24,7 @@ public class GetCollision : MonoBehaviour
 
     void OnTriggerExit(Collider other)
     {
-        if (other.gameObject.name.Substring(0, 5) == "Model")
+        if (other.gameObject.name.StartsWith("Model"))
         {
             if (collisionMap.ContainsKey(other.name))
             {
