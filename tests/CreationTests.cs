@@ -195,12 +195,14 @@ public class CreationTests : AppTest
         Click(s.mode[1]); // closed on Z, reopened on X
         True(s.move.Slider[0].activeSelf && s.move.XYZButton[0].activeSelf && !s.move.Slider[2].activeSelf && !s.move.XYZButton[2].activeSelf);
         Click(s.move.accurateCompleteButton);
+        float z = b.transform.localPosition.z;
         Click(s.mode[2]); // rotate 75° about X, then Z: its vertex 0 lowest, 8.65 below; cancelled
         Frame();
         for (int i = 0; i < 3; i++) Click(s.rotate.reduceArrow);
         Click(s.rotate.shaft[0]); Click(s.rotate.shaft[2]);
         Equal(8.651f, b.transform.localPosition.z, 3);
         Click(s.rotate.cancelBtn);
+        Equal(z, b.transform.localPosition.z, 3); // back where it was
         Click(s.mode[2]); // rotate 90° about X: put back on the bed
         Frame();
         Click(s.rotate.shaft[0]);

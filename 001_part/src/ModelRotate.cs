@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// Rotates the selected model in rotatePar-degree steps around its local axes and re-seats it on
-/// the bed after each step. Cancel restores the rotation captured on enable.
+/// the bed after each step. Cancel restores the rotation and position captured on enable.
 /// </summary>
 public class ModelRotate : MonoBehaviour 
 {
@@ -16,6 +16,7 @@ public class ModelRotate : MonoBehaviour
 	public GameObject bottomPanel;		//底部按钮面板
 	private float rotatePar;			//旋转的角度
 	private Quaternion oldRotatePar;	//旋转的原始角度
+	private Vector3 oldPosition;		// the position captured on enable; each step re-seats the model
 	public GameObject editPanel;		//模型编辑面板
 	private float xRotate;				//存储X轴的旋转值
 	private float yRotate;				//存储Y轴的旋转值
@@ -44,6 +45,7 @@ public class ModelRotate : MonoBehaviour
 		label.GetComponent <UILabel>().text = rotatePar.ToString ()+"°";
 		// Captured on enable, so cancel undoes every step taken during this visit.
 		oldRotatePar = SimplePublic.selectModelSin.transform.localRotation;
+		oldPosition = SimplePublic.selectModelSin.transform.localPosition;
 		xRotate = oldRotatePar.x;
 		yRotate = oldRotatePar.y;
 		zRotate = oldRotatePar.z;
@@ -53,6 +55,7 @@ public class ModelRotate : MonoBehaviour
 	private void cancel (GameObject button)
 	{
 		SimplePublic.selectModelSin.transform.localRotation = oldRotatePar;
+		SimplePublic.selectModelSin.transform.localPosition = oldPosition;
 		NGUITools.SetActive (button.transform.parent.gameObject,false);
 		NGUITools.SetActive (bottomPanel,true);
 		editPanel.GetComponent <EditSimple>().initData();
