@@ -192,12 +192,17 @@ public class CreationTests : AppTest
         True(s.move.gameObject.activeSelf);
         for (int i = 0; i < 5; i++) Click(s.move.addAccurateButton);
         Click(s.move.accurateCompleteButton);
+        Click(s.mode[1]); // closed on Z, reopened on X
+        True(s.move.Slider[0].activeSelf && s.move.XYZButton[0].activeSelf && !s.move.Slider[2].activeSelf && !s.move.XYZButton[2].activeSelf);
+        Click(s.move.accurateCompleteButton);
+        float z = b.transform.localPosition.z;
         Click(s.mode[2]); // rotate 75° about X, then Z: its vertex 0 lowest, 8.65 below; cancelled
         Frame();
         for (int i = 0; i < 3; i++) Click(s.rotate.reduceArrow);
         Click(s.rotate.shaft[0]); Click(s.rotate.shaft[2]);
         Equal(8.651f, b.transform.localPosition.z, 3);
         Click(s.rotate.cancelBtn);
+        Equal(z, b.transform.localPosition.z, 3); // back where it was
         Click(s.mode[2]); // rotate 90° about X: put back on the bed
         Frame();
         Click(s.rotate.shaft[0]);
@@ -236,6 +241,21 @@ public class CreationTests : AppTest
         Same(PrintScreen, Top);
         Frame();
         True(File.Exists(LanralorPublic.ScreenImagePath));
+    }
+
+    [Fact]
+    public void DeletingTheFirstShapeSelectsTheNextOne()
+    {
+        Simple s = BuildSimple();
+        Click(s.shape[0]);
+        Drop(s, 0, 460, 640);
+        GameObject a = Child(s.model, 0), b = Child(s.model, 1);
+        Click(s.add.modelEditBtn);
+        Tap(s, a.transform.position);
+        Click(s.edit.GetComponent<EditSimple>().deleteBtn);
+        Frame();
+        Same(b, SimplePublic.selectModelSin);
+        Same(s.edit.GetComponent<EditSimple>().material[1], b.GetComponent<Renderer>().sharedMaterial);
     }
 
     [Fact]
