@@ -102,9 +102,7 @@ public class FingerTouch : MonoBehaviour
         if (Input.touchCount == 1)
         {
             collisionObj = ToolMethod.getCollisionObc(GetComponent<Camera>(), Input.GetTouch(0).position);
-            // Any collider the ray can hit must have a name of at least five characters, or
-            // Substring throws.
-            if (collisionObj != null && collisionObj.name.Substring(0, 5) == "Model")
+            if (collisionObj != null && collisionObj.name.StartsWith("Model"))
             {
                 if (Input.GetTouch(0).phase == TouchPhase.Began)
                 {
@@ -171,7 +169,7 @@ public class FingerTouch : MonoBehaviour
                 if (Input.GetTouch(0).phase == TouchPhase.Ended)
                 {
                     collisionObj = ToolMethod.getCollisionObc(GetComponent<Camera>(), Input.GetTouch(0).position);
-                    if (collisionObj != null && collisionObj.name.Substring(0, 5) == "Model" && SimplePublic.editSimpleFlag)
+                    if (collisionObj != null && collisionObj.name.StartsWith("Model") && SimplePublic.editSimpleFlag)
                     {
 
                         if (SimplePublic.editToggleId == 4)
