@@ -547,7 +547,10 @@ public class PrintingTests : AppTest
         Open(floor);
         Hold(Button<DeBugBtn>("Floor_height_Up_Button", floor), 0.6f); // a step every 0.25 s
         Assert.Equal("0.3mm", Text(offset));
+        var culture = System.Globalization.CultureInfo.CurrentCulture;
+        System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("de-DE"); // a comma locale: the G-code keeps its point
         Click(Button<DeBugBtn>("Floor_height_Re_Zero_Button", floor));
+        System.Globalization.CultureInfo.CurrentCulture = culture;
         Back();
         Wait(() => Text(status[3]) == "0.3");
 

@@ -20,7 +20,7 @@ public class DeBugBtn : MonoBehaviour {
 			// re-homes Z so the new offset takes effect; the order matters because homing before
 			// M500 would not use the saved value.
 			case "Floor_height_Re_Zero_Button" :
-				string Offset=InitApp.ls_Offset.ToString("f2");
+				string Offset=InitApp.ls_Offset.ToString("f2", System.Globalization.CultureInfo.InvariantCulture);
 				
 				ServerConnection.Send("APPTo3D:M206 Z" + Offset);
 				ServerConnection.Send("APPTo3D:M500");
