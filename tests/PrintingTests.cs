@@ -141,6 +141,11 @@ public class PrintingTests : AppTest
         Assert.Equal("X: 77.0  Y: 105.0  Z: 91.0", panel.Size.text); // shrunk by 105 / 150
         Assert.Equal("", LanralorPublic.stlId);
         Back();
+        (LanralorPublic.stlData, LanralorPublic.printFlag) = (new byte[84], 2); // a file with no triangles: empty, its scale kept
+        Open(panel.Panel);
+        F();
+        Assert.Equal((Vector3.one, "X: 0.0  Y: 0.0  Z: 0.0"), (panel.Model.transform.localScale, panel.Size.text));
+        Back();
         LanralorPublic.loadData_String = "";
         Pick("10201", "99999"); // then from the list: a part whose file is missing
         Wait(() => LanralorPublic.loadData_String == "Request_an_error_return");

@@ -231,8 +231,8 @@ public class LoadSTL : MonoBehaviour
 
             Debug.Log("====模型顶点数==最大值21666==" + m.vertices.Length);
         }
-        // With no triangles ModelMinSwitch stays 0, so this divides by zero and the scale becomes
-        // infinite.
+        else
+            return; // no triangles (a short or unreadable file): the emptied model stays as reset
         transform.localScale = transform.localScale * (200f / ModelMinSwitch);
         InitApp.resetZPar = transform.localPosition;
         LanralorPublic.originalPos = transform.localPosition;
