@@ -193,6 +193,13 @@ public class PrinterTests : AppTest
         Assert.Equal("PH3D0001", InitApp.Serial_number);
         Assert.Equal("PH3D0001", mac.GO[0].GetComponent<UIInput>().value);
         Assert.Same(detail, Top);
+        InitApp.Serial_number = "";
+        WebCamTexture.SetFrame(Frame("", 240, 160), 240, 160);      // back to scan another: the last frame is not read again
+        AndroidBack.BackScene();
+        System.Threading.Thread.Sleep(500);                          // before the next frame comes in
+        EngineLoop.RunFrames(20);
+        Assert.Equal("", InitApp.Serial_number);
+        Assert.Same(scan, Top);
     }
 
     [Fact]

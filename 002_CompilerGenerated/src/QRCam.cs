@@ -52,13 +52,15 @@ public class QRCam : MonoBehaviour
     }
 
     /// <summary>
-    /// Each enable resets the reader and ready flag so a fresh capture and decode thread start.
+    /// Each enable resets the reader, last frame and ready flag so a fresh capture and decode thread
+    /// start.
     /// </summary>
     void OnEnable()
     {
         QR = null;
         rotImage = null;
         camReady = false;
+        c = null;
         tex = null;
 
         myCameraTexture = gameObject;
