@@ -251,6 +251,12 @@ public class PrinterTests : AppTest
         rows[2].delt();                                                          // unbinds PH3D0005; the list reloads
         Assert.True(EngineLoop.RunUntil(() => InitApp.LogReTipLabel == Tip("The_printer_has_unbound") && grid.transform.childCount == 2, 10));
         Assert.Null(PrinterTable.Get("PH3D0005").BoundUid);
+
+        AndroidBack.BackScene();
+        PrinterTable.Bind("PH3D0005", "1");                                      // bound again on the bind screen: back on the list it shows
+        AndroidBack.nextScene(Panel("sjs_Manual_Input_BindPrint_Panel"));
+        AndroidBack.BackScene();
+        Assert.True(EngineLoop.RunUntil(() => grid.transform.childCount == 3, 10));
     }
 
     [Fact]

@@ -181,11 +181,10 @@ public class PrintChoose : MonoBehaviour
                     }
                     else
                     {
-                        // Rows are rebuilt only if some cached entry differs in sn or is_connect
-                        // at the same index. A cached entry beyond the new list's length also
-                        // forces a rebuild. For example, a cached count of 3 against a new count
-                        // of 2 triggers a rebuild at index 2.
-                        if (InitApp.Mainlist.Count!=0)
+                        // Rows are rebuilt only if the count differs from the cached list's or
+                        // some cached entry differs in sn or is_connect at the same index; a
+                        // rebuilt list is cached for the next fetch.
+                        if (InitApp.Mainlist.Count==list.Count)
                         {
                             print("=======!null========");
                             print("--------Mainlist---==" + InitApp.Mainlist.Count);
@@ -201,14 +200,15 @@ public class PrintChoose : MonoBehaviour
                                 {
                                     ReS = true;
                                     print("//////////");
+                                    InitApp.Mainlist = list;
                                     break;
                                 }
                             }
                         }else
                         {
                             print("=======null========");
-                            // The first fetch caches this list and always rebuilds. Later fetches
-                            // compare against it, but it is not replaced afterwards.
+                            // The first fetch, or one with another count, caches this list and
+                            // always rebuilds.
                             InitApp.Mainlist = list;
                             ReS = true;
                         }
