@@ -188,6 +188,7 @@ public class PrintingTests : AppTest
         Click(adjust.ZBtn); // on to the XY slider
         xy.value = 0.8f;
         F();
+        Assert.Equal(0.8f * 200 / 40, model.localScale.y, 4); // its z is the longest side: y (40) is the larger of x and y
         Click(adjust.XYBtn); // back to the XYZ slider, whose onChange must not keep the Z stretch
         xyz.value = 1f;
         F();

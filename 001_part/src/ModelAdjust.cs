@@ -218,14 +218,15 @@ public class ModelAdjust : MonoBehaviour {
 		} 
 		else 
 		{
-			// When z is the largest extent, neither branch runs and the scale is left unchanged.
-			if(maxScaleFlag == 1)
+			// The larger of x and y drives the slider, as ZButton set it, even when z is the largest
+			// extent; a tie goes to y, as in judgeMax.
+			if(modelSize.x * modelScale.x / containerSize > modelSize.y * modelScale.y / containerSize)
 			{
 				float sliderValue = XYSlider.GetComponent<UISlider> ().value * containerSize / this.modelSize.x - this.originalScale.x;
 				this.model.transform.localScale 
 				= new Vector3 (this.originalScale.x + sliderValue, this.originalScale.y + sliderValue, this.originalScale.z);
 			}
-			else if(maxScaleFlag == 2)
+			else
 			{
 				float sliderValue = XYSlider.GetComponent<UISlider> ().value * containerSize / this.modelSize.y - this.originalScale.y;
 				this.model.transform.localScale 
