@@ -317,6 +317,13 @@ public class PrinterTests : AppTest
         Assert.Equal("", InitApp.Current_BindingPrinter_Id);
         Assert.False(InitApp.IsConnect || detail.activeSelf);
         Assert.Null(PrinterTable.Get("PH3D0001").BoundUid);
+
+        AndroidBack.BackScene();
+        foreach (var sn in new[] { "PH3D0001", "PH3D0002", "PH3D0003", "PH3D0004" }) PrinterTable.Bind(sn, "1");
+        AndroidBack.nextScene(Panel("sjs_Manual_Input_BindPrint_Panel"));        // bound on the bind screen: back on the list, five scroll
+        AndroidBack.BackScene();
+        Assert.True(EngineLoop.RunUntil(() => grid.transform.childCount == 5, 10));
+        Assert.True(gpl.GO[2].GetComponent<UIScrollView>().enabled);
     }
 
     [Fact]

@@ -92,10 +92,11 @@ public void Update () {
 
                     }
 					// Five or more rows fill the view, so the footer is pinned at -350 and the
-					// scroll view keeps whatever enabled state it already had.
+					// scroll view is enabled.
 					if(leng>=5)
 					{
 			GO[1].transform.localPosition=new Vector3(GO[1].transform.localPosition.x, -350f,GO[1].transform.localPosition.z);
+					((UIScrollView)GO[2].GetComponent(typeof(UIScrollView))).enabled=true;
 				}else{
 					// Fewer than five rows: a header of 100, 140 per row and a footer of 118 are
 					// measured from 568. With three rows, -(100+420+118)+568 = -70.
