@@ -617,7 +617,11 @@ public class PrintingTests : AppTest
         Wait(() => photo.GetComponent<UITexture>().mainTexture != null && InitApp.ShowPhoto_Msg != "");
         Assert.Equal("{\"url\":\"" + Host + "photo_PH3D0002.png\"}", InitApp.ShowPhoto_Msg);
         Assert.Equal(100, photo.GetComponent<UITexture>().mainTexture.width);
+        Texture first = photo.GetComponent<UITexture>().mainTexture;
         Wait(() => Sent().Count(l => l == "APPTo3D:TakePhoto:") == 2); // a new snapshot every few seconds
+        Wait(() => photo.GetComponent<UITexture>().mainTexture != first);
+        F();
+        Assert.True(first == null); // the one it replaced is released
         Click(photo);
         Wait(() => !view.activeSelf);
         Assert.Same(macSet, AndroidBack.Stack.Last());

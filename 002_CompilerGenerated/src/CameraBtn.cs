@@ -11,6 +11,7 @@ public class CameraBtn : MonoBehaviour {
 
     public GameObject[] GO;
     bool star;
+    Texture photo;
 
 	// Use this for initialization
 	public void  Start (){
@@ -104,7 +105,10 @@ public class CameraBtn : MonoBehaviour {
       if(www.error != null)
       {
       }else{
-        GO[0].GetComponent<UITexture>().mainTexture = www.texture ;
+        // Each download is a new texture: the one it replaces is released.
+        Destroy(photo);
+        photo = www.texture;
+        GO[0].GetComponent<UITexture>().mainTexture = photo ;
       }
       
       www.Dispose();
