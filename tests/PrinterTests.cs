@@ -193,6 +193,13 @@ public class PrinterTests : AppTest
         Assert.Equal("PH3D0001", InitApp.Serial_number);
         Assert.Equal("PH3D0001", mac.GO[0].GetComponent<UIInput>().value);
         Assert.Same(detail, Top);
+        InitApp.Serial_number = "";
+        WebCamTexture.SetFrame(Frame("", 240, 160), 240, 160);      // back to scan another: the last frame is not read again
+        AndroidBack.BackScene();
+        System.Threading.Thread.Sleep(500);                          // before the next frame comes in
+        EngineLoop.RunFrames(20);
+        Assert.Equal("", InitApp.Serial_number);
+        Assert.Same(scan, Top);
     }
 
     [Fact]
@@ -244,6 +251,12 @@ public class PrinterTests : AppTest
         rows[2].delt();                                                          // unbinds PH3D0005; the list reloads
         Assert.True(EngineLoop.RunUntil(() => InitApp.LogReTipLabel == Tip("The_printer_has_unbound") && grid.transform.childCount == 2, 10));
         Assert.Null(PrinterTable.Get("PH3D0005").BoundUid);
+
+        AndroidBack.BackScene();
+        PrinterTable.Bind("PH3D0005", "1");                                      // bound again on the bind screen: back on the list it shows
+        AndroidBack.nextScene(Panel("sjs_Manual_Input_BindPrint_Panel"));
+        AndroidBack.BackScene();
+        Assert.True(EngineLoop.RunUntil(() => grid.transform.childCount == 3, 10));
     }
 
     [Fact]
@@ -304,6 +317,13 @@ public class PrinterTests : AppTest
         Assert.Equal("", InitApp.Current_BindingPrinter_Id);
         Assert.False(InitApp.IsConnect || detail.activeSelf);
         Assert.Null(PrinterTable.Get("PH3D0001").BoundUid);
+
+        AndroidBack.BackScene();
+        foreach (var sn in new[] { "PH3D0001", "PH3D0002", "PH3D0003", "PH3D0004" }) PrinterTable.Bind(sn, "1");
+        AndroidBack.nextScene(Panel("sjs_Manual_Input_BindPrint_Panel"));        // bound on the bind screen: back on the list, five scroll
+        AndroidBack.BackScene();
+        Assert.True(EngineLoop.RunUntil(() => grid.transform.childCount == 5, 10));
+        Assert.True(gpl.GO[2].GetComponent<UIScrollView>().enabled);
     }
 
     [Fact]

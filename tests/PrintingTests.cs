@@ -141,6 +141,11 @@ public class PrintingTests : AppTest
         Assert.Equal("X: 77.0  Y: 105.0  Z: 91.0", panel.Size.text); // shrunk by 105 / 150
         Assert.Equal("", LanralorPublic.stlId);
         Back();
+        (LanralorPublic.stlData, LanralorPublic.printFlag) = (new byte[84], 2); // a file with no triangles: empty, its scale kept
+        Open(panel.Panel);
+        F();
+        Assert.Equal((Vector3.one, "X: 0.0  Y: 0.0  Z: 0.0"), (panel.Model.transform.localScale, panel.Size.text));
+        Back();
         LanralorPublic.loadData_String = "";
         Pick("10201", "99999"); // then from the list: a part whose file is missing
         Wait(() => LanralorPublic.loadData_String == "Request_an_error_return");
@@ -185,6 +190,7 @@ public class PrintingTests : AppTest
         Click(adjust.ZBtn); // on to the XY slider
         xy.value = 0.8f;
         F();
+        Assert.Equal(0.8f * 200 / 40, model.localScale.y, 4); // its z is the longest side: y (40) is the larger of x and y
         Click(adjust.XYBtn); // back to the XYZ slider, whose onChange must not keep the Z stretch
         xyz.value = 1f;
         F();
@@ -549,7 +555,10 @@ public class PrintingTests : AppTest
         Open(floor);
         Hold(Button<DeBugBtn>("Floor_height_Up_Button", floor), 0.6f); // a step every 0.25 s
         Assert.Equal("0.3mm", Text(offset));
+        var culture = System.Globalization.CultureInfo.CurrentCulture;
+        System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("de-DE"); // a comma locale: the G-code keeps its point
         Click(Button<DeBugBtn>("Floor_height_Re_Zero_Button", floor));
+        System.Globalization.CultureInfo.CurrentCulture = culture;
         Back();
         Wait(() => Text(status[3]) == "0.3");
 
@@ -610,7 +619,11 @@ public class PrintingTests : AppTest
         Wait(() => photo.GetComponent<UITexture>().mainTexture != null && InitApp.ShowPhoto_Msg != "");
         Assert.Equal("{\"url\":\"" + Host + "photo_PH3D0002.png\"}", InitApp.ShowPhoto_Msg);
         Assert.Equal(100, photo.GetComponent<UITexture>().mainTexture.width);
+        Texture first = photo.GetComponent<UITexture>().mainTexture;
         Wait(() => Sent().Count(l => l == "APPTo3D:TakePhoto:") == 2); // a new snapshot every few seconds
+        Wait(() => photo.GetComponent<UITexture>().mainTexture != first);
+        F();
+        Assert.True(first == null); // the one it replaced is released
         Click(photo);
         Wait(() => !view.activeSelf);
         Assert.Same(macSet, AndroidBack.Stack.Last());
