@@ -86,6 +86,19 @@ public class PrinterTests : AppTest
     }
 
     [Fact]
+    public void ConnectionReadsALineInPartsAndTheLinesAfterAMalformedOne()
+    {
+        Printers();
+        LogIn();                                                                 // no printer: no status lines in between
+        ConnectionServer.Write("APPPri");
+        System.Threading.Thread.Sleep(300);
+        ConnectionServer.Write("nt:1,0.5\n");
+        Assert.True(EngineLoop.RunUntil(() => InitApp.Print_Msg == "APPPrint:1,0.5", 5));
+        ConnectionServer.Write("BEAT:25|25\nAPPPrint:1,1\n");                    // a status beat with too few fields
+        Assert.True(EngineLoop.RunUntil(() => InitApp.Print_Msg == "APPPrint:1,1", 5));
+    }
+
+    [Fact]
     public void ReconnectToAPrinterNowOfflineClearsItQuietly()
     {
         Printers("PH3D0003");

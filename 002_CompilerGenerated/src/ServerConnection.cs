@@ -105,6 +105,7 @@ public class ServerConnection : MonoBehaviour
 				// One receive holds at most 1024 bytes; a longer message, or a multibyte character
 				// split at that boundary, arrives over several callbacks.
 				ReceiveData = new byte[128 * 8];
+				receiveNum = 0;
 
 				try {
 						clientSocket = new Socket (AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);//创建Clientsocket对象.
@@ -140,17 +141,25 @@ public class ServerConnection : MonoBehaviour
 								// Any received data counts as liveness for the 30-second check.
 								preTimestamp = DateTime.Now.Ticks;
 				
-								string BufferData = Encoding.UTF8.GetString (ReceiveData, 0, REnd);
+								// receiveNum bytes of a line not yet complete wait at the buffer's start:
+								// only the lines up to the last newline are read, the rest is kept.
+								receiveNum += REnd;
+								int lineEnd = Array.LastIndexOf (ReceiveData, (byte)'\n', receiveNum - 1) + 1;
+								string BufferData = Encoding.UTF8.GetString (ReceiveData, 0, lineEnd);
+								receiveNum -= lineEnd;
+								Array.Copy (ReceiveData, lineEnd, ReceiveData, 0, receiveNum);
+								if (receiveNum == ReceiveData.Length) Array.Resize (ref ReceiveData, receiveNum * 2);
 				
-								// Drops the last character, which is taken to be the trailing
-								// newline, before splitting into lines.
-								string ss = BufferData.Substring (0, BufferData.Length - 1);
+								// Drops the last character, the trailing newline, before splitting
+								// into lines.
+								string ss = BufferData.Substring (0, Math.Max (0, BufferData.Length - 1));
 								string[] Buffer = ss.Split ("\n" [0]);
 								print ("Encoding.ASCII.GetString(ReceiveData, 0, REnd)==========" + ss);
 				
 								// Branches use Contains and are tested in order, so a line
 								// matching an earlier tag never reaches a later one.
 								for (int i = 0; i < Buffer.Length; i++) {
+										try {
 						
 										if (Buffer [i] == "login") {			
 												Send ("APPLogin:" + InitApp.IdentificationCode + "|" + InitApp.VerId + "|" + InitApp.User_ID);
@@ -189,7 +198,7 @@ public class ServerConnection : MonoBehaviour
 												if (Buffer [i].Contains ("APPConnect3D:0")) {	
 														InitApp.IsConnect = true;		
 														// A success reply needs at least 12 "|" fields;
-														// fewer throws and the catch below ends receiving.
+														// fewer throws and the line is dropped.
 														string[] arrTemp = Buffer [i].Split ("|" [0]);
 														InitApp.Machines_Show_L = arrTemp [1];
 														InitApp.Machines_Show_W = arrTemp [2];
@@ -310,16 +319,19 @@ public class ServerConnection : MonoBehaviour
 										} else if (Buffer [i].Contains ("3DBindEsc:")) {	
 												InitApp.PrintUnBind = Buffer [i];
 										}
+										} catch (Exception) {
+												// A malformed line is dropped; the lines after it are still read.
+										}
 								}
 						}		
 
-						// Re-arms receiving only when no exception was thrown; after the catch no
+						// Re-arms receiving only when the socket did not fail; after the catch no
 						// further data is read.
-						clientSocket.BeginReceive (ReceiveData, 0, ReceiveData.Length, SocketFlags.None, 
+						clientSocket.BeginReceive (ReceiveData, receiveNum, ReceiveData.Length - receiveNum, SocketFlags.None, 
 						new AsyncCallback (Receive), null);        //开始接收
 			
 				} catch (Exception) {
-						// Any parse error or socket error ends this receive loop.
+						// A socket error ends this receive loop.
 						isConnection = false;
 				}
 

@@ -57,6 +57,13 @@ namespace StubServer
             lock (active) active.Clear();
         }
 
+        /// <summary>Writes text as it is (no newline added) to every connection, so a test can send a line in parts.</summary>
+        public static void Write(string text)
+        {
+            var b = Encoding.UTF8.GetBytes(text);
+            lock (conns) foreach (var c in conns) lock (c) c.Client.GetStream().Write(b, 0, b.Length);
+        }
+
         /// <summary>CRC-16/MODBUS (reflected poly 0xA001, init 0xFFFF, no final xor).</summary>
         public static int Crc16(byte[] data)
         {
