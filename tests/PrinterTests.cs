@@ -99,6 +99,24 @@ public class PrinterTests : AppTest
     }
 
     [Fact]
+    public void HeartbeatAfterACloseAndAFailedHostLookupRaiseNothing()
+    {
+        Printers();
+        ServerConnection sc = LogIn();
+        var errors = new List<string>();
+        Action<string, string> log = (type, text) => { if (type != "Log") errors.Add(text); };
+        Debug.Logged += log;
+        ServerConnection.Closed();                                               // as the locked-serial tip does, still logged in
+        typeof(ServerConnection).GetField("preTimestamp", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(sc, DateTime.Now.AddSeconds(-31).Ticks);
+        EngineLoop.RunFrames(200);                                               // past a heartbeat check
+        InitApp.host = "no-such-host.invalid";
+        sc.beginConnect();
+        Assert.True(((System.Threading.Thread)typeof(ServerConnection).GetField("client", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(sc)).Join(10000));
+        Debug.Logged -= log;
+        Assert.Empty(errors);
+    }
+
+    [Fact]
     public void ReconnectToAPrinterNowOfflineClearsItQuietly()
     {
         Printers("PH3D0003");

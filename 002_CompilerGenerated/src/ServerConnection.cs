@@ -45,8 +45,8 @@ public class ServerConnection : MonoBehaviour
 		{
 				preTimestamp = System.DateTime.Now.Ticks;
 				client = new Thread (TcpClient);
-				client.Start ();
 				Thre_Run = true;
+				client.Start ();
 		}
 
 		public virtual void modify (bool r_bool)
@@ -61,18 +61,18 @@ public class ServerConnection : MonoBehaviour
 								// Ticks are 100 ns, so 300000000 ticks is 30 seconds without a
 								// received packet before a reconnect is considered.
 								if (System.DateTime.Now.Ticks - preTimestamp > 300000000L) {
-										if (clientSocket.Connected == false) {
+										if (clientSocket != null && clientSocket.Connected == false) {
 												print ("重连");
 												Closed ();
-												// Reconnects on the main thread, and the blocking
-												// DNS lookup and Connect happen there.
-												TcpClient ();
+												// Reconnects on a new thread as at log-in, so the DNS
+												// lookup and Connect do not block the frame.
+												beginConnect ();
 												receiveNum = 0;
 										}
 								}	
 								print ("BEAT:------------------------------------");
-								// Sent on every check while logged in, even right after a failed
-								// reconnect; Send swallows the error.
+								// Sent on every check while logged in, even right after a
+								// reconnect starts; Send swallows the error.
 								Send ("BEAT:");
 						}
 			
@@ -98,10 +98,6 @@ public class ServerConnection : MonoBehaviour
 		public virtual void TcpClient ()
 		{
 
-				// Uses the first address DNS returns; with an IPv6-first result the InterNetwork
-				// socket below cannot reach it.
-				ipAddress = IPAddress.Parse (Dns.GetHostEntry (InitApp.host).AddressList [0].ToString ());
-				ipEndpoint = new IPEndPoint (ipAddress, InitApp.port_old);
 				// One receive holds at most 1024 bytes; a longer message, or a multibyte character
 				// split at that boundary, arrives over several callbacks.
 				ReceiveData = new byte[128 * 8];
@@ -109,6 +105,10 @@ public class ServerConnection : MonoBehaviour
 
 				try {
 						clientSocket = new Socket (AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);//创建Clientsocket对象.
+						// Uses the first address DNS returns; with an IPv6-first result the InterNetwork
+						// socket cannot reach it.
+						ipAddress = IPAddress.Parse (Dns.GetHostEntry (InitApp.host).AddressList [0].ToString ());
+						ipEndpoint = new IPEndPoint (ipAddress, InitApp.port_old);
 						clientSocket.Connect (ipEndpoint);
 			
 						clientSocket.BeginReceive (ReceiveData, 0, ReceiveData.Length, SocketFlags.None, new AsyncCallback (Receive), null);        //开始接收
@@ -116,9 +116,9 @@ public class ServerConnection : MonoBehaviour
 				} catch (SocketException) {
 						clientSocket.Close ();
 						print ("Thread---stop");
-						// On a failed connect the heartbeat stops for good until CheckConnect is
-						// invoked again.
-						CancelInvoke ("CheckConnect");
+						// On a failed connect the heartbeat checks stop until beginConnect runs
+						// again; a plain flag, as this may run on the connect thread.
+						Thre_Run = false;
 				}
 
 		}
