@@ -556,11 +556,12 @@ public class PrintingTests : AppTest
         Hold(Button<DeBugBtn>("Floor_height_Up_Button", floor), 0.6f); // a step every 0.25 s
         Assert.Equal("0.3mm", Text(offset));
         var culture = System.Globalization.CultureInfo.CurrentCulture;
-        System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("de-DE"); // a comma locale: the G-code keeps its point
+        System.Globalization.CultureInfo.CurrentCulture = System.Globalization.CultureInfo.DefaultThreadCurrentCulture = new System.Globalization.CultureInfo("de-DE"); // a comma locale: the G-code keeps its point, the reply is read with it
         Click(Button<DeBugBtn>("Floor_height_Re_Zero_Button", floor));
         System.Globalization.CultureInfo.CurrentCulture = culture;
         Back();
         Wait(() => Text(status[3]) == "0.3");
+        System.Globalization.CultureInfo.DefaultThreadCurrentCulture = null;
 
         GameObject jog = Go("sjs_Mobile_debug_Panel", R, false); // jog: the XY buttons wait for XY homing
         GameObject[] moves = IconButtons(jog, "X+_Button", "X-_Button", "Y+_Button", "Y-_Button", "Z+_Button", "Z-_Button");

@@ -240,7 +240,7 @@ public class ServerConnection : MonoBehaviour
 														InitApp.Speed_pro = BEATTemp [5];
 														InitApp.Printed_Data = BEATTemp [6];
 														InitApp.Printing_Time = BEATTemp [7];
-														InitApp.Offset = float.Parse (BEATTemp [8]);
+														InitApp.Offset = float.Parse (BEATTemp [8], System.Globalization.CultureInfo.InvariantCulture);
 														InitApp.Fan_floor_speed = BEATTemp [9];
 														InitApp.Fan_print_speed = BEATTemp [10];
 														if (BEATTemp.Length >= 12) {
