@@ -332,6 +332,22 @@ public class LibraryTests : AppTest
         AndroidBack.BackScene();
         Click(cards[1].gameObject);
         Wait(() => Text(info.modeInfo[0]) == "Owl");
+
+        var thrown = new List<string>(); // failed requests end without an exception: the like changes nothing, the detail's loading dialog says so
+        Action<string, string> log = (type, text) => { if (type == "Exception") thrown.Add(text); };
+        Debug.Logged += log;
+        InitApp.Model_account = "http://www.printhub.example/gone/";
+        prompt.SetActive(false);
+        Click(user[4]);
+        Wait(() => thrown.Count > 0 || LanralorPublic.loadbackFlag);
+        AndroidBack.BackScene();
+        Click(cards[0].gameObject);
+        Wait(() => thrown.Count > 0 || !LanralorPublic.loadDataFlag);
+        EngineLoop.Frame();
+        Debug.Logged -= log;
+        Assert.Empty(thrown);
+        Assert.Equal("Request failed, please check the network", Text(InitApp.static_GameOb[12], 0));
+        Assert.True(Open(12) && !prompt.activeSelf && !InitApp.modelInfoLike);
     }
 
     [Fact]

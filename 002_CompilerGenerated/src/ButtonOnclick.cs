@@ -769,17 +769,17 @@ public virtual void  OnClick (){
 		headers["Cookie"]="PHPSESSID=" + InitApp.User_PHPSESSID + ";";
 		var www= new WWW(_Url,rawData,headers);
 		yield return www;
-		Dictionary<string,object> ru = MiniJSON.Json.Deserialize(www.text) as Dictionary<string,object>;
-		LanralorPublic.prompt_flag = false;
-		LanralorPublic.prompt_string = (ru["msg"] as string);
-		(((GO[1].transform.GetChild(0)).transform.GetChild(0)).GetComponent(typeof(UILabel))as UILabel).text=(ru["msg"] as string);
-		NGUITools.SetActiveSelf(GO[1],true);
 		if(www.error != null)
 		{
 			LanralorPublic.loadbackFlag = true;
 			LanralorPublic.loadDataFlag = false;
 			LanralorPublic.loadData_String = "Request_an_error_return";
 		}else{
+			Dictionary<string,object> ru = MiniJSON.Json.Deserialize(www.text) as Dictionary<string,object>;
+			LanralorPublic.prompt_flag = false;
+			LanralorPublic.prompt_string = (ru["msg"] as string);
+			(((GO[1].transform.GetChild(0)).transform.GetChild(0)).GetComponent(typeof(UILabel))as UILabel).text=(ru["msg"] as string);
+			NGUITools.SetActiveSelf(GO[1],true);
 			// errorCode 0 marks success. Only then are the local like state and the toggle
 			// flipped, so a failed request leaves them unchanged.
 			if(Convert.ToInt64(ru["errorCode"])==0){

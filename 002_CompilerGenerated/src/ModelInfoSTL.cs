@@ -134,6 +134,7 @@ public class ModelInfoSTL : MonoBehaviour
 			LanralorPublic.loadbackFlag = true;
 			LanralorPublic.loadDataFlag = false;
 			LanralorPublic.loadData_String = "Request_an_error_return";
+			yield break;
 		}
 		print(RuntimeServices.op_Addition(RuntimeServices.op_Addition(_Url, "======"), www.text));
 		Dictionary<string, object> RuData = Json.Deserialize(www.text) as Dictionary<string, object>;
@@ -176,14 +177,16 @@ public class ModelInfoSTL : MonoBehaviour
 			}
 		}
 		// Runs on both a full load and a like refresh, but setPerLike only appends rows and keeps
-		// adding to itemWidth, so nothing here clears the earlier like rows or resets itemWidth
-		// before a refresh.
+		// adding to itemWidth, so a like refresh (refreshLike, ButtonOnclick's like) clears the
+		// earlier like rows and resets itemWidth before it starts.
 		List<object> PerLikeList = RuData["userlikes"] as List<object>;
 		setPerLike(PerLikeList);
 	}
 
 	public virtual void refreshLike()
 	{
+		InitApp.destroyItem(perLike[0]);
+		itemWidth = 0;
 		refreshLikeFlag = true;
 		StartCoroutine_Auto(getModelStlInfo(RuntimeServices.op_Addition(InitApp.Model_account, "app/view")));
 	}
