@@ -402,9 +402,20 @@ public class LibraryTests : AppTest
         newName.value = "Bots";
         Assert.Equal("Album renamed", Reply(sure, prompt));
         Wait(() => !rename.activeSelf && Text(title) == "Bots" && N(items) == 2); // back on the album, reloaded
+        foreach (string model in "102 104 105 106 107 108 109 110 111".Split()) // 11 models, 10 with 14 parts on page 1: a drag that stops 100 short of the bottom loads no more, one past it loads page 2
+            Post(Hub + "collect", InitApp.User_PHPSESSID, new FormUrlEncodedContent(new Dictionary<string, string> { ["product_id"] = model, ["album_id"] = InitApp.AlbumInfoId }));
+        Drag(scroll, 80);
+        Wait(() => N(items) == 10);
+        Drag(scroll, -3222);
+        Assert.False(loadRow.activeSelf);
+        Drag(scroll, -3330);
+        Wait(() => N(items) == 11 && !loadRow.activeSelf);
         Assert.Equal("Album deleted", Reply(Button("AlbumInfo_DeleteAlbum_Button", album, Go("menu"), null, prompt), prompt));
         Wait(() => !album.activeSelf && N(list) == 1);
         Assert.Equal("Cars", Text(list, 0, 0));
+        Click(At(list, 0)); // an empty album: its note, and the loading dialog closes
+        Wait(() => N(items) == 1 && Kids(items)[0].name == "none(Clone)");
+        Assert.False(Open(12));
     }
 
     /// A paged list as IUpLoad, MyModel and IprintedModel index it: 0 grid, 1 card, 2 placeholder, 3 bar, 4 scroll, 5 heading, 6 pull.
@@ -425,18 +436,38 @@ public class LibraryTests : AppTest
         GameObject[] p = pr.AddComponent<IprintedModel>().GO = List(pr, "_,_,T(_,_,L,L,L,L,L,L,L,L,L),(L)");
         AndroidBack.nextScene(Go("main"));
         var seen = new List<string>();
-        foreach (string other in new[] { "", "1" })
+        foreach (string other in new[] { "", "1", "2" })
             foreach (GameObject[] g in new[] { u, m, p })
             {
                 InitApp.OtherUser_Id = other;
                 AndroidBack.nextScene(g[5].transform.parent.gameObject);
                 Wait(() => N(g[0]) > 0);
+                Assert.False(Open(12)); // the loading dialog closes, also over an empty list
                 seen.Add(Text(g[5]) + ": " + (g[3].activeSelf ? N(g[0]) + " " + Text(g[0], 0, g == p ? 2 : 0, g == u ? 1 : 2) : "none"));
                 if (g == p && other == "") Assert.Equal(new[] { "Everywhere", "3" }, new[] { Text(p[0], 0, 2, 8), Text(p[0], 0, 2, 10) });
-                else if (g == p) Assert.True(N(p[0]) >= 2); // Alice's seeded prints and any since
+                else if (g == p && other == "1") Assert.True(N(p[0]) >= 2); // Alice's seeded prints and any since
                 AndroidBack.BackScene();
             }
         Assert.Equal(new[] { "My uploads: 7 Abacus", "My models: 2 Cup", "My prints: 2 Phone ...", "His uploads: 7 DNA Model", "His models: none" }, seen.Take(5));
+        Assert.Equal(new[] { "His uploads: 7 Gear Set", "His models: none", "His prints: none" }, seen.Skip(6));
+        AndroidBack.nextScene(up); // Bob's uploads all fail review meanwhile: a pull-down empties the list and ends
+        Wait(() => N(u[0]) == 7);
+        string alice = Login("alice@example.com", "alice123");
+        foreach (string part in "10101 10401 10801 11201 11601 12001 12401 12402 12403".Split())
+            Post(Hub + "canforapp", alice, new FormUrlEncodedContent(new Dictionary<string, string> { ["id"] = part, ["type"] = "2" }));
+        Drag(u[4], 80);
+        Wait(() => N(u[0]) == 1 && !u[3].activeSelf && up.GetComponent<IUpLoad>().refreshFlag == 0);
+        var thrown = new List<string>(); // a failed request ends without an exception, its loading dialog says so
+        Action<string, string> log = (type, text) => { if (type == "Exception") thrown.Add(text); };
+        Debug.Logged += log;
+        InitApp.Model_account = "http://www.printhub.example/gone/";
+        AndroidBack.BackScene();
+        AndroidBack.nextScene(up);
+        Wait(() => thrown.Count > 0 || !LanralorPublic.loadDataFlag);
+        EngineLoop.Frame();
+        Debug.Logged -= log;
+        Assert.Empty(thrown);
+        Assert.Equal("Request failed, please check the network", Text(InitApp.static_GameOb[12], 0));
     }
 
     [Fact]
@@ -450,6 +481,12 @@ public class LibraryTests : AppTest
         AndroidBack.nextScene(panel);
         Wait(() => Kids(items).Count >= 2);
         Assert.Contains("Globe", Names(items, 1, 1));
+        Click(b[2]); // 10 of the 26 passed models: a drag that stops 100 short of the bottom loads no more, one past it loads page 2
+        Wait(() => Kids(items).Count == 10);
+        Drag(scroll, -3132);
+        Assert.False(loadRow.activeSelf);
+        Drag(scroll, -3240);
+        Wait(() => Kids(items).Count == 20 && !loadRow.activeSelf);
         Click(b[0]);
         Wait(() => Names(items, 1, 1).SequenceEqual(new[] { "Teapot", "Abacus" }));
         Assert.Equal("未通过模型", Text(title));
@@ -481,5 +518,19 @@ public class LibraryTests : AppTest
             if (click == 0) EngineLoop.RunUntil(() => false, 0.5); // Bob is no admin: the state stays
             Wait(() => state() == after);
         }
+        foreach (string part in new[] { "12701", "12801" }) // the untested models all pass meanwhile: a pull-down shows the note and ends
+            Post(Hub + "canforapp", InitApp.User_PHPSESSID, new FormUrlEncodedContent(new Dictionary<string, string> { ["id"] = part, ["type"] = "1" }));
+        Drag(scroll, 80);
+        Wait(() => Kids(items).Count == 1 && scroll.GetComponent<SpringPanel>().target.y == -42);
+        Click(b[2]); // 20 of the 28 passed models shown, when 8 others fail: the last page comes empty, the rows stay and the loading row goes
+        Wait(() => Kids(items).Count == 10);
+        Drag(scroll, -10000);
+        Wait(() => Kids(items).Count == 20 && !loadRow.activeSelf);
+        foreach (string part in "10101 10401 10501 10601 10801 10901 11001 11201".Split())
+            Post(Hub + "canforapp", InitApp.User_PHPSESSID, new FormUrlEncodedContent(new Dictionary<string, string> { ["id"] = part, ["type"] = "2" }));
+        Drag(scroll, -20000);
+        Assert.True(loadRow.activeSelf);
+        Wait(() => !loadRow.activeSelf);
+        Assert.Equal(20, Kids(items).Count);
     }
 }

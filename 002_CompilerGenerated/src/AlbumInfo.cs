@@ -71,12 +71,18 @@ public class AlbumInfo : MonoBehaviour
 			// page_count drives which scroll-extent formula setAlbumModel uses.
 			this.page_count = System.Convert.ToInt32(albumPage["page_count"]);
 			List<object> albumList = jsonObj["product"] as List<object>;
-			// An empty product list shows the GO[5] placeholder instead of items.
+			// An empty product list shows the GO[5] placeholder instead of items; a load-more past
+			// the last page keeps the items.
 			if (albumList.Count > 0) {
 				setAlbumModel (albumList);
+			} else if (refreshFlag == 2) {
+				closeRefPanel();
 			} else {
+				if (refreshFlag == 1) InitApp.destroyItem (GO [0]);
+				NGUITools.SetActiveSelf(InitApp.static_GameOb[12],false);
 				NGUITools.SetActiveSelf (GO [6], false);
 				GameObject dataErrorId = NGUITools.AddChild (GO [0], GO [5]);
+				closeRefPanel();
 			}
 		}
 	}
@@ -179,7 +185,7 @@ public class AlbumInfo : MonoBehaviour
         }else if(page < page_count){
 			// Intermediate pages assume 10 items per page, matching the page size requested from
 			// OnEnable.
-			x = -(285 * page*10 + 82 + ((page-1)*10 - 1) * 20 + this.Comment_count * 90 - 1050);
+			x = -(285 * page*10 + 82 + (page*10 - 1) * 20 + this.Comment_count * 90 - 1050);
         }else{
 			x = -(285 * ((page-1)*10 + albumList.Count) + 82 + ((page-1)*10 + albumList.Count - 1) * 20 + this.Comment_count * 90 - 1050);
         }

@@ -63,21 +63,30 @@ public class IUpLoad : MonoBehaviour {
 			LanralorPublic.loadbackFlag=true;
 			LanralorPublic.loadDataFlag=false;
 			LanralorPublic.loadData_String="Request_an_error_return";
+			yield break;
 		}
 		Dictionary<string, object> respObj=MiniJSON.Json.Deserialize(www.text) as System.Collections.Generic.Dictionary<string, object>;
 		Dictionary<string, object> page=respObj["page"] as System.Collections.Generic.Dictionary<string, object>;
 		page_count= Convert.ToInt32(page["page_count"]);
 		List<object> templateList=respObj["product"] as System.Collections.Generic.List<object>;
-		// An empty page hides GO[3] and shows a single placeholder item instead of the grid.
+		// An empty page hides GO[3] and shows a single placeholder item instead of the grid; a
+		// load-more past the last page keeps the grid.
 		if(templateList.Count>0)
 		{
 			setIUploadModel(templateList);
 		}
+		else if(refreshFlag==2)
+		{
+			closeRefPanel();
+		}
 		else
 		{
+			if(refreshFlag==1) InitApp.destroyItem(GO[0]);
+			NGUITools.SetActiveSelf(InitApp.static_GameOb[12],false);
 			NGUITools.SetActiveSelf(GO[3],false);
 			GameObject mObj= NGUITools.AddChild(GO[0],GO[2]);
 			mObj.transform.localPosition=new Vector3(0,-250,0);
+			closeRefPanel();
 		}
 	}
 	public void setIUploadModel(List<object> IUploadList)

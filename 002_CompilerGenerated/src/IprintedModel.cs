@@ -80,16 +80,22 @@ public class IprintedModel : MonoBehaviour
 
         List<object> CounponList = dict["data"] as List<object>;
         // An empty data list hides GO[3] and adds the GO[2] placeholder at y = -150 instead of
-        // rows.
+        // rows; a load-more past the last page keeps the rows.
         if (CounponList.Count > 0)
         {
             setIPrintModel(CounponList);
         }
+        else if (refreshFlag == 2)
+            closeRefPanel();
         else
         {
+            if (refreshFlag == 1)
+                InitApp.destroyItem(GO[0]);
+            NGUITools.SetActiveSelf(InitApp.static_GameOb[12], false);
             NGUITools.SetActiveSelf(GO[3], false);
             GameObject textGO1 = NGUITools.AddChild(GO[0], GO[2]);
             textGO1.transform.localPosition = new Vector3(0, -150, 0);
+            closeRefPanel();
         }
     }
     public void setIPrintModel(List<object> IPrintList)

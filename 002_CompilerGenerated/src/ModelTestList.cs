@@ -126,11 +126,15 @@ public System.Collections.IEnumerator getTestData(string _Url, int page_size, in
     if (modelList.Count > 0) {
         setTestData(modelList);
     }
+    else if (refreshFlag == 2) {
+        // A load-more past the last page keeps the rows shown.
+        closeRefPanel();
+    }
     else {
-        // An empty page adds a placeholder row instead; with load-more this can appear below rows
-        // already shown.
+        // An empty page adds a placeholder row instead.
         UnityEngine.GameObject NoDataItem = NGUITools.AddChild(GO[0],GO[9]);
         NoDataItem.transform.localPosition = new UnityEngine.Vector3(0,-80,0);
+        closeRefPanel();
     }
 }
 public void setTestData(System.Collections.Generic.List<object> modelList) {
@@ -214,7 +218,7 @@ public void setTestData(System.Collections.Generic.List<object> modelList) {
     else {
         if (page < page_count) {
             // Pages before the last are taken as full pages of 10 models.
-            dragscrollMax = -(285 * page * 10 + 82 + ((page - 1) * 10 - 1) * 20 + Comment_count * 90 - 1050);
+            dragscrollMax = -(285 * page * 10 + 82 + (page * 10 - 1) * 20 + Comment_count * 90 - 1050);
         }
         else {
             // The last page counts 10 models for each earlier page plus the models on this page.

@@ -64,11 +64,18 @@ public System.Collections.IEnumerator getPrintModel(string _Url, int page_size, 
     if (MyModelList.Count > 0) {
         setMyModel(MyModelList);
     }
+    else if (refreshFlag == 2) {
+        // A load-more past the last page keeps the rows shown.
+        closeRefPanel();
+    }
     else {
         // When there are no models, GO[3] is hidden and a placeholder is added in its place.
+        if (refreshFlag == 1) InitApp.destroyItem(GO[0]);
+        NGUITools.SetActiveSelf(InitApp.static_GameOb[12], false);
         NGUITools.SetActiveSelf(GO[3], false);
         UnityEngine.GameObject NoModelitem = NGUITools.AddChild(GO[0],GO[2]);
         NoModelitem.transform.localPosition = new UnityEngine.Vector3(0,-250,0);
+        closeRefPanel();
     }
 }
 public void setMyModel(System.Collections.Generic.List<object> MyModelList) {
