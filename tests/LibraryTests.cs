@@ -174,6 +174,14 @@ public class LibraryTests : AppTest
         AndroidBack.BackScene();
         Click(banner);
         Assert.True(PlayerPrefs.GetString("Jump_") == "http://www.ads.example/page/4" && Open(29));
+        var errors = new List<string>();
+        Action<string, string> log = (type, text) => { if (type == "Exception") errors.Add(text); };
+        Debug.Logged += log;
+        InitApp.Model_account = "http://www.printhub.example/gone/"; // back on the list, a failed load: nothing is parsed
+        AndroidBack.BackScene();
+        Wait(() => LanralorPublic.loadbackFlag);
+        Debug.Logged -= log;
+        Assert.Empty(errors);
     }
 
     [Fact]
@@ -212,6 +220,9 @@ public class LibraryTests : AppTest
         (InitApp.ModelListId, InitApp.ModelSecTypeName) = ("30", "Art");
         AndroidBack.nextScene(panel);
         Wait(() => N(g2) == 4 && Text(title) == "Art");
+        InitApp.Model_account = "http://www.printhub.example/gone/"; // a failed pull: the pull ends
+        Drag(s2, 80);
+        Wait(() => LanralorPublic.loadbackFlag && panel.GetComponent<ModeList>().refreshFlag == 0);
     }
 
     [Fact]
@@ -233,6 +244,9 @@ public class LibraryTests : AppTest
         Drag(scroll, 80);
         Wait(() => N(grid) == 10);
         Assert.Equal(new[] { "Bob", "Gear Set", "1" }, new[] { Text(grid, 0, 0), Text(grid, 0, 1, 1), Text(grid, 0, 1, 2) });
+        InitApp.Model_account = "http://www.printhub.example/gone/"; // a failed next page: its loading row goes
+        Drag(scroll, -10000);
+        Wait(() => LanralorPublic.loadbackFlag && !loadRow.activeSelf);
         Click(At(grid, 0, 3));
         Assert.True(LanralorPublic.modelId == "124" && Open(5));
     }

@@ -54,6 +54,8 @@ public class GoodRecom : MonoBehaviour {
 			LanralorPublic.loadbackFlag=true;
 			LanralorPublic.loadDataFlag=false;
 			LanralorPublic.loadData_String="Request_an_error_return";
+			closeRefPanel();
+			yield break;
 		}
 		Dictionary<string, object> respObj=MiniJSON.Json.Deserialize(www.text) as System.Collections.Generic.Dictionary<string, object>;
 		www.Dispose();

@@ -49,9 +49,9 @@ public class ModeList : MonoBehaviour
 				LanralorPublic.loadbackFlag = true;
 				LanralorPublic.loadDataFlag = false;
 				LanralorPublic.loadData_String = "Request_an_error_return";
+				closeRefPanel();
+				yield break;
 		}
-		// Parsing runs even after a request error, so reader and its keys must be present in the
-		// error text or this throws.
 		Dictionary<string,object> reader = MiniJSON.Json.Deserialize (www.text) as Dictionary<string,object>;
 		Dictionary<string,object>	page= reader["page"] as Dictionary<string,object>;
 		page_count = System.Convert.ToInt32(page["page_count"]);

@@ -46,6 +46,7 @@ public class ModelClassify : MonoBehaviour
 				LanralorPublic.loadbackFlag = true;
 				LanralorPublic.loadDataFlag = false;
 				LanralorPublic.loadData_String = "Request_an_error_return";
+				yield break;
 		}
 	
 		print (www.text);
@@ -86,8 +87,8 @@ public class ModelClassify : MonoBehaviour
 				LanralorPublic.loadbackFlag = true;
 				LanralorPublic.loadDataFlag = false;
 				LanralorPublic.loadData_String = "Request_an_error_return";
+				yield break;
 		}
-		// Parsing runs even after a request error, so a failed response without data throws here.
 		Dictionary<string,object> reader = MiniJSON.Json.Deserialize (typeWww.text) as Dictionary<string,object>;
 		List<object> typeList = reader["data"] as List<object>;
 		typeWww.Dispose();
