@@ -123,16 +123,16 @@ public class LibraryTests : AppTest
         (lib.Ad, lib.Type, lib.Model) = (new[] { ads, ad, dots, With<UIToggle>("dot").gameObject }, new[] { tiles, Pre("_,T,L"), Pre("_,T,L") }, new[] { rows, Go("row"), Pre("T,L,L") });
         InitApp.Langu_Mode = false;
         AndroidBack.nextScene(panel);
-        Wait(() => N(rows) == 7 && N(tiles) == 4 && N(ads) == 3 && !Open(12));
+        Wait(() => N(rows) == 7 && N(tiles) == 5 && N(ads) == 3 && !Open(12));
         EngineLoop.Frame();
         Assert.True(At(dots, 0).GetComponent<UIToggle>().value);
-        Assert.Equal(new[] { "Toys", "Home", "Art", "Tools" }, Names(tiles, 2));
+        Assert.Equal(new[] { "Toys", "Home", "Art", "Tools", "Music" }, Names(tiles, 2)); // Music has one child
         GameObject first = At(rows, 0, 0);
         Assert.Equal("Gear ...", Text(first, 1));
         Wait(() => At(first, 0).GetComponent<UITexture>().mainTexture != null);
         Drag(scroll, 80);
         Assert.Equal("Refreshing...", Text(pull, 2));
-        Wait(() => first == null && N(rows) == 7 && N(tiles) == 4 && N(ads) == 3 && !lib.refreshFlag);
+        Wait(() => first == null && N(rows) == 7 && N(tiles) == 5 && N(ads) == 3 && !lib.refreshFlag);
         Assert.Equal(5, scroll.transform.localPosition.y);
         first = At(rows, 0, 0);
         Click(first);
@@ -140,6 +140,10 @@ public class LibraryTests : AppTest
         AndroidBack.BackScene(); // within the hour: no reload
         EngineLoop.RunFrames(10);
         Assert.True(first != null && !Open(12));
+        Click(first); // again, and the language changes meanwhile: back on the home its rows are replaced
+        InitApp.Langu_Mode = true;
+        AndroidBack.BackScene();
+        Wait(() => first == null && N(rows) == 7 && N(ads) == 3 && !Open(12));
         Click(At(ads, 1));
         Assert.Equal("http://www.ads.example/page/2", PlayerPrefs.GetString("Jump_"));
     }
@@ -162,7 +166,7 @@ public class LibraryTests : AppTest
         InitApp.ModelTypeName = "Home";
         AndroidBack.nextScene(panel);
         Wait(() => N(sec) == 2 && banner.GetComponent<UITexture>().mainTexture != null);
-        Assert.Equal(new[] { "Toys", "Home", "Art", "Tools", "Education" }, Names(left, 1));
+        Assert.Equal(new[] { "Toys", "Home", "Art", "Tools", "Education", "Music" }, Names(left, 1));
         Assert.Equal(new[] { "Kitch...", "Decor", "Stora..." }, Names(At(sec, 0), 1));
 
         Click(At(left, 2));

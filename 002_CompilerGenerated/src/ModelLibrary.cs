@@ -136,13 +136,12 @@ public class ModelLibrary : MonoBehaviour
 			{
 				List<System.Object> typeOther = typeData["child"] as List<System.Object>;
 				// The first recommended category gets the large tile, whose caption joins its
-				// first three child names. It assumes at least three children; later tiles assume
-				// at least two.
+				// first three child names; later tiles join their first two (fewer if it has fewer).
 				if (num1 == 0)
 				{
 					GameObject typeSecItem = NGUITools.AddChild(Type[0], Type[1]);
 					string str = string.Empty;
-					for (int j = 0; j < 3; j++)
+					for (int j = 0; j < 3 && j < typeOther.Count; j++)
 					{
 						Dictionary<String, System.Object> typeOtherData = typeOther[j] as Dictionary<String, System.Object>;
 						str = RuntimeServices.op_Addition(str, RuntimeServices.op_Addition(typeOtherData["name"], "  "));
@@ -163,7 +162,7 @@ public class ModelLibrary : MonoBehaviour
 				{
 					GameObject typeOthItem = NGUITools.AddChild(Type[0], Type[2]);
 					string str = string.Empty;
-					for (int k = 0; k < 2; k++)
+					for (int k = 0; k < 2 && k < typeOther.Count; k++)
 					{
 						Dictionary<String, System.Object> typeOtherData = typeOther[k] as Dictionary<String, System.Object>;
 						str = RuntimeServices.op_Addition(str, RuntimeServices.op_Addition(typeOtherData["name"], "  "));
@@ -214,6 +213,7 @@ public class ModelLibrary : MonoBehaviour
 		}
 		Dictionary<String, System.Object> ru = Json.Deserialize(recomWww.text) as Dictionary<String, System.Object>;
 		List<System.Object> modelList = ru["product"] as List<System.Object>;
+		InitApp.destroyItem(Model[0]);
 		// Models are grouped three per row. A remainder of 1 or 2 is not shown, and with fewer
 		// than 3 models no row is built.
 		for (int i = 0; i < modelList.Count / 3; i++)
