@@ -197,7 +197,7 @@ public class LibraryTests : AppTest
         (InitApp.ModelListId, InitApp.ModelSecTypeName) = ("10", "Toys");
         AndroidBack.nextScene(Go("classify"));
         AndroidBack.nextScene(panel);
-        Wait(() => N(g1) == 2);
+        Wait(() => N(g1) == 3); // 8 models: the last row holds two
         Assert.Equal(new[] { "Drago...", "Robot...", "Rocke..." }, Names(At(g1, 0), 1));
         LanralorPublic.prompt_string = "";
         Drag(s1, -20);
@@ -206,13 +206,13 @@ public class LibraryTests : AppTest
         Assert.Equal("No more data", Text(InitApp.static_GameOb[13], 1));
         GameObject first = At(g1, 0, 0);
         Drag(s1, 80);
-        Wait(() => first == null && N(g1) == 2 && s1.GetComponent<SpringPanel>().target.y == -135);
+        Wait(() => first == null && N(g1) == 3 && s1.GetComponent<SpringPanel>().target.y == -135);
         first = At(g1, 0, 0);
         Click(first);
         Assert.True(LanralorPublic.modelId == "103" && Open(5));
         AndroidBack.BackScene();
         Click(Button("ModeList_New_Button", panel, panel, g1, g2, s1, s2));
-        Wait(() => first == null && N(g1) == 2);
+        Wait(() => first == null && N(g1) == 3);
         Assert.Equal("108", At(g1, 0, 0).GetComponent<SetData>().ItemId);
         GameObject style = Button("ModeList_SwitchStyle_Sprite", panel, g1, g2, null, panel);
         style.AddComponent<UISprite>();

@@ -76,12 +76,11 @@ public class ModeList : MonoBehaviour
 			}
 		}
 		(GO[5].GetComponent(typeof(UILabel)) as UILabel).text = InitApp.ModelSecTypeName;
-		// Only whole rows of three are built; with 14 items, 14/3 = 4 rows show 12 models and the
-		// last two are never displayed.
-		for (int i = 0; i < modelList.Count/3; i++) {
+		// Rows of three; with 14 items, (14+2)/3 = 5 rows, the last one holding the remaining two.
+		for (int i = 0; i < (modelList.Count+2)/3; i++) {
 			GameObject	newThreeModel = NGUITools.AddChild(GO[0],GO[1]);
 			newThreeModel.name = "ModelList_ThreeModel";	
-			for (int j = 0; j < 3; j++) {
+			for (int j = 0; j < 3 && i*3+j < modelList.Count; j++) {
 				Dictionary<string,object> reader = modelList[i*3+j] as Dictionary<string,object>;
 				GameObject	instekC_1	= NGUITools.AddChild(newThreeModel,GO[2]);   
 	            SetData		setdata		= (SetData)instekC_1.GetComponent(typeof(SetData));   
@@ -101,10 +100,10 @@ public class ModeList : MonoBehaviour
 		if (page < page_count)
 			y = 835-260*page*5;
 		else
-			y =  835-260*((page-1)*5+modelList.Count/3);
+			y =  835-260*((page-1)*5+(modelList.Count+2)/3);
 		// Page height math: each grid row is 260 units and a full page holds 5 rows of three (15
 		// items), so page 2 of 4 gives y = 835-260*2*5 = -1765; on the last page only the rows
-		// actually received count, and a partial trailing row is dropped by the integer division.
+		// actually received count, a partial trailing row as a whole one.
 		RefreshData.initData(this.gameObject,GO[7],GO[0],30,80,50,y,GO[9],page,page_count,7);	 
 	}
 	

@@ -214,13 +214,12 @@ public class ModelLibrary : MonoBehaviour
 		Dictionary<String, System.Object> ru = Json.Deserialize(recomWww.text) as Dictionary<String, System.Object>;
 		List<System.Object> modelList = ru["product"] as List<System.Object>;
 		InitApp.destroyItem(Model[0]);
-		// Models are grouped three per row. A remainder of 1 or 2 is not shown, and with fewer
-		// than 3 models no row is built.
-		for (int i = 0; i < modelList.Count / 3; i++)
+		// Models are grouped three per row; a remainder of 1 or 2 fills a last, shorter row.
+		for (int i = 0; i < (modelList.Count + 2) / 3; i++)
 		{
 			GameObject threeModelItem = NGUITools.AddChild(Model[0], Model[1]);
 			threeModelItem.name = "ModelList_ThreeModel";
-			for (int j = 0; j < 3; j++)
+			for (int j = 0; j < 3 && i * 3 + j < modelList.Count; j++)
 			{
 				Dictionary<String, System.Object> threeModelData = modelList[i * 3 + j] as Dictionary<String, System.Object>;
 				GameObject modelItem = NGUITools.AddChild(threeModelItem, Model[2]);
@@ -245,9 +244,9 @@ public class ModelLibrary : MonoBehaviour
 			// The footer sits below all rows, 252 per row, with 630 more above them. With 21
 			// models: -7*252-630 = -2394. GO[7] goes 40 lower, at -2434. These values are the same
 			// on every loop pass.
-			GO[0].transform.localPosition = new Vector3(0, -(modelList.Count / 3) * 252 - 630, 0);
+			GO[0].transform.localPosition = new Vector3(0, -((modelList.Count + 2) / 3) * 252 - 630, 0);
 			NGUITools.SetActiveSelf(GO[7], true);
-			GO[7].transform.localPosition = new Vector3(0, -(modelList.Count / 3) * 252 - 630 - 40, 0);
+			GO[7].transform.localPosition = new Vector3(0, -((modelList.Count + 2) / 3) * 252 - 630 - 40, 0);
 		}
 		recomWww.Dispose();
 		// The refresh time is stored only after the model request succeeds. An error exits
