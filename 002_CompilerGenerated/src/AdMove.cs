@@ -45,7 +45,8 @@ public class AdMove : MonoBehaviour
         }
         else
         {
-            base.transform.parent.localPosition = new Vector3(adPosition.x - offsetX, 0f, 0f);
+            offsetX = Input.mousePosition.x - posDown.x;
+            base.transform.parent.localPosition = new Vector3(adPosition.x + offsetX, 0f, 0f);
         }
     }
 
