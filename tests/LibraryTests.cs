@@ -123,16 +123,16 @@ public class LibraryTests : AppTest
         (lib.Ad, lib.Type, lib.Model) = (new[] { ads, ad, dots, With<UIToggle>("dot").gameObject }, new[] { tiles, Pre("_,T,L"), Pre("_,T,L") }, new[] { rows, Go("row"), Pre("T,L,L") });
         InitApp.Langu_Mode = false;
         AndroidBack.nextScene(panel);
-        Wait(() => N(rows) == 7 && N(tiles) == 4 && N(ads) == 3 && !Open(12));
+        Wait(() => N(rows) == 7 && N(tiles) == 5 && N(ads) == 3 && !Open(12));
         EngineLoop.Frame();
         Assert.True(At(dots, 0).GetComponent<UIToggle>().value);
-        Assert.Equal(new[] { "Toys", "Home", "Art", "Tools" }, Names(tiles, 2));
+        Assert.Equal(new[] { "Toys", "Home", "Art", "Tools", "Music" }, Names(tiles, 2)); // Music has one child
         GameObject first = At(rows, 0, 0);
         Assert.Equal("Gear ...", Text(first, 1));
         Wait(() => At(first, 0).GetComponent<UITexture>().mainTexture != null);
         Drag(scroll, 80);
         Assert.Equal("Refreshing...", Text(pull, 2));
-        Wait(() => first == null && N(rows) == 7 && N(tiles) == 4 && N(ads) == 3 && !lib.refreshFlag);
+        Wait(() => first == null && N(rows) == 7 && N(tiles) == 5 && N(ads) == 3 && !lib.refreshFlag);
         Assert.Equal(5, scroll.transform.localPosition.y);
         first = At(rows, 0, 0);
         Click(first);
@@ -140,6 +140,10 @@ public class LibraryTests : AppTest
         AndroidBack.BackScene(); // within the hour: no reload
         EngineLoop.RunFrames(10);
         Assert.True(first != null && !Open(12));
+        Click(first); // again, and the language changes meanwhile: back on the home its rows are replaced
+        InitApp.Langu_Mode = true;
+        AndroidBack.BackScene();
+        Wait(() => first == null && N(rows) == 7 && N(ads) == 3 && !Open(12));
         Click(At(ads, 1));
         Assert.Equal("http://www.ads.example/page/2", PlayerPrefs.GetString("Jump_"));
     }
@@ -162,7 +166,7 @@ public class LibraryTests : AppTest
         InitApp.ModelTypeName = "Home";
         AndroidBack.nextScene(panel);
         Wait(() => N(sec) == 2 && banner.GetComponent<UITexture>().mainTexture != null);
-        Assert.Equal(new[] { "Toys", "Home", "Art", "Tools", "Education" }, Names(left, 1));
+        Assert.Equal(new[] { "Toys", "Home", "Art", "Tools", "Education", "Music" }, Names(left, 1));
         Assert.Equal(new[] { "Kitch...", "Decor", "Stora..." }, Names(At(sec, 0), 1));
 
         Click(At(left, 2));
@@ -174,6 +178,14 @@ public class LibraryTests : AppTest
         AndroidBack.BackScene();
         Click(banner);
         Assert.True(PlayerPrefs.GetString("Jump_") == "http://www.ads.example/page/4" && Open(29));
+        var errors = new List<string>();
+        Action<string, string> log = (type, text) => { if (type == "Exception") errors.Add(text); };
+        Debug.Logged += log;
+        InitApp.Model_account = "http://www.printhub.example/gone/"; // back on the list, a failed load: nothing is parsed
+        AndroidBack.BackScene();
+        Wait(() => LanralorPublic.loadbackFlag);
+        Debug.Logged -= log;
+        Assert.Empty(errors);
     }
 
     [Fact]
@@ -185,7 +197,7 @@ public class LibraryTests : AppTest
         (InitApp.ModelListId, InitApp.ModelSecTypeName) = ("10", "Toys");
         AndroidBack.nextScene(Go("classify"));
         AndroidBack.nextScene(panel);
-        Wait(() => N(g1) == 2);
+        Wait(() => N(g1) == 3); // 8 models: the last row holds two
         Assert.Equal(new[] { "Drago...", "Robot...", "Rocke..." }, Names(At(g1, 0), 1));
         LanralorPublic.prompt_string = "";
         Drag(s1, -20);
@@ -194,13 +206,13 @@ public class LibraryTests : AppTest
         Assert.Equal("No more data", Text(InitApp.static_GameOb[13], 1));
         GameObject first = At(g1, 0, 0);
         Drag(s1, 80);
-        Wait(() => first == null && N(g1) == 2 && s1.GetComponent<SpringPanel>().target.y == -135);
+        Wait(() => first == null && N(g1) == 3 && s1.GetComponent<SpringPanel>().target.y == -135);
         first = At(g1, 0, 0);
         Click(first);
         Assert.True(LanralorPublic.modelId == "103" && Open(5));
         AndroidBack.BackScene();
         Click(Button("ModeList_New_Button", panel, panel, g1, g2, s1, s2));
-        Wait(() => first == null && N(g1) == 2);
+        Wait(() => first == null && N(g1) == 3);
         Assert.Equal("108", At(g1, 0, 0).GetComponent<SetData>().ItemId);
         GameObject style = Button("ModeList_SwitchStyle_Sprite", panel, g1, g2, null, panel);
         style.AddComponent<UISprite>();
@@ -212,6 +224,9 @@ public class LibraryTests : AppTest
         (InitApp.ModelListId, InitApp.ModelSecTypeName) = ("30", "Art");
         AndroidBack.nextScene(panel);
         Wait(() => N(g2) == 4 && Text(title) == "Art");
+        InitApp.Model_account = "http://www.printhub.example/gone/"; // a failed pull: the pull ends
+        Drag(s2, 80);
+        Wait(() => LanralorPublic.loadbackFlag && panel.GetComponent<ModeList>().refreshFlag == 0);
     }
 
     [Fact]
@@ -233,6 +248,9 @@ public class LibraryTests : AppTest
         Drag(scroll, 80);
         Wait(() => N(grid) == 10);
         Assert.Equal(new[] { "Bob", "Gear Set", "1" }, new[] { Text(grid, 0, 0), Text(grid, 0, 1, 1), Text(grid, 0, 1, 2) });
+        InitApp.Model_account = "http://www.printhub.example/gone/"; // a failed next page: its loading row goes
+        Drag(scroll, -10000);
+        Wait(() => LanralorPublic.loadbackFlag && !loadRow.activeSelf);
         Click(At(grid, 0, 3));
         Assert.True(LanralorPublic.modelId == "124" && Open(5));
     }
