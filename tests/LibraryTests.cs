@@ -315,7 +315,7 @@ public class LibraryTests : AppTest
         user[5].AddComponent<ButtonOnclick>().GO = new[] { user[6], picker };
         picker.AddComponent<AlbumInfo>().GO = new[] { albums, Pre("L") };
         GameObject sure = Button("ModelInfo_Sure_Button", picker, picker, user[5], user[6], prompt);
-        InitApp.User_PHPSESSID = Login("alice@example.com", "alice123");
+        string alice = InitApp.User_PHPSESSID = Login("alice@example.com", "alice123");
         panel.name = "garvevik_ModelInfo_STL_Panel";
         SetData[] cards = new[] { "103", "101" }.Select(id => { SetData c = With<SetData>("ModelLibrary_RecommendModel", home); c.ItemId = id; return c; }).ToArray();
         AndroidBack.nextScene(home);
@@ -354,10 +354,17 @@ public class LibraryTests : AppTest
         var thrown = new List<string>(); // failed requests end without an exception: the like changes nothing, the detail's loading dialog says so
         Action<string, string> log = (type, text) => { if (type == "Exception") thrown.Add(text); };
         Debug.Logged += log;
+        InitApp.User_PHPSESSID = alice;
+        Click(user[5]); // the album picker open
+        Wait(() => N(albums) == 1);
         InitApp.Model_account = "http://www.printhub.example/gone/";
         prompt.SetActive(false);
-        Click(user[4]);
-        Wait(() => thrown.Count > 0 || LanralorPublic.loadbackFlag);
+        foreach (GameObject b in new[] { user[4], sure }) // the like, the collect
+        {
+            LanralorPublic.loadbackFlag = false;
+            Click(b);
+            Wait(() => thrown.Count > 0 || LanralorPublic.loadbackFlag);
+        }
         AndroidBack.BackScene();
         Click(cards[0].gameObject);
         Wait(() => thrown.Count > 0 || !LanralorPublic.loadDataFlag);
@@ -434,6 +441,24 @@ public class LibraryTests : AppTest
         Click(At(list, 0)); // an empty album: its note, and the loading dialog closes
         Wait(() => N(items) == 1 && Kids(items)[0].name == "none(Clone)");
         Assert.False(Open(12));
+
+        var thrown = new List<string>(); // failed requests end without an exception and show no reply: add, collect, rename, delete
+        Action<string, string> log = (type, text) => { if (type == "Exception") thrown.Add(text); };
+        Debug.Logged += log;
+        InitApp.Model_account = "http://www.printhub.example/gone/";
+        prompt.SetActive(false);
+        GameObject delete = Button("AlbumInfo_DeleteAlbum_Button", album, Go("menu"), null, prompt);
+        foreach (var (screen, b) in new[] { (album, delete), (rename, sure), (mine, collect), (main, add) }) // each from its own screen
+        {
+            AndroidBack.nextScene(screen);
+            InitApp.MyAlbumFlag = false; // the album list keeps its rows
+            LanralorPublic.loadbackFlag = false;
+            Click(b);
+            Wait(() => thrown.Count > 0 || LanralorPublic.loadbackFlag);
+        }
+        Debug.Logged -= log;
+        Assert.Empty(thrown);
+        Assert.False(prompt.activeSelf);
     }
 
     /// A paged list as IUpLoad, MyModel and IprintedModel index it: 0 grid, 1 card, 2 placeholder, 3 bar, 4 scroll, 5 heading, 6 pull.

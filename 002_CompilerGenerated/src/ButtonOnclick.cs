@@ -714,6 +714,7 @@ public virtual void  OnClick (){
 			LanralorPublic.loadbackFlag = true;
 			LanralorPublic.loadDataFlag = false;
 			LanralorPublic.loadData_String = "Request_an_error_return";
+			yield break;
 		}
 		// The response is expected to be a JSON object with a "product" array. A missing key
 		// throws here and ends the coroutine.
@@ -816,16 +817,16 @@ public virtual void  OnClick (){
 		headers["Cookie"]="PHPSESSID=" + InitApp.User_PHPSESSID + ";";
 		var www= new WWW(_Url,rawData,headers);
 		yield return www;
-		Dictionary<string,object> ru = MiniJSON.Json.Deserialize(www.text) as Dictionary<string,object>;
-		LanralorPublic.prompt_flag = false;
-		LanralorPublic.prompt_string = (ru["msg"] as string);
-		(((GO[3].transform.GetChild(0)).transform.GetChild(0)).GetComponent(typeof(UILabel))as UILabel).text=(ru["msg"] as string);
 		if(www.error != null)
 		{
 			LanralorPublic.loadbackFlag = true;
 			LanralorPublic.loadDataFlag = false;
 			LanralorPublic.loadData_String = "Request_an_error_return";
 		}else{
+			Dictionary<string,object> ru = MiniJSON.Json.Deserialize(www.text) as Dictionary<string,object>;
+			LanralorPublic.prompt_flag = false;
+			LanralorPublic.prompt_string = (ru["msg"] as string);
+			(((GO[3].transform.GetChild(0)).transform.GetChild(0)).GetComponent(typeof(UILabel))as UILabel).text=(ru["msg"] as string);
 			if(Convert.ToInt64(ru["errorCode"])==0){
 				// On errorCode 0 the collected state inverts, and both toggles are set to match
 				// it.
@@ -862,19 +863,19 @@ public virtual void  OnClick (){
 		headers["Cookie"]="PHPSESSID=" + InitApp.User_PHPSESSID + ";";
 		var www= new WWW(_Url,rawData,headers);
 		yield return www;
-		Dictionary<string,object> ru = MiniJSON.Json.Deserialize(www.text) as Dictionary<string,object>;
-		LanralorPublic.prompt_flag = false;
-		LanralorPublic.prompt_string = (ru["msg"] as string);
-		(((GO[1].transform.GetChild(0)).transform.GetChild(0)).GetComponent(typeof(UILabel))as UILabel).text=(ru["msg"] as string);
-		// The album collect does not check errorCode. It closes the picker whenever the request
-		// itself returned.
-		NGUITools.SetActiveSelf(GO[1],true);
 		if(www.error != null)
 		{
 			LanralorPublic.loadbackFlag = true;
 			LanralorPublic.loadDataFlag = false;
 			LanralorPublic.loadData_String = "Request_an_error_return";
 		}else{
+			Dictionary<string,object> ru = MiniJSON.Json.Deserialize(www.text) as Dictionary<string,object>;
+			LanralorPublic.prompt_flag = false;
+			LanralorPublic.prompt_string = (ru["msg"] as string);
+			(((GO[1].transform.GetChild(0)).transform.GetChild(0)).GetComponent(typeof(UILabel))as UILabel).text=(ru["msg"] as string);
+			// The album collect does not check errorCode. It closes the picker whenever the request
+			// itself returned.
+			NGUITools.SetActiveSelf(GO[1],true);
 			NGUITools.SetActiveSelf(GO[0],false);
 		}
 	}
@@ -896,17 +897,18 @@ public virtual void  OnClick (){
 			headers["Cookie"]="PHPSESSID=" + InitApp.User_PHPSESSID + ";";
 			var www= new WWW(_Url,rawData,headers);
 			yield return www;
-			Dictionary<string,object> ru = MiniJSON.Json.Deserialize(www.text) as Dictionary<string,object>;
-			LanralorPublic.prompt_flag = false;
-			LanralorPublic.prompt_string = (ru["msg"] as string);
-			(((GO[1].transform.GetChild(0)).transform.GetChild(0)).GetComponent(typeof(UILabel))as UILabel).text=(ru["msg"] as string);
-			NGUITools.SetActiveSelf(GO[1],true);
 			if(www.error != null)
 			{
 				LanralorPublic.loadbackFlag = true;
 				LanralorPublic.loadDataFlag = false;
 				LanralorPublic.loadData_String = "Request_an_error_return";
+				yield break;
 			}
+			Dictionary<string,object> ru = MiniJSON.Json.Deserialize(www.text) as Dictionary<string,object>;
+			LanralorPublic.prompt_flag = false;
+			LanralorPublic.prompt_string = (ru["msg"] as string);
+			(((GO[1].transform.GetChild(0)).transform.GetChild(0)).GetComponent(typeof(UILabel))as UILabel).text=(ru["msg"] as string);
+			NGUITools.SetActiveSelf(GO[1],true);
 			// On success the app moves to static_GameOb[6]. On a server error the dialog stays
 			// open.
 			if(Convert.ToInt64(ru["errorCode"])==0){
@@ -1001,17 +1003,17 @@ public virtual void  OnClick (){
 		headers["Cookie"]="PHPSESSID=" + InitApp.User_PHPSESSID + ";";
 		var www= new WWW(_Url,rawData,headers);
 		yield return www;
-		Dictionary<string,object> ru = MiniJSON.Json.Deserialize(www.text) as Dictionary<string,object>;
-		LanralorPublic.prompt_flag = false;
-		LanralorPublic.prompt_string = (ru["msg"] as string);
-		(((GO[2].transform.GetChild(0)).transform.GetChild(0)).GetComponent(typeof(UILabel))as UILabel).text=(ru["msg"] as string);
-		NGUITools.SetActiveSelf(GO[2],true);
 		if(www.error != null)
 		{
 			LanralorPublic.loadbackFlag = true;
 			LanralorPublic.loadDataFlag = false;
 			LanralorPublic.loadData_String = "Request_an_error_return";
 		}else{
+			Dictionary<string,object> ru = MiniJSON.Json.Deserialize(www.text) as Dictionary<string,object>;
+			LanralorPublic.prompt_flag = false;
+			LanralorPublic.prompt_string = (ru["msg"] as string);
+			(((GO[2].transform.GetChild(0)).transform.GetChild(0)).GetComponent(typeof(UILabel))as UILabel).text=(ru["msg"] as string);
+			NGUITools.SetActiveSelf(GO[2],true);
 			// Goes back one scene after any reply without a network error, then hides the "more"
 			// menu.
 			AndroidBack.BackScene();
@@ -1032,18 +1034,19 @@ public virtual void  OnClick (){
 		var www= new WWW(_Url,rawData,headers);
 		yield return www;
 		
-		Dictionary<string,object> ru = MiniJSON.Json.Deserialize(www.text) as Dictionary<string,object>;
-		LanralorPublic.prompt_flag = false;
-		LanralorPublic.prompt_string = (ru["msg"] as string);
-		(((GO[2].transform.GetChild(0)).transform.GetChild(0)).GetComponent(typeof(UILabel))as UILabel).text=(ru["msg"] as string);
-		NGUITools.SetActiveSelf(GO[2],true);
 		if(www.error != null)
 		{
 			LanralorPublic.loadbackFlag = true;
 			LanralorPublic.loadDataFlag = false;
 			LanralorPublic.loadData_String = "Request_an_error_return";
+			yield break;
 		}
-		else if(Convert.ToInt64(ru["errorCode"])==0){
+		Dictionary<string,object> ru = MiniJSON.Json.Deserialize(www.text) as Dictionary<string,object>;
+		LanralorPublic.prompt_flag = false;
+		LanralorPublic.prompt_string = (ru["msg"] as string);
+		(((GO[2].transform.GetChild(0)).transform.GetChild(0)).GetComponent(typeof(UILabel))as UILabel).text=(ru["msg"] as string);
+		NGUITools.SetActiveSelf(GO[2],true);
+		if(Convert.ToInt64(ru["errorCode"])==0){
 			InitApp.AlbumInfoName = albumName;
 			AndroidBack.BackScene();
 			
