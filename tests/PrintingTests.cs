@@ -482,9 +482,9 @@ public class PrintingTests : AppTest
             Assert.True(Noting(tips, done));
             Assert.False(menu.activeSelf);
         }
-        Operate("OperationPrinting_Pause_Button", () => InitApp.Print_Status == "2");
+        Operate("OperationPrinting_Pause_Button", () => InitApp.Print_Status == "2" && InitApp.PausePrintOrResumePrint); // the status beat may come before the reply the screen handles
         Assert.Equal((2, true, Loc("Pause_printing")), (printer.State, InitApp.PausePrintOrResumePrint, tips.Last()));
-        Operate("OperationPrinting_Reestart_Button", () => InitApp.Print_Status == "1");
+        Operate("OperationPrinting_Reestart_Button", () => InitApp.Print_Status == "1" && !InitApp.PausePrintOrResumePrint);
         Assert.Equal((1, false, Loc("To_continue_printing")), (printer.State, InitApp.PausePrintOrResumePrint, tips.Last()));
 
         Click(Button<GoTO>("Printing_Back_Button", flow.Printing)); // back to the model and print it again: busy
@@ -497,7 +497,7 @@ public class PrintingTests : AppTest
         Wait(() => !flow.Tip.activeSelf); // the message closes after 3 s
 
         Click(Button<GoTO>("PrintMain_Printing_Button", flow.Confirm, flow.Printing)); // the status straight from the menu
-        Operate("OperationPrinting_Cancel_Button", () => !InitApp.Printing);
+        Operate("OperationPrinting_Cancel_Button", () => !InitApp.Printing && InitApp.cel_print);
         Assert.Equal((0, Loc("Cancel_printing"), false, false), (printer.State, tips.Last(), flow.Printing.activeSelf, InitApp.DirectJoin));
         Assert.Same(flow.Confirm, AndroidBack.Stack.Last());
         Assert.Equal(new[] { "PausePrint:", "ResumePrint:", "StopPrint:" }, Sent().Where(l => l.EndsWith("Print:")));
