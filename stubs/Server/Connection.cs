@@ -31,9 +31,10 @@ namespace StubServer
         class Conn
         {
             public TcpClient Client; public string Device = "", Uid, Challenge, Sn; public bool Verified;
-            public void Send(string line)
+            public void Send(string line) => Write(line + "\n");
+            public void Write(string text)
             {
-                var b = Encoding.UTF8.GetBytes(line + "\n");
+                var b = Encoding.UTF8.GetBytes(text);
                 lock (this) try { Client.GetStream().Write(b, 0, b.Length); } catch (Exception) { Client.Close(); }
             }
         }
@@ -60,8 +61,7 @@ namespace StubServer
         /// <summary>Writes text as it is (no newline added) to every connection, so a test can send a line in parts.</summary>
         public static void Write(string text)
         {
-            var b = Encoding.UTF8.GetBytes(text);
-            lock (conns) foreach (var c in conns) lock (c) c.Client.GetStream().Write(b, 0, b.Length);
+            lock (conns) foreach (var c in conns) c.Write(text);
         }
 
         /// <summary>CRC-16/MODBUS (reflected poly 0xA001, init 0xFFFF, no final xor).</summary>
