@@ -1116,7 +1116,7 @@ public virtual void  OnClick (){
 		}
 		// The Unity mesh is read here on the main thread, and only the plain vertex and triangle
 		// arrays go to the worker thread. Unity objects must not be touched from that thread.
-		Thread upLoad = new Thread(CompilerGenerated.ArrayMessageThreadAdapter.Adapt(new ho(GetModelData.MeshToSTL)));
+		Thread upLoad = new Thread(CompilerGenerated.ArrayMessageThreadAdapter.Adapt(new ArrayMessageHandler(GetModelData.MeshToSTL)));
 		// MeshToSTL receives one object, so the vertices and triangles travel together as a
 		// two-element array, vertices first.
 		upLoad.Start(new UnityScript.Lang.Array(new object[]{InitApp.modelMesh.vertices,InitApp.modelMesh.triangles}));

@@ -7,10 +7,10 @@ namespace CompilerGenerated
 	internal sealed class ArrayMessageThreadAdapter : System.Object
 	{
 		
-		protected ho target;
+		protected ArrayMessageHandler target;
 		
 		public
-		ArrayMessageThreadAdapter( ho from )
+		ArrayMessageThreadAdapter( ArrayMessageHandler from )
 		{
 			target = from;
 		}
@@ -18,7 +18,7 @@ namespace CompilerGenerated
 		public void
 		Invoke( System.Object message )
 		{
-			ho callee = target;
+			ArrayMessageHandler callee = target;
 			System.Object argument = message;
 			// A non-Array message is coerced through the Boo runtime before the cast, so a
 			// coercion failure surfaces as an exception on the new thread.
@@ -28,17 +28,17 @@ namespace CompilerGenerated
 		}
 		
 		public static System.Threading.ParameterizedThreadStart
-		Adapt( ho from ){ return ( new System.Threading.ParameterizedThreadStart( new ArrayMessageThreadAdapter( from ).Invoke ) ); }
+		Adapt( ArrayMessageHandler from ){ return ( new System.Threading.ParameterizedThreadStart( new ArrayMessageThreadAdapter( from ).Invoke ) ); }
 		
 	}
 	[System.Serializable]
 	internal sealed class VoidEventAdapter : System.Object
 	{
 		
-		protected hq target;
+		protected VoidHandler target;
 		
 		public
-		VoidEventAdapter( hq from )
+		VoidEventAdapter( VoidHandler from )
 		{
 			target = from;
 		}
@@ -50,7 +50,7 @@ namespace CompilerGenerated
 		}
 		
 		public static UIEventListener.VoidDelegate
-		Adapt( hq from ){ return ( new UIEventListener.VoidDelegate( new VoidEventAdapter( from ).Invoke ) ); }
+		Adapt( VoidHandler from ){ return ( new UIEventListener.VoidDelegate( new VoidEventAdapter( from ).Invoke ) ); }
 		
 	}
 }

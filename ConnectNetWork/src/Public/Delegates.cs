@@ -1,3 +1,3 @@
 //UnityScript 编译器生成的委托类型（CompilerGenerated 的适配器使用）
-public delegate void ho(UnityScript.Lang.Array message);
-public delegate void hq();
+public delegate void ArrayMessageHandler(UnityScript.Lang.Array message);
+public delegate void VoidHandler();
