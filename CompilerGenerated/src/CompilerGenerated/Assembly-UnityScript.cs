@@ -18,13 +18,12 @@ namespace CompilerGenerated
 		public void
 		Invoke( System.Object message )
 		{
-			ArrayMessageHandler callee = target;
 			System.Object argument = message;
 			// A non-Array message is coerced through the Boo runtime before the cast, so a
 			// coercion failure surfaces as an exception on the new thread.
 			if ( !( message is UnityScript.Lang.Array ) )
 				argument = RuntimeServices.Coerce( argument, typeof(UnityScript.Lang.Array) );
-			callee.Invoke( (UnityScript.Lang.Array)argument );
+			target.Invoke( (UnityScript.Lang.Array)argument );
 		}
 		
 		public static System.Threading.ParameterizedThreadStart
