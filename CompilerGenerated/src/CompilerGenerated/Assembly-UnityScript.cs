@@ -75,9 +75,6 @@ public enum ZOOM
 	I,
 	O,
 	U,
-	/// <summary>
-	/// nodo likely means no change; the shown code does not use these values.
-	/// </summary>
 	D,
 	nodo,
 	
