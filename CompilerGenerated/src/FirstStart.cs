@@ -20,7 +20,7 @@ public class FirstStart : MonoBehaviour
 		if (!PlayerPrefs.GetString("User_name").Equals(string.Empty))
 		{
 			InitApp.User_name = PlayerPrefs.GetString("User_name");
-			print(Boo.Lang.Runtime.RuntimeServices.op_Addition("PlayerPrefs.GetString(User_name)====", PlayerPrefs.GetString("User_name")));
+			print("PlayerPrefs.GetString(User_name)====" + PlayerPrefs.GetString("User_name"));
 			if (!PlayerPrefs.GetString("User_password").Equals(string.Empty))
 			{
 				InitApp.Country_Id = PlayerPrefs.GetString("Country_Id");
@@ -97,20 +97,19 @@ public class FirstStart : MonoBehaviour
 	}
 	public virtual void Star()
 	{
-		string c_switch367 = starUp;
-		if (c_switch367 == "0")
+		if (starUp == "0")
 		{
 			print("case0");
 			Once_Up();
 			StartCoroutine_Auto(Ver_Up(InitApp.VerId));
 		}
-		else if (c_switch367 == "1")
+		else if (starUp == "1")
 		{
 			print("case1");
 			Quit_Up();
 			StartCoroutine_Auto(Ver_Up(InitApp.VerId));
 		}
-		else if (c_switch367 == "2")
+		else if (starUp == "2")
 		{
 			print("case2");
 			AutoLog_Up();
@@ -128,7 +127,7 @@ public class FirstStart : MonoBehaviour
 	{
 		print("=====1111111111111=====");
 		AndroidBack.nextScene(GO[3]);
-		print(Boo.Lang.Runtime.RuntimeServices.op_Addition("User_name===", InitApp.User_name));
+		print("User_name===" + InitApp.User_name);
 		print("password===******");
 		StartCoroutine_Auto(Phone_Log(InitApp.User_name, InitApp.User_password, InitApp.Country_Id));
 		StartCoroutine_Auto(Ver_Up(InitApp.VerId));
@@ -143,9 +142,9 @@ public class FirstStart : MonoBehaviour
 		form.AddField("username", user_Phone);
 		form.AddField("password", password);
 		form.AddField("mobile_prefix_id", Country_id);
-		print(Boo.Lang.Runtime.RuntimeServices.op_Addition("======LanralorPublic.languageFlag=====", LanralorPublic.languageFlag));
+		print("======LanralorPublic.languageFlag=====" + LanralorPublic.languageFlag);
 		form.AddField("country", LanralorPublic.languageFlag);
-		string backLog_URL = Boo.Lang.Runtime.RuntimeServices.op_Addition(InitApp.User_account, "app/login");
+		string backLog_URL = InitApp.User_account + "app/login";
 		WWW www = new WWW(backLog_URL, form);
 		yield return www;
 		if (www.error != null)
@@ -161,44 +160,44 @@ public class FirstStart : MonoBehaviour
 			System.Collections.Generic.Dictionary<string, object> Backlogs = MiniJSON.Json.Deserialize(www.text) as System.Collections.Generic.Dictionary<string, object>;
 			if (Boo.Lang.Runtime.RuntimeServices.EqualityOperator(Backlogs["errorCode"], 0))
 			{
-				object temp_Object367 = Backlogs["PHPSESSID"];
-				if (!((temp_Object367 is System.String)))
+				object sessionId = Backlogs["PHPSESSID"];
+				if (!((sessionId is System.String)))
 				{
-					temp_Object367 = Boo.Lang.Runtime.RuntimeServices.Coerce(temp_Object367, typeof(string));
+					sessionId = Boo.Lang.Runtime.RuntimeServices.Coerce(sessionId, typeof(string));
 				}
-				InitApp.User_PHPSESSID = (string)temp_Object367;
+				InitApp.User_PHPSESSID = (string)sessionId;
 				InitApp.User_name = user_Phone;
-				object temp_Object368 = Backlogs["uid"];
-				if (!((temp_Object368 is System.String)))
+				object userId = Backlogs["uid"];
+				if (!((userId is System.String)))
 				{
-					temp_Object368 = Boo.Lang.Runtime.RuntimeServices.Coerce(temp_Object368, typeof(string));
+					userId = Boo.Lang.Runtime.RuntimeServices.Coerce(userId, typeof(string));
 				}
-				InitApp.User_ID = (string)temp_Object368;
-				object temp_Object369 = Backlogs["print_count"];
-				if (!((temp_Object369 is System.String)))
+				InitApp.User_ID = (string)userId;
+				object printCount = Backlogs["print_count"];
+				if (!((printCount is System.String)))
 				{
-					temp_Object369 = Boo.Lang.Runtime.RuntimeServices.Coerce(temp_Object369, typeof(string));
+					printCount = Boo.Lang.Runtime.RuntimeServices.Coerce(printCount, typeof(string));
 				}
-				InitApp.Mac_Quan = (string)temp_Object369;
-				object temp_Object370 = Backlogs["image"];
-				if (!((temp_Object370 is System.String)))
+				InitApp.Mac_Quan = (string)printCount;
+				object imageUrl = Backlogs["image"];
+				if (!((imageUrl is System.String)))
 				{
-					temp_Object370 = Boo.Lang.Runtime.RuntimeServices.Coerce(temp_Object370, typeof(string));
+					imageUrl = Boo.Lang.Runtime.RuntimeServices.Coerce(imageUrl, typeof(string));
 				}
-				InitApp.useImageUrl = (string)temp_Object370;
-				object temp_Object371 = Backlogs["is_admin"];
-				if (!((temp_Object371 is System.String)))
+				InitApp.useImageUrl = (string)imageUrl;
+				object isAdmin = Backlogs["is_admin"];
+				if (!((isAdmin is System.String)))
 				{
-					temp_Object371 = Boo.Lang.Runtime.RuntimeServices.Coerce(temp_Object371, typeof(string));
+					isAdmin = Boo.Lang.Runtime.RuntimeServices.Coerce(isAdmin, typeof(string));
 				}
-				InitApp.is_admin = (string)temp_Object371;
-				print(Boo.Lang.Runtime.RuntimeServices.op_Addition("InitApp.User_ID======", InitApp.User_ID));
-				object temp_Object372 = Backlogs["realname"];
-				if (!((temp_Object372 is System.String)))
+				InitApp.is_admin = (string)isAdmin;
+				print("InitApp.User_ID======" + InitApp.User_ID);
+				object realName = Backlogs["realname"];
+				if (!((realName is System.String)))
 				{
-					temp_Object372 = Boo.Lang.Runtime.RuntimeServices.Coerce(temp_Object372, typeof(string));
+					realName = Boo.Lang.Runtime.RuntimeServices.Coerce(realName, typeof(string));
 				}
-				InitApp.User_realname = (string)temp_Object372;
+				InitApp.User_realname = (string)realName;
 				PlayerPrefs.SetString("User_name", user_Phone);
 				PlayerPrefs.SetString("Country_Id", Country_id);
 				PlayerPrefs.SetString("User_password", password);
@@ -214,12 +213,12 @@ public class FirstStart : MonoBehaviour
 			else
 			{
 				AndroidBack.nextScene(GO[1]);
-				object temp_Object373 = Backlogs["msg"];
-				if (!((temp_Object373 is System.String)))
+				object message = Backlogs["msg"];
+				if (!((message is System.String)))
 				{
-					temp_Object373 = Boo.Lang.Runtime.RuntimeServices.Coerce(temp_Object373, typeof(string));
+					message = Boo.Lang.Runtime.RuntimeServices.Coerce(message, typeof(string));
 				}
-				InitApp.LogReTipLabel = (string)temp_Object373;
+				InitApp.LogReTipLabel = (string)message;
 				AndroidBack.nextScene(InitApp.static_GameOb[1]);
 			}
 		}
@@ -229,23 +228,23 @@ public class FirstStart : MonoBehaviour
 	{
 		WWW www = null;
 		Debug.Log("UNITY_ANDROID");
-		www = new WWW(Boo.Lang.Runtime.RuntimeServices.op_Addition("http://www.update.example/app/androidUpdate?app_version=", VerId));
+		www = new WWW("http://www.update.example/app/androidUpdate?app_version=" + VerId);
 		yield return www;
 		if (www.error != null)
 		{
 			Debug.Log(www.error);
 		}
-		Debug.Log(Boo.Lang.Runtime.RuntimeServices.op_Addition("获取到的数据为：", www.text));
+		Debug.Log("获取到的数据为：" + www.text);
 		System.Collections.Generic.Dictionary<string, object> Verru = MiniJSON.Json.Deserialize(www.text) as System.Collections.Generic.Dictionary<string, object>;
 		Debug.Log("====测试==1111111111====");
 		if (!Verru["downloadUrl"].Equals(string.Empty))
 		{
-			object temp_Object374 = Verru["downloadUrl"];
-			if (!((temp_Object374 is System.String)))
+			object downloadUrl = Verru["downloadUrl"];
+			if (!((downloadUrl is System.String)))
 			{
-				temp_Object374 = Boo.Lang.Runtime.RuntimeServices.Coerce(temp_Object374, typeof(string));
+				downloadUrl = Boo.Lang.Runtime.RuntimeServices.Coerce(downloadUrl, typeof(string));
 			}
-			InitApp.ApkAppUP_Url = (string)temp_Object374;
+			InitApp.ApkAppUP_Url = (string)downloadUrl;
 			print("iiiiiiooooooooooooo");
 			yield return new WaitForSeconds(1.0f);
 			AndroidBack.nextScene(InitApp.static_GameOb[15]);
@@ -260,8 +259,8 @@ public class FirstStart : MonoBehaviour
 		form.AddField("country", LanralorPublic.languageFlag);
 		System.Collections.Hashtable headers = form.headers;
 		byte[] rawData = form.data;
-		headers["Cookie"] = Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition("PHPSESSID=", InitApp.User_PHPSESSID), ";");
-		string backLog_URL = Boo.Lang.Runtime.RuntimeServices.op_Addition(InitApp.App_account, "cn/app/bindSnByUser");
+		headers["Cookie"] = "PHPSESSID=" + InitApp.User_PHPSESSID + ";";
+		string backLog_URL = InitApp.App_account + "cn/app/bindSnByUser";
 		WWW www = new WWW(backLog_URL, rawData, headers);
 		yield return www;
 		if (www.error != null)
@@ -284,35 +283,35 @@ public class FirstStart : MonoBehaviour
 						System.Collections.Generic.Dictionary<string, object> priL = list[i] as System.Collections.Generic.Dictionary<string, object>;
 						if (i == 0)
 						{
-							object temp_Object375 = priL["sn"];
-							if (!((temp_Object375 is System.String)))
+							object firstSn = priL["sn"];
+							if (!((firstSn is System.String)))
 							{
-								temp_Object375 = Boo.Lang.Runtime.RuntimeServices.Coerce(temp_Object375, typeof(string));
+								firstSn = Boo.Lang.Runtime.RuntimeServices.Coerce(firstSn, typeof(string));
 							}
-							InitApp.Help_SN_One = (string)temp_Object375;
+							InitApp.Help_SN_One = (string)firstSn;
 						}
 						if (priL["is_connect"].Equals("1"))
 						{
-							object temp_Object376 = priL["goods_version"];
-							if (!((temp_Object376 is System.String)))
+							object goodsVersion = priL["goods_version"];
+							if (!((goodsVersion is System.String)))
 							{
-								temp_Object376 = Boo.Lang.Runtime.RuntimeServices.Coerce(temp_Object376, typeof(string));
+								goodsVersion = Boo.Lang.Runtime.RuntimeServices.Coerce(goodsVersion, typeof(string));
 							}
-							InitApp.Goods_version = (string)temp_Object376;
-							object temp_Object377 = priL["logo_image"];
-							if (!((temp_Object377 is System.String)))
+							InitApp.Goods_version = (string)goodsVersion;
+							object logoUrl = priL["logo_image"];
+							if (!((logoUrl is System.String)))
 							{
-								temp_Object377 = Boo.Lang.Runtime.RuntimeServices.Coerce(temp_Object377, typeof(string));
+								logoUrl = Boo.Lang.Runtime.RuntimeServices.Coerce(logoUrl, typeof(string));
 							}
-							comp_logo_url = (string)temp_Object377;
+							comp_logo_url = (string)logoUrl;
 							_OFF = false;
 							print("star_Connect");
-							object temp_Object378 = priL["sn"];
-							if (!((temp_Object378 is System.String)))
+							object sn = priL["sn"];
+							if (!((sn is System.String)))
 							{
-								temp_Object378 = Boo.Lang.Runtime.RuntimeServices.Coerce(temp_Object378, typeof(string));
+								sn = Boo.Lang.Runtime.RuntimeServices.Coerce(sn, typeof(string));
 							}
-							Connent_p_ID = (string)temp_Object378;
+							Connent_p_ID = (string)sn;
 							if (priL["has_camera"].Equals("1"))
 							{
 								InitApp.Has_Camera = true;
@@ -336,12 +335,12 @@ public class FirstStart : MonoBehaviour
 			}
 			else
 			{
-				object temp_Object379 = Backlogs["msg"];
-				if (!((temp_Object379 is System.String)))
+				object message = Backlogs["msg"];
+				if (!((message is System.String)))
 				{
-					temp_Object379 = Boo.Lang.Runtime.RuntimeServices.Coerce(temp_Object379, typeof(string));
+					message = Boo.Lang.Runtime.RuntimeServices.Coerce(message, typeof(string));
 				}
-				InitApp.LogReTipLabel = (string)temp_Object379;
+				InitApp.LogReTipLabel = (string)message;
 				AndroidBack.nextScene(InitApp.static_GameOb[1]);
 			}
 		}
