@@ -13,8 +13,7 @@ public class GPS : MonoBehaviour
 	}
 	public virtual void OnEnable()
 	{
-		string switch_389 = this.name;
-		if (switch_389 == "Foreground")
+		if (this.name == "Foreground")
 		{
 			if (((UIScrollBar)GO[2].GetComponent(typeof(UIScrollBar))).value == 1)
 			{
@@ -29,8 +28,7 @@ public class GPS : MonoBehaviour
 	}
 	public virtual void OnDragEnd()
 	{
-		string switch_390 = this.name;
-		if (switch_390 == "Foreground")
+		if (this.name == "Foreground")
 		{
 			if (((UIScrollBar)GO[2].GetComponent(typeof(UIScrollBar))).value == 0)
 			{
@@ -50,7 +48,7 @@ public class GPS : MonoBehaviour
 			AndroidBack.BackScene();
 			InitApp.LogReTipLabel = Localization.Get("Please_open_the_positioning");
 			AndroidBack.nextScene(InitApp.static_GameOb[1]);
-			gps_info = Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition("isEnabledByUser value is:", Input.location.isEnabledByUser.ToString()), " Please turn on the GPS");
+			gps_info = "isEnabledByUser value is:" + Input.location.isEnabledByUser.ToString() + " Please turn on the GPS";
 		}
 		Input.location.Start(10.0f, 10.0f);
 		int maxWait = 20;
@@ -88,7 +86,7 @@ public class GPS : MonoBehaviour
 		form.AddField("long", Lon);
 		form.AddField("lat", Lat);
 		form.AddField("country", LanralorPublic.languageFlag);
-		string backLog_URL = Boo.Lang.Runtime.RuntimeServices.op_Addition(InitApp.User_account, "app/locatCity");
+		string backLog_URL = InitApp.User_account + "app/locatCity";
 		WWW www = new WWW(backLog_URL, form);
 		yield return www;
 		if (www.error != null)
@@ -105,31 +103,31 @@ public class GPS : MonoBehaviour
 			System.Collections.Generic.Dictionary<string, object> Backlogs = MiniJSON.Json.Deserialize(www.text) as System.Collections.Generic.Dictionary<string, object>;
 			if (Boo.Lang.Runtime.RuntimeServices.EqualityOperator(Backlogs["errorCode"], 0))
 			{
-				object temp_Object399 = Backlogs["city"];
-				if (!((temp_Object399 is System.String)))
+				object city = Backlogs["city"];
+				if (!((city is System.String)))
 				{
-					temp_Object399 = Boo.Lang.Runtime.RuntimeServices.Coerce(temp_Object399, typeof(string));
+					city = Boo.Lang.Runtime.RuntimeServices.Coerce(city, typeof(string));
 				}
-				InitApp.city = (string)temp_Object399;
-				object temp_Object400 = Backlogs["province"];
-				if (!((temp_Object400 is System.String)))
+				InitApp.city = (string)city;
+				object province = Backlogs["province"];
+				if (!((province is System.String)))
 				{
-					temp_Object400 = Boo.Lang.Runtime.RuntimeServices.Coerce(temp_Object400, typeof(string));
+					province = Boo.Lang.Runtime.RuntimeServices.Coerce(province, typeof(string));
 				}
-				InitApp.province = (string)temp_Object400;
+				InitApp.province = (string)province;
 				((UILabel)GO[0].GetComponent(typeof(UILabel))).text = Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(Backlogs["province"], " "), Backlogs["city"]);
-				print(Boo.Lang.Runtime.RuntimeServices.op_Addition("city=", InitApp.city));
-				print(Boo.Lang.Runtime.RuntimeServices.op_Addition("province=", InitApp.province));
+				print("city=" + InitApp.city);
+				print("province=" + InitApp.province);
 				yield break;
 			}
 			else
 			{
-				object temp_Object401 = Backlogs["msg"];
-				if (!((temp_Object401 is System.String)))
+				object message = Backlogs["msg"];
+				if (!((message is System.String)))
 				{
-					temp_Object401 = Boo.Lang.Runtime.RuntimeServices.Coerce(temp_Object401, typeof(string));
+					message = Boo.Lang.Runtime.RuntimeServices.Coerce(message, typeof(string));
 				}
-				InitApp.LogReTipLabel = (string)temp_Object401;
+				InitApp.LogReTipLabel = (string)message;
 				AndroidBack.nextScene(InitApp.static_GameOb[1]);
 			}
 		}
