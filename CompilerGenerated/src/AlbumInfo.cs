@@ -19,10 +19,9 @@ public class AlbumInfo : MonoBehaviour
 
 	public virtual void OnEnable ()
 	{
-		string temp = name;
 		// With AlbumInfoFlag cleared (back from a screen opened over it) an enable of the album
 		// panel only sets it again; others reset the layout state and load page 1 with 10 items.
-		if (temp == "garvevik_AlbumInfo_Panel") {
+		if (name == "garvevik_AlbumInfo_Panel") {
 			if(InitApp.AlbumInfoFlag){
 				LanralorPublic.loadDataFlag = true;
 				NGUITools.SetActiveSelf(InitApp.static_GameOb[12],true);
@@ -34,7 +33,7 @@ public class AlbumInfo : MonoBehaviour
 			}else{
 				InitApp.AlbumInfoFlag = true;
 			}
-		} else if (temp == "TypeSelection_Panel") {
+		} else if (name == "TypeSelection_Panel") {
 			StartCoroutine(getAlbumList(InitApp.Model_account + "app/albumList"));
 		}
 	}
@@ -238,8 +237,7 @@ public class AlbumInfo : MonoBehaviour
 
 	public virtual void OnDisable ()
 	{
-		string temp = name;
-		if (temp == "garvevik_AlbumInfo_Panel") {
+		if (name == "garvevik_AlbumInfo_Panel") {
 			// Clears items and resets panel position, clip range and offset so the next enable
 			// starts at the top.
 			if(InitApp.AlbumInfoFlag){
@@ -258,7 +256,7 @@ public class AlbumInfo : MonoBehaviour
 				}
                 
 			}
-		} else if (temp == "TypeSelection_Panel") {
+		} else if (name == "TypeSelection_Panel") {
 			InitApp.destroyItem (GO [0]);
 		}
 	}

@@ -14,12 +14,11 @@ public class GToPhoneEmail : MonoBehaviour
 	}
 	public virtual void OnClick()
 	{
-		string switch_401 = this.name;
-		if (switch_401 == "Email_Label")
+		if (this.name == "Email_Label")
 		{
 			print("Email_Label");
 		}
-		else if (switch_401 == "Phone_Label")
+		else if (this.name == "Phone_Label")
 		{
 			print("Phone_Label");
 		}

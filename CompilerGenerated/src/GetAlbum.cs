@@ -10,9 +10,8 @@ public class GetAlbum : MonoBehaviour
 
 	public virtual void OnEnable ()
 	{
-		string temp = name;
 		// An enable with MyAlbumFlag cleared only sets it again; other enables load the album list.
-		if (temp == "garvevik_MyCollect_Panel") {
+		if (name == "garvevik_MyCollect_Panel") {
 			if(InitApp.MyAlbumFlag)
 				StartCoroutine(getAlbumList(InitApp.Model_account + "app/albumList"));
 			else
@@ -62,8 +61,7 @@ public class GetAlbum : MonoBehaviour
 
 	public virtual void OnDisable ()
 	{
-		string temp = name;
-		if (temp == "garvevik_MyCollect_Panel") {
+		if (name == "garvevik_MyCollect_Panel") {
 			// Items are cleared only while the flag is set.
 			if(InitApp.MyAlbumFlag)
 				InitApp.destroyItem(GO[0]);

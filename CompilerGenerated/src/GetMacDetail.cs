@@ -24,13 +24,12 @@ public class GetMacDetail : MonoBehaviour
     /// </summary>
     public virtual void OnEnable()
     {
-        var text0 = name;
-        if (text0 == "sjs_BindPrint_Detail_Panel")
+        if (name == "sjs_BindPrint_Detail_Panel")
         {
             GO[0].GetComponent<UIInput>().value = InitApp.Serial_number;
             StartCoroutine(Get_Machine_details(InitApp.Serial_number));
         }
-        else if (text0 == "sjs_3DMac_Data_Panel")
+        else if (name == "sjs_3DMac_Data_Panel")
         {
             GO[0].GetComponent<UILabel>().text = InitApp.Look_Serial_number;
             StartCoroutine(Get_Machine_details(InitApp.Look_Serial_number));

@@ -9,8 +9,7 @@ public class GetPhoto : MonoBehaviour {
 	public void OnEnable () {
 		// Several objects share this script, and the switch picks behaviour by GameObject name.
 		// Only the panel object reacts when it is enabled.
-		string go = name;
-		switch (go) 
+		switch (name) 
 		{
 			case "GetPhoto_Panel":
 				// infoin is cleared after one use, so only the first opening after it is set
@@ -40,8 +39,7 @@ public class GetPhoto : MonoBehaviour {
 		string dirName = Application.persistentDataPath + "/ImagePrint/";
 		if(!Directory.Exists(dirName))
 			Directory.CreateDirectory(Application.persistentDataPath + "/ImagePrint/");
-		string go = name;
-		switch (go) 
+		switch (name) 
 		{
 		case "GetPhoto_Camera_Button":
 			// The int tells the activity's getImage which source to open: 0 for the camera button,
@@ -54,8 +52,7 @@ public class GetPhoto : MonoBehaviour {
 			AndroidBack.BackScene();
 			break;
 		} 
-		string go1 = name;
-		switch (go1) 
+		switch (name) 
 		{
 		case "GetPhoto_Sprite":
 			AndroidBack.BackScene();

@@ -14,8 +14,7 @@ public class Imageupload : MonoBehaviour
 	/// other object this component does nothing when enabled.
 	/// </summary>
 	public virtual void  OnEnable (){
-		var obj = this.name;
-		switch (obj) {
+		switch (this.name) {
 		case "Tip_Image_bg_Sprite":
 			StartCoroutine(MakeTex());
 			break;

@@ -11,7 +11,7 @@
         
         public virtual  void OnEnable (  )
         {
-            System.String str = ((Object) this ).name;
+            System.String str = this.name;
             if ((str == "sjs_AboutMe_Panel"))
             {
                 NGUITools.SetActiveSelf(this.GO[0], false);
