@@ -275,7 +275,7 @@ public class FirstStart : MonoBehaviour
 			if (Boo.Lang.Runtime.RuntimeServices.EqualityOperator(Backlogs["errorCode"], 0))
 			{
 				System.Collections.Generic.List<object> list = Backlogs["list"] as System.Collections.Generic.List<object>;
-				if (!(Boo.Lang.Runtime.RuntimeServices.EqualityOperator(list, null)))
+				if (list != null)
 				{
 					int leng = list.Count;
 					for (int i = 0; i < leng; i++)
