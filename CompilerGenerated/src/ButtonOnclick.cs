@@ -645,16 +645,16 @@ public virtual void  OnClick (){
 				// page 1 with the scroll position reset.
 				InitApp.destroyItem(GO[0]);
 				int y=  -135;
-				Vector3 pos=(GO[0].transform.parent as Transform).localPosition;
+				Vector3 pos=GO[0].transform.parent.localPosition;
 				pos.y=y;
-				(GO[0].transform.parent as Transform).localPosition=pos;
-				(((GO[0].transform.parent as Transform).transform).GetComponent(typeof(UIPanel)) as UIPanel).clipRange= new Vector4(0,0,640,880);
+				GO[0].transform.parent.localPosition=pos;
+				(GO[0].transform.parent.GetComponent(typeof(UIPanel)) as UIPanel).clipRange= new Vector4(0,0,640,880);
 				int dy=0;
-				Vector2 clip=(((GO[0].transform.parent as Transform).transform).GetComponent(typeof(UIPanel)) as UIPanel).clipOffset;
+				Vector2 clip=(GO[0].transform.parent.GetComponent(typeof(UIPanel)) as UIPanel).clipOffset;
 				clip.y=dy;
-				(((GO[0].transform.parent as Transform).transform).GetComponent(typeof(UIPanel)) as UIPanel).clipOffset=clip;
-				(((GO[0].transform.parent as Transform).transform).GetComponent(typeof(SpringPanel)) as SpringPanel).target.y = -135;
-				(((GO[0].transform.parent as Transform).transform).GetComponent(typeof(SpringPanel)) as SpringPanel).enabled=true;
+				(GO[0].transform.parent.GetComponent(typeof(UIPanel)) as UIPanel).clipOffset=clip;
+				(GO[0].transform.parent.GetComponent(typeof(SpringPanel)) as SpringPanel).target.y = -135;
+				(GO[0].transform.parent.GetComponent(typeof(SpringPanel)) as SpringPanel).enabled=true;
 				StartCoroutine( ((gameObject.GetComponent(typeof(ButtonOnclick)) as ButtonOnclick).GO[3].GetComponent(typeof(ModeList)) as ModeList).getModelList(InitApp.Model_account+"app/models", 15,1));
 			}
 		}else{
@@ -677,14 +677,14 @@ public virtual void  OnClick (){
 			}else{
 				InitApp.destroyItem(GO[1]);
 				int y=  -135;
-				Vector3 pos=(GO[1].transform.parent as Transform).localPosition;
+				Vector3 pos=GO[1].transform.parent.localPosition;
 				pos.y=y;
-				(GO[1].transform.parent as Transform).localPosition=pos;
-				(((GO[1].transform.parent as Transform).transform).GetComponent(typeof(UIPanel)) as UIPanel).clipRange= new Vector4(0,0,640,880);
+				GO[1].transform.parent.localPosition=pos;
+				(GO[1].transform.parent.GetComponent(typeof(UIPanel)) as UIPanel).clipRange= new Vector4(0,0,640,880);
 				int dy=0;
-				Vector2 clip=(((GO[1].transform.parent as Transform).transform).GetComponent(typeof(UIPanel)) as UIPanel).clipOffset;
+				Vector2 clip=(GO[1].transform.parent.GetComponent(typeof(UIPanel)) as UIPanel).clipOffset;
 				clip.y=dy;
-				(((GO[1].transform.parent as Transform).transform).GetComponent(typeof(UIPanel)) as UIPanel).clipOffset=clip;
+				(GO[1].transform.parent.GetComponent(typeof(UIPanel)) as UIPanel).clipOffset=clip;
 				StartCoroutine( ((gameObject.GetComponent(typeof(ButtonOnclick)) as ButtonOnclick).GO[3].GetComponent(typeof(ModeList)) as ModeList).getModelList(InitApp.Model_account+"app/models", 15,1));
 			}
 		}
