@@ -49,7 +49,7 @@
             if (www.error != null)
             {
                 UnityEngine.Debug.Log(www.error);
-                InitApp.Errorbool = (bool) true;
+                InitApp.Errorbool = true;
                 InitApp.TipLabel = Localization.Get("Request_an_error_return");
             }
             else
