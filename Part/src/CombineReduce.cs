@@ -53,9 +53,9 @@ public class CombineReduce : MonoBehaviour {
         string modelID;
         GameObject confirmObj;
         foreach (GameObject go in confirmMap.Values) {
-            modelID = go.name.ToString().Substring(5, 1);
+            modelID = go.name.Substring(5, 1);
             confirmObj = NGUITools.AddChild(reduceGrid, reduceItem);
-            confirmObj.name = "reduceItem" + go.name.ToString().Substring(5);
+            confirmObj.name = "reduceItem" + go.name.Substring(5);
             if (modelID != "C" && modelID != "R") {
                 confirmObj.transform.GetChild(0).GetComponent<UISprite>().spriteName = "SimpleReduce_" + modelID;
             } else {

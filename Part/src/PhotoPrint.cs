@@ -322,7 +322,7 @@ public class PhotoPrint : MonoBehaviour {
 		ImageWidth = image.width;
 		ImageHeight = image.height;
 
-		ut.mainTexture = (Texture)image;
+		ut.mainTexture = image;
 		// Sizes the widget to the texture's pixel size, so ImageWidth and ImageHeight also give
 		// its size in UI units for getImageData.
 		ut.MakePixelPerfect ();

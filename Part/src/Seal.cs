@@ -41,7 +41,7 @@ public class Seal : MonoBehaviour {
 		//获取接口数据
 		yield return StartCoroutine (getJson.getSealData ());
 		//判断上次进来的时间和本次 是否相同,相同不加载,不同再加载; an empty grid (a fresh start) loads too
-		string lastTime = ((Dictionary<string, object>)getJson.SealItemData)["last_time"].ToString();
+		string lastTime = getJson.SealItemData["last_time"].ToString();
 		//删除所有的条目 重新加载
 		if(PlayerPrefs.GetString("SealRefreshTime") !=  lastTime || grid.transform.childCount == 0){
 			Debug.Log ("========加载数据======");
@@ -50,7 +50,7 @@ public class Seal : MonoBehaviour {
 			for (int i = 0; i < grid.transform.childCount; i++) {
 				Destroy (grid.transform.GetChild (i).gameObject);
 			}
-			setSeal((List<object>)getJson.SealjsonList);
+			setSeal(getJson.SealjsonList);
 		}
 	}
 	/// <summary>
