@@ -95,25 +95,25 @@ public class T3D : MonoBehaviour {
         Get_b_w.GetComponent<UITexture>().mainTexture = BinaryToTe2D(Matrix, true);
 
     }
-    private void SetDeful_Value(int a, double b, bool c, double d)
+    private void SetDeful_Value(int turdsize, double opttolerance, bool curveoptimizing, double alphamax)
     {
-        Potrace.turdsize = a;
-        Potrace.opttolerance = b;
-        Potrace.curveoptimizing = c;
-        Potrace.alphamax = d;
+        Potrace.turdsize = turdsize;
+        Potrace.opttolerance = opttolerance;
+        Potrace.curveoptimizing = curveoptimizing;
+        Potrace.alphamax = alphamax;
     }
 
 	
-	private bool[,] Te2DToBinary(Texture2D b, float _treshold)
+	private bool[,] Te2DToBinary(Texture2D texture, float _treshold)
 	{
-		bool[,] Matrix = new bool[b.width + 2, b.height + 2];
+		bool[,] Matrix = new bool[texture.width + 2, texture.height + 2];
 		
-		int row = b.height; int column = b.width;
+		int row = texture.height; int column = texture.width;
 		for (int i = 0; i < row; i++)
 		{
 			for (int j = 0; j < column; j++)
 			{
-				if (System.Math.Max(System.Math.Max(b.GetPixel(j, i).r, b.GetPixel(j, i).g), b.GetPixel(j, i).b) < _treshold)
+				if (System.Math.Max(System.Math.Max(texture.GetPixel(j, i).r, texture.GetPixel(j, i).g), texture.GetPixel(j, i).b) < _treshold)
 				{
 					Matrix[j + 1, row - i] = false;
 				}

@@ -18,14 +18,14 @@ public class YZ : MonoBehaviour {
 	}
 
     private static bool[,] Matrix;
-    public static List<object> RePath(Texture2D te2D, float gray_Value, int a, double b, double d = 1.0)
+    public static List<object> RePath(Texture2D te2D, float gray_Value, int turdsize, double opttolerance, double alphamax = 1.0)
     {
         Matrix = Te2DToBinary(te2D, gray_Value);
 
-        Potrace.turdsize = a;
-        Potrace.opttolerance = b;
+        Potrace.turdsize = turdsize;
+        Potrace.opttolerance = opttolerance;
         Potrace.curveoptimizing = true;
-        Potrace.alphamax = d;
+        Potrace.alphamax = alphamax;
 
         System.Collections.ArrayList CurveArray = new System.Collections.ArrayList();
         Potrace.potrace_trace(Matrix, CurveArray);
@@ -33,16 +33,16 @@ public class YZ : MonoBehaviour {
         return CurveList;
 
     }
-    private static bool[,] Te2DToBinary(Texture2D b, float _treshold)
+    private static bool[,] Te2DToBinary(Texture2D texture, float _treshold)
     {
-        bool[,] Matrix = new bool[b.width + 2, b.height + 2];
+        bool[,] Matrix = new bool[texture.width + 2, texture.height + 2];
 
-        int row = b.height; int column = b.width;
+        int row = texture.height; int column = texture.width;
         for (int i = 0; i < row; i++)
         {
             for (int j = 0; j < column; j++)
             {
-                if (Math.Max(Math.Max(b.GetPixel(j, i).r, b.GetPixel(j, i).g), b.GetPixel(j, i).b) < _treshold)
+                if (Math.Max(Math.Max(texture.GetPixel(j, i).r, texture.GetPixel(j, i).g), texture.GetPixel(j, i).b) < _treshold)
                 {
                     Matrix[j + 1, row - i] = false;
                 }
