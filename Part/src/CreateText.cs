@@ -31,8 +31,8 @@ public class CreateText : MonoBehaviour {
 			if (chosen != null) tex = TTFTextOutline.FromFont(chosen.fontData, text, 10, !useChosenFont);
 		}
 		if (tex == null) {
-			int d = fontId == "31" || (fontId != "30" && LanralorPublic.languageFlag == "tw") ? 1 : 0;
-			tex = TTFTextOutline.FromFont(Font[d].fontData, text, 10, false);
+			int fontIndex = fontId == "31" || (fontId != "30" && LanralorPublic.languageFlag == "tw") ? 1 : 0;
+			tex = TTFTextOutline.FromFont(Font[fontIndex].fontData, text, 10, false);
 		}
 
 		Mesh mesh = Model.GetComponent<MeshFilter>().mesh;

@@ -115,7 +115,7 @@ public class SelectFont : MonoBehaviour {
     {
         Dictionary<string, object> itemdata = Btn.GetComponent<LoadData>().itemData;
         IsEnglish = Btn.GetComponent<LoadData>().itemData["type"].ToString();
-        bool type = isEnglish(TextInput.GetComponent<UIInput>().value);
+        bool startsLatin = isEnglish(TextInput.GetComponent<UIInput>().value);
         if (itemdata.ContainsKey("IsDownLoad"))
         {
             string id = Btn.GetComponent<LoadData>().itemData["id"].ToString();
@@ -146,7 +146,7 @@ public class SelectFont : MonoBehaviour {
                 }
                 else if (IsEnglish == "1")
                 {
-                    if (!type)
+                    if (!startsLatin)
                     {
                         if (defaultId == "30")
                         {
@@ -230,8 +230,8 @@ public class SelectFont : MonoBehaviour {
         }
         else
         {
-            bool typeFlag = isEnglish(TextInput.GetComponent<UIInput>().value);
-            if (!typeFlag)
+            bool startsLatin = isEnglish(TextInput.GetComponent<UIInput>().value);
+            if (!startsLatin)
             {
                 if (defaultId == "30")
                 {
@@ -278,16 +278,16 @@ public class SelectFont : MonoBehaviour {
             NGUITools.SetActiveSelf(TextPanel, true);
             // This is true only for a Latin-only font with text starting with a Latin letter. It
             // tells CreateText whether the chosen font was actually used.
-            bool b = false;
+            bool useChosenFont = false;
             if (IsEnglish == "1" && isEnglish(TextInput.GetComponent<UIInput>().value))
             {
-                b = true;
+                useChosenFont = true;
             }
             else
             {
-                b = false;
+                useChosenFont = false;
             }
-            TextPanel.GetComponent<CreateText>().init(TextInput.GetComponent<UIInput>().value, printId, b);
+            TextPanel.GetComponent<CreateText>().init(TextInput.GetComponent<UIInput>().value, printId, useChosenFont);
         }
         else
         {
@@ -324,13 +324,13 @@ public class SelectFont : MonoBehaviour {
     {
         bool flag = false;
 
-        Regex nameRegex = new Regex(@"^[^\x00-\xff]");
-        Regex emailRegex = new Regex(@"^[a-zA-Z]");
-        if (emailRegex.IsMatch(text))
+        Regex chineseRegex = new Regex(@"^[^\x00-\xff]");
+        Regex latinRegex = new Regex(@"^[a-zA-Z]");
+        if (latinRegex.IsMatch(text))
         {
             flag = true;
         }
-        else if (nameRegex.IsMatch(text))
+        else if (chineseRegex.IsMatch(text))
         {
             flag = false;
         }
