@@ -378,21 +378,21 @@ public class AdjustPattern : MonoBehaviour {
 		// MeshFilter.mesh is the seal's own instance, so the result replaces the seal's geometry
 		// in place.
 		Mesh mesh = seal.GetComponent<MeshFilter> ().mesh;
-		Mesh scene = new Mesh();
-		Mesh sceneB = new Mesh();
+		Mesh faces = new Mesh();
+		Mesh sidewalls = new Mesh();
 		TTFTextOutline[] outlines = new TTFTextOutline[0];
 		//根据点集合划分点所在位置
-		Text3D.P2TTriangulate2 (glyphOutline, scene);
-		Text3D.ReverseTriangles (scene);
+		Text3D.P2TTriangulate2 (glyphOutline, faces);
+		Text3D.ReverseTriangles (faces);
 		//对作用区域赋值
 		outlines = Text3D.MakeSimpleOutlines (glyphOutline, 3f);
 		bool[] keep = outlines[0].SimplifyMask (0f, 2f);
-		TTFTextOutline frontOutline = outlines [0].ApplyMask (keep);
-		scene = Text3D.P2TTriangulate2 (frontOutline, scene);
-		Text3D.ReverseTriangles (scene);
-		frontOutline = outlines [1].ApplyMask (keep);
-		sceneB = Text3D.P2TTriangulate2 (frontOutline, sceneB);
-		Text3D.ExtrudeOutlines (ref mesh, scene, sceneB, outlines,keep);
+		TTFTextOutline maskedOutline = outlines [0].ApplyMask (keep);
+		faces = Text3D.P2TTriangulate2 (maskedOutline, faces);
+		Text3D.ReverseTriangles (faces);
+		maskedOutline = outlines [1].ApplyMask (keep);
+		sidewalls = Text3D.P2TTriangulate2 (maskedOutline, sidewalls);
+		Text3D.ExtrudeOutlines (ref mesh, faces, sidewalls, outlines,keep);
 		Text3D.MergeSubmeshes (mesh);
 		mesh.RecalculateBounds ();
 
@@ -440,16 +440,15 @@ public class AdjustPattern : MonoBehaviour {
 	IEnumerator downLoadSource(string id,string url){
 		// The bundle is cached at persistentDataPath/Seal/<id>.assetbundle. The download happens
 		// only when that file is missing, so a known id is never fetched again.
-		string fontPath = "file:///" + Application.persistentDataPath + "/Seal/" + id + ".assetbundle";
 		if (!File.Exists (Application.persistentDataPath + "/Seal/" + id + ".assetbundle")) {
 			Debug.Log ("========下载印章数据======");
 			WWW w = new WWW (url);
 			yield return w;
 			if (w.error != null) yield break;
-			byte[] Seal = w.bytes;
-			int length = Seal.Length;
+			byte[] bytes = w.bytes;
+			int length = bytes.Length;
 			FileTool file = new FileTool();
-			file.CreateModelFile(Application.persistentDataPath + "/Seal/", id+".assetbundle", Seal, length);
+			file.CreateModelFile(Application.persistentDataPath + "/Seal/", id+".assetbundle", bytes, length);
 		}
 	}
 }
