@@ -72,11 +72,9 @@ public class ToolMethod
 		// nothing is hit.
 		Ray theRay = camera.ScreenPointToRay (touchPos);
 		RaycastHit hit;
-		GameObject obj = null;
 		if (Physics.Raycast (theRay, out hit))
 		{
-			obj = hit.collider.gameObject;
-			return obj;
+			return hit.collider.gameObject;
 		}
 		return null;
 	}
