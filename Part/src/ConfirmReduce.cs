@@ -80,14 +80,14 @@ public class ConfirmReduce : MonoBehaviour
         reduceModels.Initialize();
             reduceModels[0] = reduce;
             reduceModels[1] = remain;
-        CSGObject obj = null;
-        // When the loop ends, obj holds the CSGObject of the last element, reduceModels[1], which
+        CSGObject subtractTarget = null;
+        // When the loop ends, subtractTarget holds the CSGObject of the last element, reduceModels[1], which
         // is the contact model.
         for (int i = 0; i < reduceModels.Length; i++)
         {
-            obj = reduceModels[i].GetComponent<CSGObject>();
+            subtractTarget = reduceModels[i].GetComponent<CSGObject>();
         }
-        obj.PerformCSG(CsgOperation.ECsgOperation.CsgOper_Subtractive, reduceModels);
+        subtractTarget.PerformCSG(CsgOperation.ECsgOperation.CsgOper_Subtractive, reduceModels);
         foreach (Material mr in reduceModels[1].GetComponent<Renderer>().materials)
         {
 

@@ -237,8 +237,8 @@ public class EditSimple : MonoBehaviour
             if (btn.name == ButtonBtn[i].name)
             {
                 // The icons are only swapped if the button is not already highlighted.
-                bool flag = ButtonBtn[i].transform.GetChild(1).GetComponent<UISprite>().active;
-                if (!flag)
+                bool highlighted = ButtonBtn[i].transform.GetChild(1).GetComponent<UISprite>().active;
+                if (!highlighted)
                 {
                     NGUITools.SetActive(ButtonBtn[i].transform.GetChild(0).gameObject, false);
                     NGUITools.SetActive(ButtonBtn[i].transform.GetChild(1).gameObject, true);

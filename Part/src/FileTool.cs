@@ -15,10 +15,10 @@ public class FileTool
 		Stream stream;
 		// An existing file is left untouched and nothing is written. Writing throws if length
 		// exceeds info.Length.
-		FileInfo t = new FileInfo (path + "//" + name);
-		if (!t.Exists)
+		FileInfo fileInfo = new FileInfo (path + "//" + name);
+		if (!fileInfo.Exists)
 		{
-			stream = t.Create();
+			stream = fileInfo.Create();
 		} 
 		else
 		{

@@ -443,17 +443,17 @@ public class FingerTouch : MonoBehaviour
         foreach (GameObject obj in SimplePublic.mapClick.Values)
         {
             string kind = obj.name.Substring(5, 1);
-            GameObject combineItem = NGUITools.AddChild(reduceGrid, modelReduceItem);
+            GameObject reduceItem = NGUITools.AddChild(reduceGrid, modelReduceItem);
             // "reduceItem" is 10 characters long, and ModelImage_Delete.selectModel strips it with
             // Substring(10).
-            combineItem.name = "reduceItem" + obj.name.Substring(5);
-            combineItem.transform.GetChild(0).GetComponent<UISprite>().spriteName = "SimpleReduce_" + kind;
+            reduceItem.name = "reduceItem" + obj.name.Substring(5);
+            reduceItem.transform.GetChild(0).GetComponent<UISprite>().spriteName = "SimpleReduce_" + kind;
             if (obj == SimplePublic.selectModelSin)
             {
                 // Child 1 marks the thumbnail of the selected model.
-                NGUITools.SetActive(combineItem.transform.GetChild(1).gameObject, true);  
+                NGUITools.SetActive(reduceItem.transform.GetChild(1).gameObject, true);  
             }
-            combineItem.transform.GetChild(0).GetComponent<UISprite>().color = obj.GetComponent<Renderer>().material.color;
+            reduceItem.transform.GetChild(0).GetComponent<UISprite>().color = obj.GetComponent<Renderer>().material.color;
         }
         reduceGrid.GetComponent<UIGrid>().repositionNow = true;
     }
