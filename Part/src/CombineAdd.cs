@@ -79,8 +79,8 @@ public class CombineAdd : MonoBehaviour {
                 mergeTarget.PerformCSG(CsgOperation.ECsgOperation.CsgOper_Additive, addModels);
                 // The collider is refreshed so that later raycasts hit the merged shape.
                 addModels[1].GetComponent<MeshCollider>().sharedMesh = addModels[1].GetComponent<MeshFilter>().mesh;
-                foreach (Material meshRender in addModels[1].GetComponent<Renderer>().materials) {
-                    meshRender.color = Color.red;
+                foreach (Material mat in addModels[1].GetComponent<Renderer>().materials) {
+                    mat.color = Color.red;
                 }
                 remainModel = addModels[1];
                 Destroy(addModels[0]);
