@@ -26,15 +26,13 @@ public class MenuMove : MonoBehaviour
     public void OnEnable()
     {
         string name = base.name;
-        bool flag = name == "Menu_Sprite";
-        if (flag)
+        if (name == "Menu_Sprite")
         {
             TweenPosition.Begin(base.gameObject, 0.3f, new Vector3(0.0f, -330.0f, 0.0f));
         }
         else
         {
-            bool flag2 = name == "OperationPrinting_Menu_Sprite";
-            if (flag2)
+            if (name == "OperationPrinting_Menu_Sprite")
             {
                 TweenPosition.Begin(base.gameObject, 0.3f, new Vector3(0.0f, -81f, 0.0f));
             }
@@ -48,8 +46,7 @@ public class MenuMove : MonoBehaviour
     public IEnumerator OnClick()
     {
         string name = base.name;
-        bool flag = name == "Other_Re_Clean_Button";
-        if (flag)
+        if (name == "Other_Re_Clean_Button")
         {
             // Slots used depend on the button: GO[0] or GO[1] is the panel to slide away, GO[2] is
             // the scene after logout, and GO[4] holds the ServerConnection.
@@ -57,22 +54,19 @@ public class MenuMove : MonoBehaviour
             yield return new WaitForSeconds(0.3f);
             AndroidBack.BackScene();
         }
-        bool flag2 = name == "Tip_Other_Re_bg_Sprite";
-        if (flag2)
+        if (name == "Tip_Other_Re_bg_Sprite")
         {
             TweenPosition.Begin(this.GO[0], 0.3f, new Vector3(0.0f, -545f, 0.0f));
             yield return new WaitForSeconds(0.3f);
             AndroidBack.BackScene();
         }
-        bool flag3 = name == "Other_Re_Email_Button";
-        if (flag3)
+        if (name == "Other_Re_Email_Button")
         {
             TweenPosition.Begin(this.GO[1], 0.3f, new Vector3(0.0f, -545f, 0.0f));
             yield return new WaitForSeconds(0.3f);
             AndroidBack.nextScene(this.GO[0]);
         }
-        bool flag4 = name == "Esc_Srue_Button";
-        if (flag4)
+        if (name == "Esc_Srue_Button")
         {
             TweenPosition.Begin(this.GO[1], 0.3f, new Vector3(0.0f, -545f, 0.0f));
             yield return new WaitForSeconds(0.3f);
@@ -81,8 +75,7 @@ public class MenuMove : MonoBehaviour
             // because the message carries it.
             PlayerPrefs.SetString("User_password", string.Empty);
             InitApp.User_isLogin = false;
-            bool isConnect = InitApp.IsConnect;
-            if (isConnect)
+            if (InitApp.IsConnect)
             {
                 string Tip = "APPDisConnect3D:" + InitApp.User_ID + "|" + InitApp.Current_BindingPrinter_Id;
                 ServerConnection.Send(Tip);
@@ -93,8 +86,7 @@ public class MenuMove : MonoBehaviour
             ((ServerConnection)this.GO[4].GetComponent(typeof(ServerConnection))).modify(false);
             AndroidBack.nextScene(this.GO[2]);
         }
-        bool flag5 = name == "OperationPrinting_Cancel_Button";
-        if (flag5)
+        if (name == "OperationPrinting_Cancel_Button")
         {
             // Print-menu buttons slide to -578, not -545, because that panel's open position
             // differs.
@@ -107,8 +99,7 @@ public class MenuMove : MonoBehaviour
         }
         else
         {
-            bool flag6 = name == "OperationPrinting_Reestart_Button";
-            if (flag6)
+            if (name == "OperationPrinting_Reestart_Button")
             {
                 TweenPosition.Begin(this.GO[0], 0.3f, new Vector3(0.0f, -578f, 0.0f));
                 yield return new WaitForSeconds(0.3f);
@@ -117,8 +108,7 @@ public class MenuMove : MonoBehaviour
             }
             else
             {
-                bool flag7 = name == "OperationPrinting_Pause_Button";
-                if (flag7)
+                if (name == "OperationPrinting_Pause_Button")
                 {
                     TweenPosition.Begin(this.GO[0], 0.3f, new Vector3(0.0f, -578f, 0.0f));
                     yield return new WaitForSeconds(0.3f);
@@ -127,8 +117,7 @@ public class MenuMove : MonoBehaviour
                 }
                 else
                 {
-                    bool flag8 = name == "OperationPrinting_Adjustment_Tem_Button";
-                    if (flag8)
+                    if (name == "OperationPrinting_Adjustment_Tem_Button")
                     {
                         TweenPosition.Begin(this.GO[0], 0.3f, new Vector3(0.0f, -578f, 0.0f));
                         yield return new WaitForSeconds(0.3f);
@@ -136,8 +125,7 @@ public class MenuMove : MonoBehaviour
                     }
                     else
                     {
-                        bool flag9 = name == "OperationPrinting_Adjustment_Speed_Button";
-                        if (flag9)
+                        if (name == "OperationPrinting_Adjustment_Speed_Button")
                         {
                             TweenPosition.Begin(this.GO[0], 0.3f, new Vector3(0.0f, -578f, 0.0f));
                             yield return new WaitForSeconds(0.3f);
@@ -145,8 +133,7 @@ public class MenuMove : MonoBehaviour
                         }
                         else
                         {
-                            bool flag10 = name == "OperationPrinting_Adjustment_Flow_Button";
-                            if (flag10)
+                            if (name == "OperationPrinting_Adjustment_Flow_Button")
                             {
                                 TweenPosition.Begin(this.GO[0], 0.3f, new Vector3(0.0f, -578f, 0.0f));
                                 yield return new WaitForSeconds(0.3f);
@@ -154,8 +141,7 @@ public class MenuMove : MonoBehaviour
                             }
                             else
                             {
-                                bool flag11 = name == "OperationPrinting_bg_Sprite";
-                                if (flag11)
+                                if (name == "OperationPrinting_bg_Sprite")
                                 {
                                     TweenPosition.Begin(this.GO[0], 0.3f, new Vector3(0.0f, -578f, 0.0f));
                                     yield return new WaitForSeconds(0.3f);

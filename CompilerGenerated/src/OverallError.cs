@@ -16,8 +16,7 @@ public class OverallError : MonoBehaviour
 
     public void Update()
     {
-        bool flag = InitApp.PrintUnBind != string.Empty;
-        if (flag)
+        if (InitApp.PrintUnBind != string.Empty)
         {
             // Drops a 10-character prefix, leaving the printer id for the message. A message
             // shorter than 10 characters would make Substring throw.
@@ -30,8 +29,7 @@ public class OverallError : MonoBehaviour
             StartCoroutine (retPrinter_N(InitApp.User_ID));
             AndroidBack.nextScene(InitApp.static_GameOb[1]);
         }
-        bool register_LinkServer = InitApp.Register_LinkServer;
-        if (register_LinkServer)
+        if (InitApp.Register_LinkServer)
         {
             InitApp.Register_LinkServer = false;
             ((ServerConnection)this.GO[0].GetComponent(typeof(ServerConnection))).beginConnect();
@@ -57,16 +55,13 @@ public class OverallError : MonoBehaviour
         string _fullPath = InitApp.App_account + "app/bindSnByUser";
         WWW w = new WWW(_fullPath, rawData, headers);
         yield return w;
-        bool flag = w.error != null;
-        if (!flag)
+        if (w.error == null)
         {
             Dictionary<string, object> Backlogs = MiniJSON.Json.Deserialize(w.text) as Dictionary<string, object>;
-            bool flag2 = Backlogs["errorCode"] is long && (long)Backlogs["errorCode"] == 0;
-            if (flag2)
+            if (Backlogs["errorCode"] is long && (long)Backlogs["errorCode"] == 0)
             {
                 List<object> list = Backlogs["list"] as List<object>;
-                bool flag3 = list != null;
-                if (flag3)
+                if (list != null)
                 {
                     number = list.Count;
                 }

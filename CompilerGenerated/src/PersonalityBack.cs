@@ -21,15 +21,13 @@ public class PersonalityBack : MonoBehaviour
     public void OnEnable()
     {
         string name = base.name;
-        bool flag = name == "Personality_Back_Button";
-        if (flag)
+        if (name == "Personality_Back_Button")
         {
             this.Load_Personality();
         }
         else
         {
-            bool flag2 = name == "Nickname_Back_Button";
-            if (flag2)
+            if (name == "Nickname_Back_Button")
             {
                 ((UIInput)this.GO[0].GetComponent(typeof(UIInput))).value = InitApp.User_realname;
             }
@@ -39,8 +37,7 @@ public class PersonalityBack : MonoBehaviour
     public void OnClick()
     {
         string name = base.name;
-        bool flag = name == "Personality_Back_Button";
-        if (flag)
+        if (name == "Personality_Back_Button")
         {
             // The app moves to the next scene before the request is sent, so the user sees no
             // wait. The cached value is only updated once the server confirms it.
@@ -51,8 +48,7 @@ public class PersonalityBack : MonoBehaviour
         }
         else
         {
-            bool flag2 = name == "Nickname_Back_Button";
-            if (flag2)
+            if (name == "Nickname_Back_Button")
             {
                 InitApp.Perinfobool = true;
                 AndroidBack.nextScene(InitApp.static_GameOb[0]);
@@ -82,8 +78,7 @@ public class PersonalityBack : MonoBehaviour
         string _fullPath = InitApp.User_account + "app/setInfo";
         WWW w = new WWW(_fullPath, rawData, headers);
         yield return w;
-        bool flag = w.error != null;
-        if (flag)
+        if (w.error != null)
         {
             Debug.Log(w.error);
             InitApp.Errorbool = true;
@@ -94,8 +89,7 @@ public class PersonalityBack : MonoBehaviour
             // BackScene runs here and again on success, so a successful save pops two scenes.
             AndroidBack.BackScene();
             Dictionary<string, object> List = MiniJSON.Json.Deserialize(w.text) as Dictionary<string, object>;
-            bool flag2 = List["errorCode"] is long && (long)List["errorCode"] == 0;
-            if (flag2)
+            if (List["errorCode"] is long && (long)List["errorCode"] == 0)
             {
                 InitApp.infostr = info;
                 AndroidBack.BackScene();
@@ -124,8 +118,7 @@ public class PersonalityBack : MonoBehaviour
         string _fullPath = InitApp.User_account + "app/setRealname";
         WWW w = new WWW(_fullPath, rawData, headers);
         yield return w;
-        bool flag = w.error != null;
-        if (flag)
+        if (w.error != null)
         {
             Debug.Log(w.error);
             InitApp.Errorbool = true;
@@ -135,8 +128,7 @@ public class PersonalityBack : MonoBehaviour
         {
             AndroidBack.BackScene();
             Dictionary<string, object> List = MiniJSON.Json.Deserialize(w.text) as Dictionary<string, object>;
-            bool flag2 = List["errorCode"] is long && (long)List["errorCode"] == 0;
-            if (flag2)
+            if (List["errorCode"] is long && (long)List["errorCode"] == 0)
             {
                 InitApp.User_realname = str;
                 AndroidBack.BackScene();

@@ -14,15 +14,13 @@ public class PositionSwitch : MonoBehaviour
 
     public void Update()
     {
-        bool flag = ((UIScrollBar)this.GO[0].GetComponent(typeof(UIScrollBar))).value == 1f;
-        if (flag)
+        if (((UIScrollBar)this.GO[0].GetComponent(typeof(UIScrollBar))).value == 1f)
         {
             ((UISprite)this.GO[1].GetComponent(typeof(UISprite))).spriteName = "Slide_Switches";
         }
         else
         {
-            bool flag2 = ((UIScrollBar)this.GO[0].GetComponent(typeof(UIScrollBar))).value == 0f;
-            if (flag2)
+            if (((UIScrollBar)this.GO[0].GetComponent(typeof(UIScrollBar))).value == 0f)
             {
                 ((UISprite)this.GO[1].GetComponent(typeof(UISprite))).spriteName = "Slide_Switches_g";
             }

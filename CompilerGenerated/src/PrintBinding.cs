@@ -17,18 +17,15 @@ public class PrintBinding : MonoBehaviour
     {
         {
             string name = base.name;
-            bool flag = name == "Pleas_Bind_Button";
-            if (flag)
+            if (name == "Pleas_Bind_Button")
             {
                 // Non-short-circuit &, so Con_str is always compared. Neither operand has side
                 // effects.
-                bool flag2 = this.BtnDown & InitApp.Con_str != "";
-                if (flag2)
+                if (this.BtnDown & InitApp.Con_str != "")
                 {
                     // Reply codes: 0 bound, 1 already bound, 2 unknown error, 3 printer offline.
                     // Any other reply is consumed with no text set.
-                    bool flag3 = InitApp.Con_str.Contains("APPConnect3D:0");
-                    if (flag3)
+                    if (InitApp.Con_str.Contains("APPConnect3D:0"))
                     {
                         InitApp.LogReTipLabel = Localization.Get("Printer_binding_success");
                         InitApp.IsConnect = true;
@@ -36,8 +33,7 @@ public class PrintBinding : MonoBehaviour
                         // Uses the normalized id that was sent, not the raw input, so later
                         // disconnects match the server record.
                         InitApp.Current_BindingPrinter_Id = this.mid;
-                        bool set_C = InitApp.Set_C;
-                        if (set_C)
+                        if (InitApp.Set_C)
                         {
                             InitApp.Set_C = false;
                             AndroidBack.BackSceneTo("cjh_Main_Panel");
@@ -45,8 +41,7 @@ public class PrintBinding : MonoBehaviour
                         }
                         else
                         {
-                            bool flag4 = InitApp.Form_ad == "print";
-                            if (flag4)
+                            if (InitApp.Form_ad == "print")
                             {
                                 InitApp.Form_ad = string.Empty;
                                 AndroidBack.nextScene(this.GO[1]);
@@ -59,22 +54,19 @@ public class PrintBinding : MonoBehaviour
                     }
                     else
                     {
-                        bool flag5 = InitApp.Con_str.Contains("APPConnect3D:1");
-                        if (flag5)
+                        if (InitApp.Con_str.Contains("APPConnect3D:1"))
                         {
                             InitApp.LogReTipLabel = Localization.Get("The_printer_has_binding");
                         }
                         else
                         {
-                            bool flag6 = InitApp.Con_str.Contains("APPConnect3D:2");
-                            if (flag6)
+                            if (InitApp.Con_str.Contains("APPConnect3D:2"))
                             {
                                 InitApp.LogReTipLabel = Localization.Get("An_unknown_error");
                             }
                             else
                             {
-                                bool flag7 = InitApp.Con_str.Contains("APPConnect3D:3");
-                                if (flag7)
+                                if (InitApp.Con_str.Contains("APPConnect3D:3"))
                                 {
                                     InitApp.LogReTipLabel = Localization.Get("The_target_printer_is_not_online");
                                 }
@@ -98,8 +90,7 @@ public class PrintBinding : MonoBehaviour
     public void OnClick()
     {
         string name = base.name;
-        bool flag = name == "Pleas_Bind_Button";
-        if (flag)
+        if (name == "Pleas_Bind_Button")
         {
             this.mid = string.Empty;
             string uid = InitApp.Serial_number;
@@ -108,8 +99,7 @@ public class PrintBinding : MonoBehaviour
             print(string.Concat(new object [] { "输入的UID====", uid }));
             for (int i = 0; i < uid.Length; i++)
             {
-                bool flag2 = uid[i] == 'o' || uid[i] == 'O';
-                if (flag2)
+                if (uid[i] == 'o' || uid[i] == 'O')
                 {
                     s = "0";
                 }
@@ -117,8 +107,7 @@ public class PrintBinding : MonoBehaviour
                 {
                     s = uid[i] + string.Empty;
                 }
-                bool flag3 = str == string.Empty;
-                if (flag3)
+                if (str == string.Empty)
                 {
                     str = s;
                 }
