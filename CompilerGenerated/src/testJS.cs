@@ -157,10 +157,9 @@ public class testJS : MonoBehaviour
 
 	public virtual void GetGaryImage(Texture2D yuan, GameObject Gbm)
 	{
-		var vector3 = Gbm.transform.localPosition;
+		var position = Gbm.transform.localPosition;
 		// _width and _height must already be set by GetImage before this runs.
-		var vector = new Vector3(x: vector3.x - _width / 2, y: vector3.y - _height / 2, z: vector3.z);
-		var vector2 = vector;
+		var corner = new Vector3(position.x - _width / 2, position.y - _height / 2, position.z);
 		for (var i = 0; i < yuan.height; i++)
 			for (var j = 0; j < yuan.width; j++)
 				if (!(yuan.GetPixel(j, i).grayscale <= 0.7f))
@@ -174,7 +173,7 @@ public class testJS : MonoBehaviour
 					// Points are in local UI units, offset so that pixel (0,0) sits at the
 					// widget's bottom-left corner, assuming the widget is centred on its position.
 					// For example, a 100×80 image at (0,0) maps pixel (0,0) to (-50,-40).
-					All_Arr.Add(new Vector3(x: vector2.x + j, y: vector2.y + i, z: vector2.z));
+					All_Arr.Add(new Vector3(corner.x + j, corner.y + i, corner.z));
 					colorArr.Add(1);
 				}
 
@@ -183,17 +182,17 @@ public class testJS : MonoBehaviour
 		yuan.Apply();
 		((UITexture)Gbm.GetComponent(typeof(UITexture))).mainTexture = yuan;
 		((UITexture)Gbm.GetComponent(typeof(UITexture))).MakePixelPerfect();
-		GetData(Texa: yuan, Gbma: Gbm, av: vector2);
+		GetData(yuan, Gbm, corner);
 	}
 
 	public virtual void GetData(Texture2D Texa, GameObject Gbma, Vector3 av)
 	{
-		var color = new Color();
-		var color2 = new Color();
-		var color3 = new Color();
-		var color4 = new Color();
-		var color5 = new Color();
-		var num = 0;
+		var left = new Color();
+		var right = new Color();
+		var above = new Color();
+		var below = new Color();
+		var pixel = new Color();
+		var edgeCount = 0;
 		var k = 0;
 		int l;
 		for (; k < Texa.height; k++)
@@ -202,15 +201,15 @@ public class testJS : MonoBehaviour
 			for (; l < Texa.width; l++)
 				if (k != 0 && l != 0 && k != Texa.height && l != Texa.width)
 				{
-					color = Texa.GetPixel(l - 1, k);
-					color2 = Texa.GetPixel(l + 1, k);
-					color3 = Texa.GetPixel(l, k + 1);
-					color4 = Texa.GetPixel(l, k - 1);
-					color5 = Texa.GetPixel(l, k);
-					if (color5.a != 0)
-						if (color.a == 0 || color2.a == 0 || color3.a == 0 || color4.a == 0)
+					left = Texa.GetPixel(l - 1, k);
+					right = Texa.GetPixel(l + 1, k);
+					above = Texa.GetPixel(l, k + 1);
+					below = Texa.GetPixel(l, k - 1);
+					pixel = Texa.GetPixel(l, k);
+					if (pixel.a != 0)
+						if (left.a == 0 || right.a == 0 || above.a == 0 || below.a == 0)
 						{
-							num++;
+							edgeCount++;
 							PadArr.Add(new Vector3(x: av.x + l, y: av.y + k, z: av.z));
 						}
 						else
@@ -221,7 +220,7 @@ public class testJS : MonoBehaviour
 				}
 		}
 
-		var array = new Array();
+		var thinPixels = new Array();
 		k = 0;
 		for (; k < Texa.height; k++)
 		{
@@ -229,32 +228,32 @@ public class testJS : MonoBehaviour
 			for (; l < Texa.width; l++)
 				if (k != 0 && l != 0 && k != Texa.height && l != Texa.width)
 				{
-					color = Texa.GetPixel(l - 1, k);
-					color2 = Texa.GetPixel(l + 1, k);
-					color3 = Texa.GetPixel(l, k + 1);
-					color4 = Texa.GetPixel(l, k - 1);
-					color5 = Texa.GetPixel(l, k);
-					if (color5.a != 0)
-						if (color.a == 0 || color2.a == 0 || color3.a == 0 || color4.a == 0)
-							if (color.a == 0 && color2.a == 0 || color3.a == 0 && color4.a == 0)
-								if (color.g != 1f && color2.g != 1f && color3.g != 1f && color4.g != 1f)
+					left = Texa.GetPixel(l - 1, k);
+					right = Texa.GetPixel(l + 1, k);
+					above = Texa.GetPixel(l, k + 1);
+					below = Texa.GetPixel(l, k - 1);
+					pixel = Texa.GetPixel(l, k);
+					if (pixel.a != 0)
+						if (left.a == 0 || right.a == 0 || above.a == 0 || below.a == 0)
+							if (left.a == 0 && right.a == 0 || above.a == 0 && below.a == 0)
+								if (left.g != 1f && right.g != 1f && above.g != 1f && below.g != 1f)
 								{
 									Texa.SetPixel(x: l, y: k, color: new Color(1f, 0f, 1f, 1f));
-									array.Add(new Vector3(x: av.x + l, y: av.y + k, z: av.z));
+									thinPixels.Add(new Vector3(av.x + l, av.y + k, av.z));
 								}
 				}
 		}
 
-		print(RuntimeServices.op_Addition("cut_Eorr_P===", array));
+		print(RuntimeServices.op_Addition("cut_Eorr_P===", thinPixels));
 		print(RuntimeServices.op_Addition("PadArr.length=11=", PadArr.length));
-		for (var m = 0; m < array.length; m++)
+		for (var m = 0; m < thinPixels.length; m++)
 		{
-			// num starts as the number of outline pixels. This subtracts one for each
-			// one-pixel-wide pixel found in the second pass, so num matches PadArr after those
+			// edgeCount starts as the number of outline pixels. This subtracts one for each
+			// one-pixel-wide pixel found in the second pass, so edgeCount matches PadArr after those
 			// pixels are removed.
-			num--;
+			edgeCount--;
 			for (var n = 0; n < PadArr.length; n++)
-				if (RuntimeServices.EqualityOperator(array[m], PadArr[n]))
+				if (RuntimeServices.EqualityOperator(thinPixels[m], PadArr[n]))
 				{
 					print(RuntimeServices.op_Addition("aaaa===", PadArr[n]));
 					// RemoveAt inside the forward loop shifts the next element into index n, and
@@ -267,7 +266,7 @@ public class testJS : MonoBehaviour
 		Texa.Apply();
 		((UITexture)Gbma.GetComponent(typeof(UITexture))).mainTexture = Texa;
 		((UITexture)Gbma.GetComponent(typeof(UITexture))).MakePixelPerfect();
-		drawMesh(Tex: Texa, DraG: Gbma, zs: num);
+		drawMesh(Texa, Gbma, edgeCount);
 	}
 
 	public virtual void drawMesh(Texture2D Tex, GameObject DraG, int zs)
@@ -277,9 +276,9 @@ public class testJS : MonoBehaviour
 		// zs is the outline count from GetData. The vertex and triangle arrays are sized here
 		// (zs-2 triangles, as for a fan) but are not filled.
 		var vertices = new Vector3[zs];
-		var num = zs - 2;
-		var array = new int[num * 3];
-		print(RuntimeServices.op_Addition("triangles===", num * 3));
+		var triangleCount = zs - 2;
+		var triangles = new int[triangleCount * 3];
+		print(RuntimeServices.op_Addition("triangles===", triangleCount * 3));
 		print(RuntimeServices.op_Addition("vertices===", vertices.Length));
 		// Index 5 is read here, so PadArr must have at least six points, or the read fails.
 		print(RuntimeServices.op_Addition("PadArr[0]==", PadArr[0]));
@@ -309,19 +308,18 @@ public class testJS : MonoBehaviour
 
 	public virtual void Counter_jc(int Con_id, Array kc, Array _id)
 	{
-		var num = Con_id;
-		var con_Id = Con_id;
-		// Counter_jc scans the eight neighbour directions starting at Con_id and wrapping with num
+		var turn = Con_id;
+		// Counter_jc scans the eight neighbour directions starting at Con_id and wrapping with turn
 		// % 8, so a start of 8 checks direction 0 first and 12 checks direction 4 first. The first
 		// candidate found in that order is taken.
-		for (; num < con_Id + 8; num++)
+		for (; turn < Con_id + 8; turn++)
 		{
-			var num2 = num % 8;
+			var direction = turn % 8;
 			for (var i = 0; i < kc.length; i++)
 			{
 				var vector = (Vector3)kc[i];
 				var num3 = RuntimeServices.UnboxInt32(_id[i]);
-				var text = RuntimeServices.op_Addition(num2, string.Empty);
+				var text = RuntimeServices.op_Addition(direction, string.Empty);
 				if (text == "0")
 				{
 					if (!(sta_P.x <= vector.x) && sta_P.y == vector.y)
@@ -410,9 +408,9 @@ public class testJS : MonoBehaviour
 			// This is the squared distance, so a value of 2 or less matches the 8 neighbours: 1
 			// for a straight step and 2 for a diagonal step. A point at (2,0) gives 4 and is
 			// excluded.
-			var num = (Sta_p.x - vector.x) * (Sta_p.x - vector.x) + (Sta_p.y - vector.y) *
+			var distanceSq = (Sta_p.x - vector.x) * (Sta_p.x - vector.x) + (Sta_p.y - vector.y) *
 				(Sta_p.y - vector.y);
-			if (!(num > 2))
+			if (!(distanceSq > 2))
 			{
 				Transit_Arr.Add(vector);
 				id_Arr.Add(i);
@@ -475,7 +473,7 @@ public class testJS : MonoBehaviour
 
 	public virtual void One_mesh()
 	{
-		var flag = true;
+		var retry = true;
 		// Range(int,int) excludes the upper bound, so the last point in PadArr is never picked.
 		// PadArr needs at least four points for three distinct indices to exist.
 		A_id = UnityEngine.Random.Range(0, PadArr.length - 1);
@@ -492,10 +490,10 @@ public class testJS : MonoBehaviour
 					belongs = is_Belong(GetLine_Piont((Vector3)PadArr[A_id], (Vector3)PadArr[C_id]));
 				// The triangle is accepted only when the pixels along all three edges are in
 				// All_Arr, meaning every sampled edge point lies on the shape.
-				flag = !belongs;
+				retry = !belongs;
 			}
 
-			if (!flag)
+			if (!retry)
 				break;
 		}
 
@@ -520,51 +518,45 @@ public class testJS : MonoBehaviour
 		while (true)
 		{
 			D_id = UnityEngine.Random.Range(0, PadArr.length - 1);
-			if (!flag)
+			if (!retry)
 				break;
 		}
 	}
 
 	public virtual void Cutout(Vector3 A, Vector3 B, Vector3 C)
 	{
-		float num;
-		float num2;
 		// These are the slope and intercept of line AB. If A.x equals B.x the slope is infinite or
 		// NaN, and the comparisons below give no useful result.
-		num = (A.y - B.y) / (A.x - B.x);
-		num2 = A.y - num * A.x;
-		float num3;
-		float num4;
-		num3 = (B.y - C.y) / (B.x - C.x);
-		num4 = B.y - num3 * B.x;
-		float num5;
-		float num6;
-		num5 = (A.y - C.y) / (A.x - C.x);
-		num6 = C.y - num5 * C.x;
-		var num7 = 0;
-		var vector = default(Vector3);
+		float abSlope = (A.y - B.y) / (A.x - B.x);
+		float abIntercept = A.y - abSlope * A.x;
+		float bcSlope = (B.y - C.y) / (B.x - C.x);
+		float bcIntercept = B.y - bcSlope * B.x;
+		float acSlope = (A.y - C.y) / (A.x - C.x);
+		float acIntercept = C.y - acSlope * C.x;
+		var i = 0;
+		var point = default(Vector3);
 		// Which side of AB the point C lies on decides which half-plane tests define the
 		// triangle's inside.
-		if (!(C.y <= num * C.x + num2))
+		if (!(C.y <= abSlope * C.x + abIntercept))
 		{
-			num7 = 0;
-			for (; num7 < All_Arr.length; num7++)
+			i = 0;
+			for (; i < All_Arr.length; i++)
 			{
-				vector = (Vector3)All_Arr[num7];
-				if (!(vector.y <= num * vector.x + num2) && !(vector.y >= num3 * vector.x + num4) &&
-				    !(vector.y >= num5 * vector.x + num6))
-					All_Arr.RemoveAt(num7--);
+				point = (Vector3)All_Arr[i];
+				if (!(point.y <= abSlope * point.x + abIntercept) && !(point.y >= bcSlope * point.x + bcIntercept) &&
+				    !(point.y >= acSlope * point.x + acIntercept))
+					All_Arr.RemoveAt(i--);
 			}
 		}
 		else
 		{
-			num7 = 0;
-			for (; num7 < All_Arr.length; num7++)
+			i = 0;
+			for (; i < All_Arr.length; i++)
 			{
-				vector = (Vector3)All_Arr[num7];
-				if (!(vector.y >= num * vector.x + num2) && !(vector.y <= num3 * vector.x + num4) &&
-				    !(vector.y <= num5 * vector.x + num6))
-					All_Arr.RemoveAt(num7--);
+				point = (Vector3)All_Arr[i];
+				if (!(point.y >= abSlope * point.x + abIntercept) && !(point.y <= bcSlope * point.x + bcIntercept) &&
+				    !(point.y <= acSlope * point.x + acIntercept))
+					All_Arr.RemoveAt(i--);
 			}
 		}
 	}
@@ -578,28 +570,26 @@ public class testJS : MonoBehaviour
 
 	public virtual Array GetLine_Piont(Vector3 A, Vector3 B)
 	{
-		float num;
-		float num2;
-		var array = new Array();
+		var points = new Array();
 		// This samples one point per integer x between A and B, with the upper end excluded, on
-		// the line y = num*x + num2 truncated to an int. A vertical segment yields no points, so
+		// the line y = slope*x + intercept truncated to an int. A vertical segment yields no points, so
 		// is_Belong returns true for it.
-		num = (A.y - B.y) / (A.x - B.x);
-		num2 = A.y - num * A.x;
+		float slope = (A.y - B.y) / (A.x - B.x);
+		float intercept = A.y - slope * A.x;
 		if (!(A.x <= B.x))
 			for (var i = (int)B.x; i < A.x; i++)
 			{
-				var num3 = (int)(num * i + num2);
-				array.Add(new Vector3(x: i, y: num3, z: A.z));
+				var y = (int)(slope * i + intercept);
+				points.Add(new Vector3(i, y, A.z));
 			}
 		else
 			for (var i = (int)A.x; i < B.x; i++)
 			{
-				var num3 = (int)(num * i + num2);
-				array.Add(new Vector3(x: i, y: num3, z: A.z));
+				var y = (int)(slope * i + intercept);
+				points.Add(new Vector3(i, y, A.z));
 			}
 
-		return array;
+		return points;
 	}
 
 	public virtual bool is_Belong(Array is_arr)
@@ -783,38 +773,37 @@ public class testJS : MonoBehaviour
 
 	public virtual void Serialization()
 	{
-		float num = 0;
-		int num2;
-		num2 = default(int);
+		float nearestDistance = 0;
+		var nearestIndex = 0;
 		xlArray = (Vector3[])EndArr.ToBuiltin(typeof(Vector3));
-		var num3 = 0;
-		for (; num3 < xlArray.Length; num3++)
+		var i = 0;
+		for (; i < xlArray.Length; i++)
 		{
-			var x = xlArray[num3].x;
-			var y = xlArray[num3].y;
+			var x = xlArray[i].x;
+			var y = xlArray[i].y;
 			// This finds the point nearest to stapoin. A distance of 0 is treated as "not set
 			// yet", so a duplicate of stapoin resets the search from that point.
-			var num4 = Mathf.Sqrt((stapoin.x - x) * (stapoin.x - x) + (stapoin.y - y) * (stapoin.y - y));
-			if (num != 0)
+			var distance = Mathf.Sqrt((stapoin.x - x) * (stapoin.x - x) + (stapoin.y - y) * (stapoin.y - y));
+			if (nearestDistance != 0)
 			{
-				if (!(num4 >= num))
+				if (!(distance >= nearestDistance))
 				{
-					num = num4;
-					num2 = num3;
+					nearestDistance = distance;
+					nearestIndex = i;
 				}
 			}
 			else
 			{
-				num = num4;
-				num2 = num3;
+				nearestDistance = distance;
+				nearestIndex = i;
 			}
 		}
 
 		// This orders EndArr by repeatedly moving to the nearest unvisited point. The recursion
 		// depth equals the number of points.
-		EndxlArr.Add(EndArr[num2]);
-		stapoin = (Vector3)EndArr[num2];
-		EndArr.RemoveAt(num2);
+		EndxlArr.Add(EndArr[nearestIndex]);
+		stapoin = (Vector3)EndArr[nearestIndex];
+		EndArr.RemoveAt(nearestIndex);
 		if (EndArr.length > 0)
 			Serialization();
 	}
@@ -849,54 +838,54 @@ public class testJS : MonoBehaviour
 			find = false;
 			for (var i = 0; i < builtinArray.Length; i++)
 			{
-				var num = builtinArray[i];
+				var point = builtinArray[i];
 				// These are the 8 neighbours: l* is x-1, r* is x+1, z* is the same x, and t/z/d
 				// are y+1, same y and y-1. Their indices refer to builtinArray, which matches
 				// poinArr only until something is removed.
-				var vector = new Vector3(x: starPoint.x - 1, y: starPoint.y + 1, z: starPoint.z);
-				var vector2 = new Vector3(x: starPoint.x - 1, y: starPoint.y, z: starPoint.z);
-				var vector3 = new Vector3(x: starPoint.x - 1, y: starPoint.y - 1, z: starPoint.z);
-				var vector4 = new Vector3(x: starPoint.x + 1, y: starPoint.y + 1, z: starPoint.z);
-				var vector5 = new Vector3(x: starPoint.x + 1, y: starPoint.y, z: starPoint.z);
-				var vector6 = new Vector3(x: starPoint.x + 1, y: starPoint.y - 1, z: starPoint.z);
-				var vector7 = new Vector3(x: starPoint.x, y: starPoint.y + 1, z: starPoint.z);
-				var vector8 = new Vector3(x: starPoint.x, y: starPoint.y - 1, z: starPoint.z);
-				if (num == vector)
+				var ltPoint = new Vector3(starPoint.x - 1, starPoint.y + 1, starPoint.z);
+				var lzPoint = new Vector3(starPoint.x - 1, starPoint.y, starPoint.z);
+				var ldPoint = new Vector3(starPoint.x - 1, starPoint.y - 1, starPoint.z);
+				var rtPoint = new Vector3(starPoint.x + 1, starPoint.y + 1, starPoint.z);
+				var rzPoint = new Vector3(starPoint.x + 1, starPoint.y, starPoint.z);
+				var rdPoint = new Vector3(starPoint.x + 1, starPoint.y - 1, starPoint.z);
+				var ztPoint = new Vector3(starPoint.x, starPoint.y + 1, starPoint.z);
+				var zdPoint = new Vector3(starPoint.x, starPoint.y - 1, starPoint.z);
+				if (point == ltPoint)
 				{
 					lt = i;
 					ids.Add(i);
 				}
-				else if (num == vector2)
+				else if (point == lzPoint)
 				{
 					lz = i;
 					ids.Add(i);
 				}
-				else if (num == vector3)
+				else if (point == ldPoint)
 				{
 					ld = i;
 					ids.Add(i);
 				}
-				else if (num == vector4)
+				else if (point == rtPoint)
 				{
 					rt = i;
 					ids.Add(i);
 				}
-				else if (num == vector5)
+				else if (point == rzPoint)
 				{
 					rz = i;
 					ids.Add(i);
 				}
-				else if (num == vector6)
+				else if (point == rdPoint)
 				{
 					rd = i;
 					ids.Add(i);
 				}
-				else if (num == vector7)
+				else if (point == ztPoint)
 				{
 					zt = i;
 					ids.Add(i);
 				}
-				else if (num == vector8)
+				else if (point == zdPoint)
 				{
 					zd = i;
 					ids.Add(i);
