@@ -34,18 +34,15 @@ public class ModelLibrary : MonoBehaviour
 				InitApp.Langu_Mode = false;
 				refreshFlag = false;
 				Vector3 position1;
-				float height1;
 				// Scrolls the clipped panel back to the top (y 5, clip offset 0) so the rebuilt
 				// content starts in view.
 				position1 = GO[9].transform.localPosition;
-				position1.y = height1 = 5;
+				position1.y = 5;
 				GO[9].transform.localPosition = position1;
 				((UIPanel)GO[9].GetComponent(typeof(UIPanel))).clipRange = new Vector4(0, 0, 640, 950);
 				Vector2 offset1;
-				float y1;
-				y1 = 0;
 				offset1 = ((UIPanel)GO[9].GetComponent(typeof(UIPanel))).clipOffset;
-				offset1.y = y1;
+				offset1.y = 0;
 				((UIPanel)GO[9].GetComponent(typeof(UIPanel))).clipOffset = offset1;
 				NGUITools.SetActiveSelf(InitApp.static_GameOb[12], true);
 				// All three coroutines start in the same frame. Each therefore reads refreshFlag
@@ -86,22 +83,20 @@ public class ModelLibrary : MonoBehaviour
 			Dictionary<String, System.Object> adData = adList[kk] as Dictionary<String, System.Object>;
 			GameObject adItem = NGUITools.AddChild(Ad[0], Ad[1]);
 			SetData Cscs = ((SetData)adItem.GetComponent(typeof(SetData)));
-			System.Object temp_Yield_0 = adData["url"];
-			if (!(temp_Yield_0 is String)) temp_Yield_0 = RuntimeServices.Coerce(temp_Yield_0, typeof(String));
-			String temp_Yield_1 = (String)temp_Yield_0;
-			System.Object temp_Yield_2 = adData["image"];
-			if (!(temp_Yield_2 is String)) temp_Yield_2 = RuntimeServices.Coerce(temp_Yield_2, typeof(String));
-			String temp_Yield_3 = (String)temp_Yield_2;
-			System.Object temp_Yield_4 = adData["name"];
-			if (!(temp_Yield_4 is String)) temp_Yield_4 = RuntimeServices.Coerce(temp_Yield_4, typeof(String));
-			Cscs.setAdData(temp_Yield_1, temp_Yield_3, (String)temp_Yield_4);
+			System.Object url = adData["url"];
+			if (!(url is String)) url = RuntimeServices.Coerce(url, typeof(String));
+			System.Object image = adData["image"];
+			if (!(image is String)) image = RuntimeServices.Coerce(image, typeof(String));
+			System.Object title = adData["name"];
+			if (!(title is String)) title = RuntimeServices.Coerce(title, typeof(String));
+			Cscs.setAdData((String)url, (String)image, (String)title);
 			// Each banner is offset by 640, the same width as the panel clip range, so one banner
 			// fills the view per page.
 			adItem.transform.localPosition = new Vector3(640 * kk, 0, 0);
 			adItem.name = "ModelLibrary_adItem";
 			GameObject toggleItem = NGUITools.AddChild(Ad[2], Ad[3]);
 			// Only the first page indicator starts selected.
-			if (kk == 0) ((UIToggle)((Component)toggleItem.transform).GetComponent(typeof(UIToggle))).value = true;
+			if (kk == 0) ((UIToggle)toggleItem.transform.GetComponent(typeof(UIToggle))).value = true;
 		}
 		((UIGrid)Ad[0].GetComponent(typeof(UIGrid))).repositionNow = true;
 		((UIGrid)Ad[2].GetComponent(typeof(UIGrid))).repositionNow = true;
@@ -125,19 +120,19 @@ public class ModelLibrary : MonoBehaviour
 		Dictionary<String, System.Object> ru = Json.Deserialize(typeWww.text) as Dictionary<String, System.Object>;
 		List<System.Object> typeList = ru["data"] as List<System.Object>;
 		InitApp.destroyItem(GO[2]);
-		int num1 = 0;
+		int tileIndex = 0;
 		int i = 0;
 		while (i < typeList.Count)
 		{
 			Dictionary<String, System.Object> typeData = typeList[i] as Dictionary<String, System.Object>;
-			// Only categories flagged "1" become tiles. num1 counts those tiles, not the loop
+			// Only categories flagged "1" become tiles. tileIndex counts those tiles, not the loop
 			// index.
 			if (RuntimeServices.EqualityOperator(typeData["is_recommend"], "1"))
 			{
 				List<System.Object> typeOther = typeData["child"] as List<System.Object>;
 				// The first recommended category gets the large tile, whose caption joins its
 				// first three child names; later tiles join their first two (fewer if it has fewer).
-				if (num1 == 0)
+				if (tileIndex == 0)
 				{
 					GameObject typeSecItem = NGUITools.AddChild(Type[0], Type[1]);
 					string str = string.Empty;
@@ -147,14 +142,11 @@ public class ModelLibrary : MonoBehaviour
 						str = RuntimeServices.op_Addition(str, RuntimeServices.op_Addition(typeOtherData["name"], "  "));
 					}
 					SetData Cscs = ((SetData)typeSecItem.GetComponent(typeof(SetData)));
-					int temp_Yield_5 = num1;
-					System.Object temp_Yield_6 = typeData["name"];
-					if (!(temp_Yield_6 is String)) temp_Yield_6 = RuntimeServices.Coerce(temp_Yield_6, typeof(String));
-					String temp_Yield_7 = (String)temp_Yield_6;
-					String temp_Yield_8 = str;
-					System.Object temp_Yield_9 = typeData["image_389_236"];
-					if (!(temp_Yield_9 is String)) temp_Yield_9 = RuntimeServices.Coerce(temp_Yield_9, typeof(String));
-					Cscs.setTypeData(temp_Yield_5, temp_Yield_7, temp_Yield_8, (String)temp_Yield_9);
+					System.Object typeName = typeData["name"];
+					if (!(typeName is String)) typeName = RuntimeServices.Coerce(typeName, typeof(String));
+					System.Object image = typeData["image_389_236"];
+					if (!(image is String)) image = RuntimeServices.Coerce(image, typeof(String));
+					Cscs.setTypeData(tileIndex, (String)typeName, str, (String)image);
 					typeSecItem.transform.localPosition = new Vector3(-98f, -153f, 0);
 					typeSecItem.name = "ModelLibrary_TypeSecItem";
 				}
@@ -170,24 +162,21 @@ public class ModelLibrary : MonoBehaviour
 					// Captions longer than 8 characters are cut to 8 and end with "...".
 					if (UnityScript.Lang.Extensions.get_length(str) > 8) str = RuntimeServices.op_Addition(str.Substring(0, 8), "...");
 					SetData Cscs = ((SetData)typeOthItem.GetComponent(typeof(SetData)));
-					int temp_Yield_10 = num1;
-					System.Object temp_Yield_11 = typeData["name"];
-					if (!(temp_Yield_11 is String)) temp_Yield_11 = RuntimeServices.Coerce(temp_Yield_11, typeof(String));
-					String temp_Yield_12 = (String)temp_Yield_11;
-					String temp_Yield_13 = str;
-					System.Object temp_Yield_14 = typeData["image_194_236"];
-					if (!(temp_Yield_14 is String)) temp_Yield_14 = RuntimeServices.Coerce(temp_Yield_14, typeof(String));
-					Cscs.setTypeData(temp_Yield_10, temp_Yield_12, temp_Yield_13, (String)temp_Yield_14);
+					System.Object typeName = typeData["name"];
+					if (!(typeName is String)) typeName = RuntimeServices.Coerce(typeName, typeof(String));
+					System.Object image = typeData["image_194_236"];
+					if (!(image is String)) image = RuntimeServices.Coerce(image, typeof(String));
+					Cscs.setTypeData(tileIndex, (String)typeName, str, (String)image);
 					// Tile 1 sits beside the large tile. Tiles from 2 on fill rows of three, 195
-					// apart, with rows 238 apart starting at y -391. For example, num1 = 5 gives
+					// apart, with rows 238 apart starting at y -391. For example, tileIndex = 5 gives
 					// column 0 and row 1, so the tile goes at (-195, -629). The division is
 					// already an integer, so FloorToInt does not change the value.
-					if (num1 == 1) typeOthItem.transform.localPosition = new Vector3(195, -153, 0);
-					else typeOthItem.transform.localPosition = new Vector3(-195 + (num1 - 2) % 3 * 195,
-								-391 - Mathf.FloorToInt((num1 - 2) / 3) * 238, 0);
+					if (tileIndex == 1) typeOthItem.transform.localPosition = new Vector3(195, -153, 0);
+					else typeOthItem.transform.localPosition = new Vector3(-195 + (tileIndex - 2) % 3 * 195,
+								-391 - Mathf.FloorToInt((tileIndex - 2) / 3) * 238, 0);
 					typeOthItem.name = "ModelLibrary_TypeSecItem";
 				}
-				num1++;
+				tileIndex++;
 			}
 			i++;
 		}
@@ -224,18 +213,15 @@ public class ModelLibrary : MonoBehaviour
 				Dictionary<String, System.Object> threeModelData = modelList[i * 3 + j] as Dictionary<String, System.Object>;
 				GameObject modelItem = NGUITools.AddChild(threeModelItem, Model[2]);
 				SetData Cscs = ((SetData)modelItem.GetComponent(typeof(SetData)));
-				System.Object temp_Yield_15 = threeModelData["id"];
-				if (!(temp_Yield_15 is String)) temp_Yield_15 = RuntimeServices.Coerce(temp_Yield_15, typeof(String));
-				String temp_Yield_16 = (String)temp_Yield_15;
-				System.Object temp_Yield_17 = threeModelData["image_185_185"];
-				if (!(temp_Yield_17 is String)) temp_Yield_17 = RuntimeServices.Coerce(temp_Yield_17, typeof(String));
-				String temp_Yield_18 = (String)temp_Yield_17;
-				System.Object temp_Yield_19 = threeModelData["name"];
-				if (!(temp_Yield_19 is String)) temp_Yield_19 = RuntimeServices.Coerce(temp_Yield_19, typeof(String));
-				String temp_Yield_20 = (String)temp_Yield_19;
-				System.Object temp_Yield_21 = threeModelData["print_count"];
-				if (!(temp_Yield_21 is String)) temp_Yield_21 = RuntimeServices.Coerce(temp_Yield_21, typeof(String));
-				Cscs.SetModelListDataOne(temp_Yield_16, temp_Yield_18, temp_Yield_20, (String)temp_Yield_21);
+				System.Object id = threeModelData["id"];
+				if (!(id is String)) id = RuntimeServices.Coerce(id, typeof(String));
+				System.Object image = threeModelData["image_185_185"];
+				if (!(image is String)) image = RuntimeServices.Coerce(image, typeof(String));
+				System.Object modelName = threeModelData["name"];
+				if (!(modelName is String)) modelName = RuntimeServices.Coerce(modelName, typeof(String));
+				System.Object printCount = threeModelData["print_count"];
+				if (!(printCount is String)) printCount = RuntimeServices.Coerce(printCount, typeof(String));
+				Cscs.SetModelListDataOne((String)id, (String)image, (String)modelName, (String)printCount);
 				modelItem.transform.localPosition = new Vector3(-198 + (j % 3) * 198, 0, 0);
 				modelItem.name = "ModelLibrary_RecommendModel";
 			}
