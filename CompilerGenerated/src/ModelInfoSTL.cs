@@ -327,7 +327,6 @@ public class ModelInfoSTL : MonoBehaviour
 					idValue = RuntimeServices.Coerce(idValue, typeof(string));
 				}
 				string uid = (string)idValue;
-				string name = itemName;
 				object iconValue = component["image_48_48"];
 				if (!(iconValue is string))
 				{
@@ -339,7 +338,7 @@ public class ModelInfoSTL : MonoBehaviour
 				{
 					printCountValue = RuntimeServices.Coerce(printCountValue, typeof(string));
 				}
-				setData.setModelComponent(imageUrl, stlPath, uid, name, iconUrl, (string)printCountValue, componentParams);
+				setData.setModelComponent(imageUrl, stlPath, uid, itemName, iconUrl, (string)printCountValue, componentParams);
 				modelComponentCount++;
 				item.name = "modelComponentItem";
 			}

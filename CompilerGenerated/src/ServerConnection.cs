@@ -279,8 +279,8 @@ public class ServerConnection : MonoBehaviour
 												InitApp.Slice_Dic = MiniJSON.Json.Deserialize (sd) as Dictionary<string,object>;
 												InitApp.allTime = (string)InitApp.Slice_Dic ["printTotalTime"];
 									
-												var safecast_var_printmode = InitApp.Slice_Dic ["printMode"];
-												var printMode = safecast_var_printmode is string ? (string)safecast_var_printmode : (string)System.Convert.ChangeType (safecast_var_printmode, typeof(string));
+												var printModeValue = InitApp.Slice_Dic ["printMode"];
+												var printMode = printModeValue is string ? (string)printModeValue : (string)System.Convert.ChangeType (printModeValue, typeof(string));
 								
 												if (int.Parse (printMode) == 0) {
 														InitApp.Printing = false;
