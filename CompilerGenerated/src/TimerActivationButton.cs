@@ -9,17 +9,17 @@
         
         public virtual  void OnEnable (  )
         {
-            System.String str = ((Object) this ).name;
+            System.String str = this.name;
             if ((str == "sjs_Sure_Code_Panel"))
             {
-                (((UIButton) GO[1].GetComponent(typeof(UIButton)) as UIButton)).isEnabled = false;
+                ((UIButton) GO[1].GetComponent(typeof(UIButton))).isEnabled = false;
                 StartCoroutine( Countdown ( 120 ) );
             }
             else
             {
                 if ((str == "sjs_Sure_Email_Code_Panel"))
                 {
-                    (((UIButton) GO[1].GetComponent(typeof(UIButton)) as UIButton)).isEnabled = false;
+                    ((UIButton) GO[1].GetComponent(typeof(UIButton))).isEnabled = false;
                     StartCoroutine( Countdown ( 30 ) );
                 }
                 
@@ -32,13 +32,13 @@
         public virtual  System.Collections.IEnumerator Countdown ( int t )
         {
             int i = t;
-            while (((int) i >= 0))
+            while ((i >= 0))
             {
-                (((UILabel) GO[0].GetComponent(typeof(UILabel)) as UILabel)).text = System.String.Concat((((System.Object) i )), ( ""));
+                ((UILabel) GO[0].GetComponent(typeof(UILabel))).text = i + "";
                 yield return new WaitForSeconds(( 1f ));
                 i--;
             }
-            (((UIButton) GO[1].GetComponent(typeof(UIButton)) as UIButton)).isEnabled = true;
+            ((UIButton) GO[1].GetComponent(typeof(UIButton))).isEnabled = true;
             NGUITools.SetActiveSelf(GO[0], false);
             NGUITools.SetActiveSelf(GO[2], false);
             NGUITools.SetActiveSelf(GO[3], false);

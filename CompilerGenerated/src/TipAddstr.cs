@@ -9,7 +9,7 @@
         
         public virtual  void Update (  )
         {
-            if (((((UIInput) ((Component) this.transform).GetComponent(typeof(UIInput)) as UIInput)).isSelected))
+            if (((UIInput) this.transform.GetComponent(typeof(UIInput))).isSelected)
             {
                 if (!this.GO.activeInHierarchy)
                 {

@@ -9,43 +9,41 @@
         
         public virtual  void Update (  )
         {
-            System.String str = ((Object) this ).name;
+            System.String str = this.name;
             if ((str == "sjs_Tip_Wait_Panel"))
             {
                 if ((( InitApp.Errorbool )))
                 {
-                    (((UIButton) GO[0].GetComponent(typeof(UIButton)) as UIButton)).isEnabled = true;
+                    ((UIButton) GO[0].GetComponent(typeof(UIButton))).isEnabled = true;
                     NGUITools.SetActiveSelf(GO[1], false);
-                    float num1 = 80f;
-                    GO[2].transform.localPosition = new  Vector3 (GO[2].transform.localPosition.x , num1 , GO[2].transform.localPosition.z);
-                    (((UILabel) GO[2].GetComponent(typeof(UILabel)) as UILabel)).text = InitApp.TipLabel;
+                    GO[2].transform.localPosition = new  Vector3 (GO[2].transform.localPosition.x , 80f , GO[2].transform.localPosition.z);
+                    ((UILabel) GO[2].GetComponent(typeof(UILabel))).text = InitApp.TipLabel;
                 }
                 
-                InitApp.Errorbool = (bool) false;
+                InitApp.Errorbool = false;
             }
             
         }
         
         public virtual  void OnEnable (  )
         {
-            System.String str = ((Object) this ).name;
+            System.String str = this.name;
             if ((str == "sjs_Tip_Wait_Panel"))
             {
-                (((UIButton) GO[0].GetComponent(typeof(UIButton)) as UIButton)).isEnabled = false;
-                (((UILabel) GO[2].GetComponent(typeof(UILabel)) as UILabel)).text = InitApp.TipLabel;
+                ((UIButton) GO[0].GetComponent(typeof(UIButton))).isEnabled = false;
+                ((UILabel) GO[2].GetComponent(typeof(UILabel))).text = InitApp.TipLabel;
             }
             
         }
         
         public virtual  void OnDisable (  )
         {
-            System.String str = ((Object) this ).name;
+            System.String str = this.name;
             if ((str == "sjs_Tip_Wait_Panel"))
             {
-                InitApp.TipLabel = (((System.String) null) ?? ( string.Empty ));
-                int num1 = 0;
-                GO[2].transform.localPosition = new  Vector3 (GO[2].transform.localPosition.x , num1 , GO[2].transform.localPosition.z);
-                (((UIButton) GO[0].GetComponent(typeof(UIButton)) as UIButton)).isEnabled = false;
+                InitApp.TipLabel = string.Empty;
+                GO[2].transform.localPosition = new  Vector3 (GO[2].transform.localPosition.x , 0 , GO[2].transform.localPosition.z);
+                ((UIButton) GO[0].GetComponent(typeof(UIButton))).isEnabled = false;
                 NGUITools.SetActiveSelf(GO[1], true);
             }
             

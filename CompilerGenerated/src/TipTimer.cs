@@ -11,12 +11,12 @@
         
         public virtual  void OnEnable (  )
         {
-            System.String str = ((Object) this ).name;
+            System.String str = this.name;
             if ((str == "sjs_Tip_timer_Panel"))
             {
-                (((UILabel) GO[1].GetComponent(typeof(UILabel)) as UILabel)).text = InitApp.LogReTipLabel;
-                (((UIWidget) GO[0].GetComponent(typeof(UISprite)) as UISprite)).height = ((int) (((int)((((UIWidget) GO[1].GetComponent(typeof(UILabel)) as UIWidget)).height)) + ((int) 80)));
-                StartCoroutine( WaitAndPrint ( (float) 2.5f ) );
+                ((UILabel) GO[1].GetComponent(typeof(UILabel))).text = InitApp.LogReTipLabel;
+                ((UISprite) GO[0].GetComponent(typeof(UISprite))).height = ((UILabel) GO[1].GetComponent(typeof(UILabel))).height + 80;
+                StartCoroutine( WaitAndPrint ( 2.5f ) );
             }
             
         }
@@ -29,10 +29,10 @@
         
         public virtual  void OnDisable (  )
         {
-            System.String str = ((Object) this ).name;
+            System.String str = this.name;
             if ((str == "sjs_Tip_timer_Panel"))
             {
-                InitApp.LogReTipLabel = (((System.String) null) ?? ( string.Empty ));
+                InitApp.LogReTipLabel = string.Empty;
             }
             
         }

@@ -33,15 +33,14 @@
         
         public virtual  void LabelColor (  )
         {
-            print(((System.Object) "ssssss" ));
-            UnityEngine.Color color1 = ((UnityEngine.Color) new Color32((( (byte) 0 )), (( (byte) 162 )), (( (byte) 233 )), (( (byte) 255 ))) );
+            print("ssssss");
             Component[] components1 = GO[0].GetComponentsInChildren(typeof(UILabel));
-            ((UIWidget) (components1[0] as UILabel)).color = ((UnityEngine.Color) color1);
+            (components1[0] as UILabel).color = new Color32(0, 162, 233, 255);
             {
-                for (int i = 1; (( (System.Int32) i ) < ( (System.Int32) 4 )); i++)
+                for (int i = 1; i < 4; i++)
                 {
                     Component[] components2 = GO[i].GetComponentsInChildren(typeof(UILabel));
-                    ((UIWidget) (components2[0] as UILabel)).color = ((UnityEngine.Color) new Color32((( (byte) 117 )), (( (byte) 117 )), (( (byte) 117 )), (( (byte) 255 ))) );
+                    (components2[0] as UILabel).color = new Color32(117, 117, 117, 255);
                 }
                 
             }

@@ -10,12 +10,12 @@
         {
             if ((((Input.touchCount == 1))))
             {
-                UnityEngine.Vector2 vector1;
+                UnityEngine.Vector2 touchDelta;
                 if ((Input.GetTouch(0).phase == TouchPhase.Moved))
                 {
-                    vector1 = ((Input.GetTouch(0)).deltaPosition );
-                    print(((System.Object) System.String.Concat((((System.Object) "touchCount===")),(((System.Object) Input.touchCount))) ));
-                    print(((System.Object) System.String.Concat((((System.Object) "touchDeltaPosition===")),(((System.Object) vector1))) ));
+                    touchDelta = ((Input.GetTouch(0)).deltaPosition );
+                    print("touchCount===" + Input.touchCount);
+                    print("touchDeltaPosition===" + touchDelta);
                 }
                 
             }

@@ -17,30 +17,30 @@
         
         public virtual  void OnClick (  )
         {
-            System.String str = ((UnityEngine.Object) this ).name;
+            System.String str = this.name;
             if ((str == "Once_Phone_log_Button"))
             {
-                InitApp.TipLabel = ((System.String) Localization.Get("Are_logged_in"));
-                AndroidBack.nextScene((((UnityEngine.GameObject) InitApp.static_GameOb[0] )));
-                InitApp.Phone = ((System.String)((UIInput) input[0].GetComponent(typeof(UIInput)) as UIInput).value);
-                InitApp.User_name = ((System.String)((UIInput) input[0].GetComponent(typeof(UIInput)) as UIInput).value);
-                this.StartCoroutine_Auto(this.Phone_Log((InitApp.Phone), ((System.String)((UIInput) input[1].GetComponent(typeof(UIInput)) as UIInput).value), (InitApp.Country_Id)));
+                InitApp.TipLabel = Localization.Get("Are_logged_in");
+                AndroidBack.nextScene(InitApp.static_GameOb[0]);
+                InitApp.Phone = ((UIInput) input[0].GetComponent(typeof(UIInput))).value;
+                InitApp.User_name = ((UIInput) input[0].GetComponent(typeof(UIInput))).value;
+                this.StartCoroutine_Auto(this.Phone_Log((InitApp.Phone), ((UIInput) input[1].GetComponent(typeof(UIInput))).value, (InitApp.Country_Id)));
             }
             else
             {
                 if ((str == "Out_Log_Login_Button"))
                 {
-                    InitApp.TipLabel = ((System.String) Localization.Get("Are_logged_in"));
-                    AndroidBack.nextScene((((UnityEngine.GameObject) InitApp.static_GameOb[0] )));
-                    this.StartCoroutine_Auto(this.Phone_Log(((System.String)((UILabel) input[0].GetComponent(typeof(UILabel)) as UILabel).text), ((System.String)((UIInput) input[1].GetComponent(typeof(UIInput)) as UIInput).value), (InitApp.Country_Id)));
+                    InitApp.TipLabel = Localization.Get("Are_logged_in");
+                    AndroidBack.nextScene(InitApp.static_GameOb[0]);
+                    this.StartCoroutine_Auto(this.Phone_Log(((UILabel) input[0].GetComponent(typeof(UILabel))).text, ((UIInput) input[1].GetComponent(typeof(UIInput))).value, (InitApp.Country_Id)));
                 }
                 else
                 {
                     if ((str == "Once_Other_Log_Log_Button"))
                     {
-                        InitApp.TipLabel = ((System.String) Localization.Get("Are_logged_in"));
-                        AndroidBack.nextScene((((UnityEngine.GameObject) InitApp.static_GameOb[0] )));
-                        this.StartCoroutine_Auto(this.Phone_Log(((System.String)((UIInput) input[0].GetComponent(typeof(UIInput)) as UIInput).value), ((System.String)((UIInput) input[1].GetComponent(typeof(UIInput)) as UIInput).value), (InitApp.Country_Id)));
+                        InitApp.TipLabel = Localization.Get("Are_logged_in");
+                        AndroidBack.nextScene(InitApp.static_GameOb[0]);
+                        this.StartCoroutine_Auto(this.Phone_Log(((UIInput) input[0].GetComponent(typeof(UIInput))).value, ((UIInput) input[1].GetComponent(typeof(UIInput))).value, (InitApp.Country_Id)));
                     }
                     
                 }
@@ -55,16 +55,16 @@
             form.AddField("username", (user_Phone));
             form.AddField("password", (password));
             form.AddField("mobile_prefix_id", (Country_id));
-            print(((System.Object) System.String.Concat((((System.Object) "Phone_Log===")),(((System.Object) LanralorPublic.languageFlag))) ));
+            print("Phone_Log===" + LanralorPublic.languageFlag);
             form.AddField("country", (LanralorPublic.languageFlag));
-            System.String url = System.String.Concat((((System.Object) InitApp.User_account)),(((System.Object) "app/login")));
+            System.String url = InitApp.User_account + "app/login";
             WWW www = new WWW(url , form);
             yield return www;
             if (www.error != null)
             {
                 UnityEngine.Debug.Log(www.error);
-                InitApp.Errorbool = (bool) true;
-                InitApp.TipLabel = ((System.String) Localization.Get("Request_an_error_return"));
+                InitApp.Errorbool = true;
+                InitApp.TipLabel = Localization.Get("Request_an_error_return");
             }
             else
             {
@@ -93,7 +93,7 @@
                     if(!((obj5 = ((System.Object) Backlogs["is_admin"] )) is System.String))
                         obj5 = (RuntimeServices.Coerce(obj5, typeof(System.String)));
                     InitApp.is_admin = ((System.String) obj5 );
-                    print(((System.Object) System.String.Concat((((System.Object) "InitApp.User_ID======")),(((System.Object) InitApp.User_ID))) ));
+                    print("InitApp.User_ID======" + InitApp.User_ID);
                     System.Object obj6;
                     if(!((obj6 = ((System.Object) Backlogs["realname"] )) is System.String))
                         obj6 = (RuntimeServices.Coerce(obj6, typeof(System.String)));
@@ -104,8 +104,8 @@
                     PlayerPrefs.SetString("UserImageUrl", (InitApp.useImageUrl));
                     AsyncImageDownload.Instance.SetAsyncImage_NoTex((InitApp.useImageUrl));
                     AndroidBack.nextScene(( this.input[2] ));
-                    InitApp.ztConnect = (bool) true;
-                    InitApp.User_isLogin = (bool) true;
+                    InitApp.ztConnect = true;
+                    InitApp.User_isLogin = true;
                     ((ServerConnection) this.input[3].GetComponent(typeof(ServerConnection))).beginConnect();
                 }
                 else
@@ -114,7 +114,7 @@
                     if(!((obj7 = ((System.Object) Backlogs["msg"] )) is System.String))
                         obj7 = (RuntimeServices.Coerce(obj7, typeof(System.String)));
                     InitApp.LogReTipLabel = ((System.String) obj7 );
-                    AndroidBack.nextScene((((UnityEngine.GameObject) InitApp.static_GameOb[1] )));
+                    AndroidBack.nextScene(InitApp.static_GameOb[1]);
                 }
                 
             }

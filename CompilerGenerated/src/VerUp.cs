@@ -12,18 +12,18 @@
         
         public virtual  void OnEnable (  )
         {
-            System.String str = ((UnityEngine.Object) this ).name;
+            System.String str = this.name;
             if ((str == "Set_Version_Button"))
             {
-                (((UILabel) GO[0].GetComponent(typeof(UILabel)) as UILabel)).text = ((System.String)((UILabel) GO[1].GetComponent(typeof(UILabel)) as UILabel).text);
+                ((UILabel) GO[0].GetComponent(typeof(UILabel))).text = ((UILabel) GO[1].GetComponent(typeof(UILabel))).text;
                 print(((System.Object) System.String.Concat((((System.Object) "=====InitApp.ApkAppUP_Url=====")),(((System.Object) InitApp.ApkAppUP_Url))) ));
                 if ((((InitApp.ApkAppUP_Url ).Equals(( string.Empty )))))
                 {
-                    (((UILabel) GO[2].GetComponent(typeof(UILabel)) as UILabel)).text = ((System.String) Localization.Get("Is_the_latest_version"));
+                    ((UILabel) GO[2].GetComponent(typeof(UILabel))).text = Localization.Get("Is_the_latest_version");
                 }
                 else
                 {
-                    (((UILabel) GO[2].GetComponent(typeof(UILabel)) as UILabel)).text = ((System.String) Localization.Get("Has_the_new_version"));
+                    ((UILabel) GO[2].GetComponent(typeof(UILabel))).text = Localization.Get("Has_the_new_version");
                 }
                 
             }
@@ -31,7 +31,7 @@
             {
                 if ((str == "Set_Ver_Ios_Label"))
                 {
-                    (((UILabel) GO[0].GetComponent(typeof(UILabel)) as UILabel)).text = ((System.String)((UILabel) ((UnityEngine.GameObject) InitApp.static_GameOb[14] ).GetComponent(typeof(UILabel)) as UILabel).text);
+                    ((UILabel) GO[0].GetComponent(typeof(UILabel))).text = ((UILabel) InitApp.static_GameOb[14].GetComponent(typeof(UILabel))).text;
                 }
                 
             }
@@ -42,7 +42,7 @@
         
         public virtual  void OnClick (  )
         {
-            System.String str = ((UnityEngine.Object) this ).name;
+            System.String str = this.name;
             if ((str == "Tip_Apppop_Ok_Button"))
             {
                 this.GO_URL((InitApp.ApkAppUP_Url));
@@ -57,7 +57,7 @@
                     return ;
                 }
                 
-                AndroidBack.nextScene((((UnityEngine.GameObject) InitApp.static_GameOb[15] )));
+                AndroidBack.nextScene(InitApp.static_GameOb[15]);
                 return ;
             }
             
