@@ -154,17 +154,13 @@ public class RefreshData : MonoBehaviour
 		else if (clipOffset.y > 0 && clipOffset.y < 50) {
 			float posY = 5;
 			Vector3 tem_position = UIScroll.transform.localPosition;
-			float y;
-			tem_position.y = y = posY;
-			Vector3 localPosition;
-			UIScroll.transform.localPosition = localPosition = tem_position;
+			tem_position.y = posY;
+			UIScroll.transform.localPosition = tem_position;
 			
 			float offsetY = 0;
 			Vector2 temp_clipOffset = ((UIPanel)UIScroll.GetComponent(typeof(UIPanel))).clipOffset;
-			float x;
-			temp_clipOffset.y = x = offsetY;
-			Vector2 kk;
-			((UIPanel)UIScroll.GetComponent(typeof(UIPanel))).clipOffset = kk = temp_clipOffset;
+			temp_clipOffset.y = offsetY;
+			((UIPanel)UIScroll.GetComponent(typeof(UIPanel))).clipOffset = temp_clipOffset;
 			
 		}
 		pullFalg = false;
@@ -192,17 +188,13 @@ public class RefreshData : MonoBehaviour
 				print("=======测试拉动结束======");
 				int posY = -42;
 				Vector3 tem_position = UIScroll.transform.localPosition;
-				float y;
-				tem_position.y = y = posY;
-				Vector3 localPosition;
-				UIScroll.transform.localPosition = localPosition = tem_position;
+				tem_position.y = posY;
+				UIScroll.transform.localPosition = tem_position;
 				
 				int offsetY = 0;
 				Vector2 temp_clipOffset = ((UIPanel)UIScroll.GetComponent(typeof(UIPanel))).clipOffset;
-				float x;
-				temp_clipOffset.y = x = offsetY;
-				Vector2 kk;
-				((UIPanel)UIScroll.GetComponent(typeof(UIPanel))).clipOffset = kk = temp_clipOffset;
+				temp_clipOffset.y = offsetY;
+				((UIPanel)UIScroll.GetComponent(typeof(UIPanel))).clipOffset = temp_clipOffset;
 				
 			}
 		}
@@ -260,18 +252,14 @@ public class RefreshData : MonoBehaviour
 			print("=====111111====");
 			int posY = 5;
 			Vector3 tem_position = UIScroll.transform.localPosition;
-			float y;
-			tem_position.y = y = posY;
-			Vector3 localPosition;
-			UIScroll.transform.localPosition = localPosition = tem_position;
+			tem_position.y = posY;
+			UIScroll.transform.localPosition = tem_position;
 			((SpringPanel)UIScroll.GetComponent(typeof(SpringPanel))).target.y = 5;
 			
 			int offsetY = 0;
 			Vector2 temp_clipOffset = ((UIPanel)UIScroll.GetComponent(typeof(UIPanel))).clipOffset;
-			float x;
-			temp_clipOffset.y = x = offsetY;
-			Vector2 kk;
-			((UIPanel)UIScroll.GetComponent(typeof(UIPanel))).clipOffset = kk = temp_clipOffset;
+			temp_clipOffset.y = offsetY;
+			((UIPanel)UIScroll.GetComponent(typeof(UIPanel))).clipOffset = temp_clipOffset;
 			
 			((SpringPanel)UIScroll.GetComponent(typeof(SpringPanel))).enabled = true;
 			
@@ -279,17 +267,13 @@ public class RefreshData : MonoBehaviour
 			print("=====222222====");
 			int posY = 5;
 			Vector3 tem_position = UIScroll.transform.localPosition;
-			float y;
-			tem_position.y = y = posY;
-			Vector3 localPosition;
-			UIScroll.transform.localPosition = localPosition = tem_position;
+			tem_position.y = posY;
+			UIScroll.transform.localPosition = tem_position;
 			
 			int offsetY = 0;
 			Vector2 temp_clipOffset = ((UIPanel)UIScroll.GetComponent(typeof(UIPanel))).clipOffset;
-			float x;
-			temp_clipOffset.y = x = offsetY;
-			Vector2 kk;
-			((UIPanel)UIScroll.GetComponent(typeof(UIPanel))).clipOffset = kk = temp_clipOffset;
+			temp_clipOffset.y = offsetY;
+			((UIPanel)UIScroll.GetComponent(typeof(UIPanel))).clipOffset = temp_clipOffset;
 			
 		} else {
 			((SpringPanel)UIScroll.GetComponent(typeof(SpringPanel))).target.y = -(12 + 15 + 15);//42

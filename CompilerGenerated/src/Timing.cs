@@ -31,9 +31,7 @@ public class Timing : MonoBehaviour
 		// Resets y to 0 so the next time it is shown it starts from the same place.
 		float posY = 0;
 		Vector3 tem_position = gameObject.transform.localPosition;
-		float y;
-		tem_position.y = y = posY;
-		Vector3 localPosition;
-		gameObject.transform.localPosition = localPosition = tem_position;
+		tem_position.y = posY;
+		gameObject.transform.localPosition = tem_position;
 	}
 }
