@@ -70,34 +70,34 @@
             {
                 AndroidBack.BackScene();
                 System.Collections.Generic.Dictionary<System.String,System.Object> Backlogs = Json.Deserialize(www.text) as System.Collections.Generic.Dictionary<System.String,System.Object>;
-                if (((RuntimeServices.EqualityOperator(((System.Object) Backlogs["errorCode"] ), ((System.Object) 0)))))
+                if (((RuntimeServices.EqualityOperator(Backlogs["errorCode"], 0))))
                 {
-                    System.Object obj1;
-                    if(!((obj1 = ((System.Object) Backlogs["PHPSESSID"] )) is System.String))
-                        obj1 = (RuntimeServices.Coerce(obj1, typeof(System.String)));
-                    InitApp.User_PHPSESSID = ((System.String) obj1 );
+                    System.Object sessionId;
+                    if(!((sessionId = Backlogs["PHPSESSID"]) is System.String))
+                        sessionId = (RuntimeServices.Coerce(sessionId, typeof(System.String)));
+                    InitApp.User_PHPSESSID = ((System.String) sessionId );
                     InitApp.User_name = user_Phone;
-                    System.Object obj2;
-                    if(!((obj2 = ((System.Object) Backlogs["uid"] )) is System.String))
-                        obj2 = (RuntimeServices.Coerce(obj2, typeof(System.String)));
-                    InitApp.User_ID = ((System.String) obj2 );
-                    System.Object obj3;
-                    if(!((obj3 = ((System.Object) Backlogs["print_count"] )) is System.String))
-                        obj3 = (RuntimeServices.Coerce(obj3, typeof(System.String)));
-                    InitApp.Mac_Quan = ((System.String) obj3 );
-                    System.Object obj4;
-                    if(!((obj4 = ((System.Object) Backlogs["image"] )) is System.String))
-                        obj4 = (RuntimeServices.Coerce(obj4, typeof(System.String)));
-                    InitApp.useImageUrl = ((System.String) obj4 );
-                    System.Object obj5;
-                    if(!((obj5 = ((System.Object) Backlogs["is_admin"] )) is System.String))
-                        obj5 = (RuntimeServices.Coerce(obj5, typeof(System.String)));
-                    InitApp.is_admin = ((System.String) obj5 );
+                    System.Object uid;
+                    if(!((uid = Backlogs["uid"]) is System.String))
+                        uid = (RuntimeServices.Coerce(uid, typeof(System.String)));
+                    InitApp.User_ID = ((System.String) uid );
+                    System.Object printCount;
+                    if(!((printCount = Backlogs["print_count"]) is System.String))
+                        printCount = (RuntimeServices.Coerce(printCount, typeof(System.String)));
+                    InitApp.Mac_Quan = ((System.String) printCount );
+                    System.Object imageUrl;
+                    if(!((imageUrl = Backlogs["image"]) is System.String))
+                        imageUrl = (RuntimeServices.Coerce(imageUrl, typeof(System.String)));
+                    InitApp.useImageUrl = ((System.String) imageUrl );
+                    System.Object isAdmin;
+                    if(!((isAdmin = Backlogs["is_admin"]) is System.String))
+                        isAdmin = (RuntimeServices.Coerce(isAdmin, typeof(System.String)));
+                    InitApp.is_admin = ((System.String) isAdmin );
                     print("InitApp.User_ID======" + InitApp.User_ID);
-                    System.Object obj6;
-                    if(!((obj6 = ((System.Object) Backlogs["realname"] )) is System.String))
-                        obj6 = (RuntimeServices.Coerce(obj6, typeof(System.String)));
-                    InitApp.User_realname = ((System.String) obj6 );
+                    System.Object realName;
+                    if(!((realName = Backlogs["realname"]) is System.String))
+                        realName = (RuntimeServices.Coerce(realName, typeof(System.String)));
+                    InitApp.User_realname = ((System.String) realName );
                     PlayerPrefs.SetString("User_name", (user_Phone));
                     PlayerPrefs.SetString("Country_Id", (Country_id));
                     PlayerPrefs.SetString("User_password", (password));
@@ -110,10 +110,10 @@
                 }
                 else
                 {
-                    System.Object obj7;
-                    if(!((obj7 = ((System.Object) Backlogs["msg"] )) is System.String))
-                        obj7 = (RuntimeServices.Coerce(obj7, typeof(System.String)));
-                    InitApp.LogReTipLabel = ((System.String) obj7 );
+                    System.Object msg;
+                    if(!((msg = Backlogs["msg"]) is System.String))
+                        msg = (RuntimeServices.Coerce(msg, typeof(System.String)));
+                    InitApp.LogReTipLabel = ((System.String) msg );
                     AndroidBack.nextScene(InitApp.static_GameOb[1]);
                 }
                 
