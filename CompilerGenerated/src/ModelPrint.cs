@@ -26,9 +26,9 @@ public class ModelPrint : MonoBehaviour {
 		LanralorPublic.machineSizeH = InitApp.Machines_Actual_H;
 		// Children 0, 1 and 2 of ModelTestPanel map to server types 0, 1 and 2. The child order
 		// must match the is_for_app values handled in getModelState.
-		UIEventListener.Get((ModelTestPanel.transform.GetChild(0) as Transform).gameObject).onClick = NoMark;
-		UIEventListener.Get((ModelTestPanel.transform.GetChild(1) as Transform).gameObject).onClick = Normal;
-		UIEventListener.Get((ModelTestPanel.transform.GetChild(2) as Transform).gameObject).onClick = NoNormal;
+		UIEventListener.Get(ModelTestPanel.transform.GetChild(0).gameObject).onClick = NoMark;
+		UIEventListener.Get(ModelTestPanel.transform.GetChild(1).gameObject).onClick = Normal;
+		UIEventListener.Get(ModelTestPanel.transform.GetChild(2).gameObject).onClick = NoNormal;
 		UIEventListener.Get(ModelPrintBtn).onClick = print;
 	}
 	
@@ -154,8 +154,8 @@ public class ModelPrint : MonoBehaviour {
 		float x =  ( Model.transform.localScale.x /InitApp.ModelScaleLWH ) * max;
 		float y =  (Model.transform.localScale.y /InitApp.ModelScaleLWH ) * max;
 		
-		Vector3 vector = new Vector3(x , y ,( Model.transform.localScale.z/InitApp.ModelScaleLWH ) *max );
-		Matrix4x4 matrix = Matrix4x4.TRS(Model.transform.position, Model.transform.rotation, vector);
+		Vector3 scale = new Vector3(x , y ,( Model.transform.localScale.z/InitApp.ModelScaleLWH ) *max );
+		Matrix4x4 matrix = Matrix4x4.TRS(Model.transform.position, Model.transform.rotation, scale);
 		InitApp.modelParam = matrix;
 	}
 	

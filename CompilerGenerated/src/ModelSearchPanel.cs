@@ -170,7 +170,7 @@ public class ModelSearchPanel : MonoBehaviour {
             bottomHight = 980 - 390 * (this.page * 10);
         }else{
             //最后一页判断
-            bottomHight = 980 - 390 * ((this.page-1)*10 + (int)(searchModelList.Count));
+            bottomHight = 980 - 390 * ((this.page-1)*10 + searchModelList.Count);
         }
         // page here is the field value, because the local reply dictionary is scoped to
         // ModelSearch.

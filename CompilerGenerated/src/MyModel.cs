@@ -35,8 +35,6 @@ InitApp.MyModelFlag = true;
 public System.Collections.IEnumerator getPrintModel(string _Url, int page_size, int page_num) {
     this.page = page_num;
     UnityEngine.WWWForm Form = new UnityEngine.WWWForm();
-    System.Collections.Hashtable headers5;
-    byte[] data7;
     print ("=======InitApp.OtherUser_Id====="+InitApp.OtherUser_Id);
     // An empty user_id sends no user; the PHPSESSID cookie then identifies the account.
     Form.AddField("user_id", (InitApp.OtherUser_Id.Length > 0) ? InitApp.OtherUser_Id : "");
@@ -44,11 +42,11 @@ public System.Collections.IEnumerator getPrintModel(string _Url, int page_size, 
     Form.AddField("page_size", page_size);
     Form.AddField("page", page_num);
     Form.AddField("country", LanralorPublic.languageFlag);
-    headers5 = Form.headers;
-    data7 = Form.data;
+    System.Collections.Hashtable headers = Form.headers;
+    byte[] rawData = Form.data;
     // The form's own headers are reused so the cookie is added next to its content type.
-    headers5["Cookie"] = ("PHPSESSID=" + InitApp.User_PHPSESSID) + ";";
-    UnityEngine.WWW www = new UnityEngine.WWW(_Url, data7, headers5);
+    headers["Cookie"] = ("PHPSESSID=" + InitApp.User_PHPSESSID) + ";";
+    UnityEngine.WWW www = new UnityEngine.WWW(_Url, rawData, headers);
     yield return www;
     if (www.error != null) {
         LanralorPublic.loadbackFlag = true;

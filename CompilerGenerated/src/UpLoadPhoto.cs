@@ -131,11 +131,11 @@ public class UpLoadPhoto : MonoBehaviour {
                 UITexture image_ut_cut = (UITexture)cut.GetComponent(typeof(UITexture));
                 ut.SetDimensions(image.width, image.height);
                 image_ut_cut.SetDimensions(image.width, image.height);
-                int cutWidth = (int)image.width;
+                int cutWidth = image.width;
                 clip = pan.GetComponent<UIPanel>().clipRange;
                 clip.z = cutWidth;
                 pan.GetComponent<UIPanel>().clipRange = clip;
-                int cutHegith = (int)image.height;
+                int cutHegith = image.height;
                 clip = pan.GetComponent<UIPanel>().clipRange;
                 clip.w = cutHegith;
                 pan.GetComponent<UIPanel>().clipRange = clip;
