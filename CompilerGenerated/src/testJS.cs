@@ -152,7 +152,7 @@ public class testJS : MonoBehaviour
 		_height = te.height;
 		_width = te.width;
 		((UITexture)Gb.GetComponent(typeof(UITexture))).mainTexture = te;
-		GetGaryImage(yuan: Gette, Gbm: Getb);
+		GetGaryImage(Gette, Getb);
 	}
 
 	public virtual void GetGaryImage(Texture2D yuan, GameObject Gbm)
@@ -164,12 +164,12 @@ public class testJS : MonoBehaviour
 			for (var j = 0; j < yuan.width; j++)
 				if (!(yuan.GetPixel(j, i).grayscale <= 0.7f))
 				{
-					yuan.SetPixel(x: j, y: i, color: new Color(0f, 0f, 0f, 0f));
+					yuan.SetPixel(j, i, new Color(0f, 0f, 0f, 0f));
 					colorArr.Add(0);
 				}
 				else
 				{
-					yuan.SetPixel(x: j, y: i, color: new Color(0f, 0.3f, 0f, 1f));
+					yuan.SetPixel(j, i, new Color(0f, 0.3f, 0f, 1f));
 					// Points are in local UI units, offset so that pixel (0,0) sits at the
 					// widget's bottom-left corner, assuming the widget is centred on its position.
 					// For example, a 100×80 image at (0,0) maps pixel (0,0) to (-50,-40).
@@ -210,12 +210,12 @@ public class testJS : MonoBehaviour
 						if (left.a == 0 || right.a == 0 || above.a == 0 || below.a == 0)
 						{
 							edgeCount++;
-							PadArr.Add(new Vector3(x: av.x + l, y: av.y + k, z: av.z));
+							PadArr.Add(new Vector3(av.x + l, av.y + k, av.z));
 						}
 						else
 						{
-							Texa.SetPixel(x: l, y: k, color: new Color(0f, 1f, 0f, 1f));
-							Non_edge_Arr.Add(new Vector3(x: av.x + l, y: av.y + k, z: av.z));
+							Texa.SetPixel(l, k, new Color(0f, 1f, 0f, 1f));
+							Non_edge_Arr.Add(new Vector3(av.x + l, av.y + k, av.z));
 						}
 				}
 		}
@@ -238,7 +238,7 @@ public class testJS : MonoBehaviour
 							if (left.a == 0 && right.a == 0 || above.a == 0 && below.a == 0)
 								if (left.g != 1f && right.g != 1f && above.g != 1f && below.g != 1f)
 								{
-									Texa.SetPixel(x: l, y: k, color: new Color(1f, 0f, 1f, 1f));
+									Texa.SetPixel(l, k, new Color(1f, 0f, 1f, 1f));
 									thinPixels.Add(new Vector3(av.x + l, av.y + k, av.z));
 								}
 				}
@@ -318,7 +318,7 @@ public class testJS : MonoBehaviour
 			for (var i = 0; i < kc.length; i++)
 			{
 				var vector = (Vector3)kc[i];
-				var num3 = RuntimeServices.UnboxInt32(_id[i]);
+				var padIndex = RuntimeServices.UnboxInt32(_id[i]);
 				var text = RuntimeServices.op_Addition(direction, string.Empty);
 				if (text == "0")
 				{
@@ -328,9 +328,9 @@ public class testJS : MonoBehaviour
 						// (0→12, 4→8), so the next scan starts from the side opposite the
 						// direction just moved in.
 						Di_id = 12;
-						// num3 is the point's index in PadArr as recorded by Find_N. It is used
+						// padIndex is the point's index in PadArr as recorded by Find_N. It is used
 						// straight away by RemoveAt, before PadArr changes again.
-						add(fd: vector, id: num3);
+						add(vector, padIndex);
 						return;
 					}
 				}
@@ -339,7 +339,7 @@ public class testJS : MonoBehaviour
 					if (!(sta_P.x <= vector.x) && !(sta_P.y <= vector.y))
 					{
 						Di_id = 13;
-						add(fd: vector, id: num3);
+						add(vector, padIndex);
 						return;
 					}
 				}
@@ -348,7 +348,7 @@ public class testJS : MonoBehaviour
 					if (sta_P.x == vector.x && !(sta_P.y <= vector.y))
 					{
 						Di_id = 14;
-						add(fd: vector, id: num3);
+						add(vector, padIndex);
 						return;
 					}
 				}
@@ -357,7 +357,7 @@ public class testJS : MonoBehaviour
 					if (!(sta_P.x >= vector.x) && !(sta_P.y <= vector.y))
 					{
 						Di_id = 15;
-						add(fd: vector, id: num3);
+						add(vector, padIndex);
 						return;
 					}
 				}
@@ -366,7 +366,7 @@ public class testJS : MonoBehaviour
 					if (!(sta_P.x >= vector.x) && sta_P.y == vector.y)
 					{
 						Di_id = 8;
-						add(fd: vector, id: num3);
+						add(vector, padIndex);
 						return;
 					}
 				}
@@ -375,7 +375,7 @@ public class testJS : MonoBehaviour
 					if (!(sta_P.x >= vector.x) && !(sta_P.y >= vector.y))
 					{
 						Di_id = 9;
-						add(fd: vector, id: num3);
+						add(vector, padIndex);
 						return;
 					}
 				}
@@ -384,14 +384,14 @@ public class testJS : MonoBehaviour
 					if (sta_P.x == vector.x && !(sta_P.y >= vector.y))
 					{
 						Di_id = 10;
-						add(fd: vector, id: num3);
+						add(vector, padIndex);
 						return;
 					}
 				}
 				else if (text == "7" && !(sta_P.x <= vector.x) && !(sta_P.y >= vector.y))
 				{
 					Di_id = 11;
-					add(fd: vector, id: num3);
+					add(vector, padIndex);
 					return;
 				}
 			}
@@ -436,7 +436,7 @@ public class testJS : MonoBehaviour
 	{
 		if (PadArr.length <= 0)
 			return;
-		N_P = Find_N(Sta_p: sta_P);
+		N_P = Find_N(sta_P);
 		if (N_P.length != 0)
 		{
 			// The first step of every chain uses a fixed start direction, and every later step
