@@ -33,17 +33,15 @@ public class ModelLibrary : MonoBehaviour
 				// Cleared here so that a language change forces exactly one reload.
 				InitApp.Langu_Mode = false;
 				refreshFlag = false;
-				Vector3 position1;
 				// Scrolls the clipped panel back to the top (y 5, clip offset 0) so the rebuilt
 				// content starts in view.
-				position1 = GO[9].transform.localPosition;
-				position1.y = 5;
-				GO[9].transform.localPosition = position1;
+				Vector3 position = GO[9].transform.localPosition;
+				position.y = 5;
+				GO[9].transform.localPosition = position;
 				((UIPanel)GO[9].GetComponent(typeof(UIPanel))).clipRange = new Vector4(0, 0, 640, 950);
-				Vector2 offset1;
-				offset1 = ((UIPanel)GO[9].GetComponent(typeof(UIPanel))).clipOffset;
-				offset1.y = 0;
-				((UIPanel)GO[9].GetComponent(typeof(UIPanel))).clipOffset = offset1;
+				Vector2 offset = ((UIPanel)GO[9].GetComponent(typeof(UIPanel))).clipOffset;
+				offset.y = 0;
+				((UIPanel)GO[9].GetComponent(typeof(UIPanel))).clipOffset = offset;
 				NGUITools.SetActiveSelf(InitApp.static_GameOb[12], true);
 				// All three coroutines start in the same frame. Each therefore reads refreshFlag
 				// before any of them yields, and before getRecomModel clears it at its end.
