@@ -404,6 +404,8 @@ public class PrintingTests : AppTest
         Wait(() => Post("app/printList", "user_id=2").Contains("\"attachment_id\":\"10101\""));
         Assert.Equal("10101.gcode", Text(flow.Photo.GetComponent<TXImg>().GO[0]));
         Wait(() => flow.Photo.GetComponent<UITexture>().mainTexture != null);
+        GameObject tip = InitApp.static_GameOb[1]; // the printer heats first: its timed tip opens over the printing panel (as in D5)
+        Wait(() => Text(tip.GetComponent<TipTimer>().GO[1]) == Loc("Is_the_heating") && !tip.activeSelf); // and has closed: the back button is the printing panel's
         Click(Button<GoTO>("Printing_Back_Button", flow.Printing)); // back to the model, then the list: the next model shows
         Back();
         Pick("10201");
