@@ -378,21 +378,21 @@ public class AdjustPattern : MonoBehaviour {
 		// MeshFilter.mesh is the seal's own instance, so the result replaces the seal's geometry
 		// in place.
 		Mesh mesh = seal.GetComponent<MeshFilter> ().mesh;
-		Mesh faces = new Mesh();
-		Mesh sidewalls = new Mesh();
+		Mesh front = new Mesh();
+		Mesh back = new Mesh();
 		TTFTextOutline[] outlines = new TTFTextOutline[0];
 		//根据点集合划分点所在位置
-		Text3D.P2TTriangulate2 (glyphOutline, faces);
-		Text3D.ReverseTriangles (faces);
+		Text3D.P2TTriangulate2 (glyphOutline, front);
+		Text3D.ReverseTriangles (front);
 		//对作用区域赋值
 		outlines = Text3D.MakeSimpleOutlines (glyphOutline, 3f);
 		bool[] keep = outlines[0].SimplifyMask (0f, 2f);
 		TTFTextOutline maskedOutline = outlines [0].ApplyMask (keep);
-		faces = Text3D.P2TTriangulate2 (maskedOutline, faces);
-		Text3D.ReverseTriangles (faces);
+		front = Text3D.P2TTriangulate2 (maskedOutline, front);
+		Text3D.ReverseTriangles (front);
 		maskedOutline = outlines [1].ApplyMask (keep);
-		sidewalls = Text3D.P2TTriangulate2 (maskedOutline, sidewalls);
-		Text3D.ExtrudeOutlines (ref mesh, faces, sidewalls, outlines,keep);
+		back = Text3D.P2TTriangulate2 (maskedOutline, back);
+		Text3D.ExtrudeOutlines (ref mesh, front, back, outlines,keep);
 		Text3D.MergeSubmeshes (mesh);
 		mesh.RecalculateBounds ();
 

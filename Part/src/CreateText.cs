@@ -36,14 +36,14 @@ public class CreateText : MonoBehaviour {
 		}
 
 		Mesh mesh = Model.GetComponent<MeshFilter>().mesh;
-		Mesh faces = new Mesh();
-		Mesh sidewalls = new Mesh();
+		Mesh front = new Mesh();
+		Mesh back = new Mesh();
 		TTFTextOutline[] allOutlines = Text3D.MakeSimpleOutlines(tex, 3);
 		bool[] mask = allOutlines[0].SimplifyMask(0, 2);
-		faces = Text3D.P2TTriangulate2(allOutlines[0].ApplyMask(mask), faces);
-		Text3D.ReverseTriangles(faces);
-		sidewalls = Text3D.P2TTriangulate2(allOutlines[1].ApplyMask(mask), sidewalls);
-		Text3D.ExtrudeOutlines(ref mesh, faces, sidewalls, allOutlines, mask);
+		front = Text3D.P2TTriangulate2(allOutlines[0].ApplyMask(mask), front);
+		Text3D.ReverseTriangles(front);
+		back = Text3D.P2TTriangulate2(allOutlines[1].ApplyMask(mask), back);
+		Text3D.ExtrudeOutlines(ref mesh, front, back, allOutlines, mask);
 		Text3D.MergeSubmeshes(mesh);
 		mesh.RecalculateBounds();
 		LanralorPublic.stlData = LanralorPublic.createStlData(Model, "Text_stl", 3);

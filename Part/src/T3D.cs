@@ -185,25 +185,25 @@ public class T3D : MonoBehaviour {
 
         Mesh mesh = Model.GetComponent<MeshFilter>().mesh;
 
-        Mesh faces = new Mesh();
-        Mesh sidewalls = new Mesh();
+        Mesh front = new Mesh();
+        Mesh back = new Mesh();
         TTFTextOutline[] allOutlines = new TTFTextOutline[] { };
 
         {
-            Text3D.P2TTriangulate2(tex, faces);
-            Text3D.ReverseTriangles(faces);
+            Text3D.P2TTriangulate2(tex, front);
+            Text3D.ReverseTriangles(front);
 
             allOutlines = Text3D.MakeSimpleOutlines(tex, 3);
 
             {
                 bool[] mask = allOutlines[0].SimplifyMask(0, 2);
                 TTFTextOutline b2 = allOutlines[0].ApplyMask(mask);
-                faces = Text3D.P2TTriangulate2(b2, faces);
-                Text3D.ReverseTriangles(faces);
+                front = Text3D.P2TTriangulate2(b2, front);
+                Text3D.ReverseTriangles(front);
 
                 b2 = allOutlines[1].ApplyMask(mask);
-                sidewalls = Text3D.P2TTriangulate2(b2, sidewalls);
-                Text3D.ExtrudeOutlines(ref mesh, faces, sidewalls, allOutlines, mask);
+                back = Text3D.P2TTriangulate2(b2, back);
+                Text3D.ExtrudeOutlines(ref mesh, front, back, allOutlines, mask);
             }
         }
         Text3D.MergeSubmeshes(mesh);
